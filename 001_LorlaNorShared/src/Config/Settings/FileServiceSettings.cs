@@ -1,0 +1,7 @@
+namespace LorlaNor.Shared.Config.Settings
+{
+	public class FileServiceSettings
+	{
+        public string AzureStorageConnection { get; set; }
+	}
+}

@@ -1,0 +1,20 @@
+using LorlaNor.Shared.Entities.Base;
+using GenericRepository.CoreInterfaces;
+
+namespace LorlaNor.Shared.Entities.Examples
+{
+	/// <summary>
+	/// Sample policy record with number, name and description.
+	/// </summary>
+	public class EX_Policy : IBaseEntity<string>
+	{
+		public string Id { get; set; }
+		public DateTime DateCreatedUtc { get; set; }
+		public DateTime? DateDeletedUtc { get; set; }
+		public bool IsActive { get; set; }
+
+		public string PolicyNumber { get; set; }
+        public string Name { get; set; }
+        public string Description { get; set; }
+    }
+}

@@ -1,3 +1,4 @@
+using LorlaNor.Shared.Constants.Authentication;
 using LorlaNor.Shared.Constants.Permission;
 using LorlaNor.Shared.Extensions;
 using Microsoft.AspNetCore.Authorization;

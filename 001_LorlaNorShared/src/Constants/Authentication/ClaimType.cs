@@ -4,7 +4,7 @@ namespace LorlaNor.Shared.Constants.Authentication;
 /// Claim keys are written into user identities and read back by these exact names, so renaming one
 /// orphans claims already issued.
 /// </summary>
-public static class ClaimType
+public static partial class ClaimTypes
 {
     public const string FullName = "FullName";
     public const string AccountType = "AccountType";

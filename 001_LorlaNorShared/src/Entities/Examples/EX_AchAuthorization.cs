@@ -1,6 +1,4 @@
 using LorlaNor.Shared.Entities.Base;
-using LorlaNor.Shared.Helpers;
-using LorlaNor.Shared.Validation;
 using System.ComponentModel.DataAnnotations;
 
 namespace LorlaNor.Shared.Entities.Examples

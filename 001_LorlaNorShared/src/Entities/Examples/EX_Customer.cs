@@ -1,6 +1,5 @@
 using LorlaNor.Shared.Entities.Base;
 using LorlaNor.Shared.Models.Examples;
-using GenericRepository.CoreInterfaces;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 

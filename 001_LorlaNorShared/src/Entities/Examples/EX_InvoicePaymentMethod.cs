@@ -1,5 +1,4 @@
 using LorlaNor.Shared.Entities.Base;
-using GenericRepository.CoreInterfaces;
 using System.ComponentModel.DataAnnotations;
 
 namespace LorlaNor.Shared.Entities.Examples {

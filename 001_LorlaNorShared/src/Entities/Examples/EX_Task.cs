@@ -1,5 +1,4 @@
 using LorlaNor.Shared.Entities.Base;
-using GenericRepository.CoreInterfaces;
 using Havit.Blazor.Components.Web.Bootstrap;
 using System.ComponentModel.DataAnnotations.Schema;
 

@@ -1,0 +1,7 @@
+namespace LorlaNor.Shared.Entities;
+
+public class Contact : ContactChangeTrackedFields
+{
+	public bool IsActive { get; set; }
+	public string LocationId { get; set; }
+}

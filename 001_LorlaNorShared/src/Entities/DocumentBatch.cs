@@ -1,0 +1,6 @@
+namespace LorlaNor.Shared.Entities;
+
+public class DocumentBatch
+{
+	public string LoadNumber { get; set; }
+}

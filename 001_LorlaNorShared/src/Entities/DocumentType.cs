@@ -1,0 +1,8 @@
+namespace LorlaNor.Shared.Entities;
+
+public class DocumentType
+{
+	public string Id { get; set; }
+	public bool IsActive { get; set; }
+	public string Name { get; set; }
+}

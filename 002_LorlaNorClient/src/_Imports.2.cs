@@ -11,7 +11,7 @@ global using Microsoft.AspNetCore.Authorization;
 global using Microsoft.AspNetCore.Components.Authorization;
 global using Telerik.Blazor;
 global using Telerik.Blazor.Components;
-global using LorlaNor.Client.Layout;
+global using LorlaNor.Client.Layouts;
 global using LorlaNor.Client.Components;
 global using LorlaNor.Client.Components.Global;
 global using Blazor.Geolocation;

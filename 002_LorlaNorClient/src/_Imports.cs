@@ -6,7 +6,6 @@ using Microsoft.AspNetCore.Components.Web;
 using Microsoft.AspNetCore.Components.Web.Virtualization;
 using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.AspNetCore.Components.Forms;
-using Microsoft.AspNetCore.Components.DataAnnotations.Validation;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components.WebAssembly.Http;
 using LorlaNor.Client;
@@ -27,7 +26,7 @@ namespace LorlaNor.Client
     /// Component class backing the shared imports; it has no members and renders nothing, so
     /// nothing else here depends on its body.
     /// </summary>
-    public class _Imports : Microsoft.AspNetCore.Components.ComponentBase
+    public partial class _Imports
     {
     }
 }

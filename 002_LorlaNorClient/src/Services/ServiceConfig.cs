@@ -15,8 +15,7 @@ namespace LorlaNor.Client.Services
             services.AddSingleton<IUnhandledExceptionSender, UnhandledExceptionSender>();
 
             // Every class in the Services namespace of this assembly is registered as itself with
-            // scoped lifetime; classes in sub-namespaces such as Services.Api are not matched by
-            // this filter.
+            // scoped lifetime; classes in sub-namespaces such as Services.Api are matched too.
             services.Scan(scan => scan
                 .FromCallingAssembly()
                 .AddClasses(classes => classes.InNamespaces("LorlaNor.Client.Services"))

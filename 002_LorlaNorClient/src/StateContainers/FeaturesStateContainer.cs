@@ -1,4 +1,3 @@
-using LorlaNor.Shared.Entities.Users;
 using LorlaNor.Shared.Models.Features;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;

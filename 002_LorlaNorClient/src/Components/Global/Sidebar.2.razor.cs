@@ -1,9 +1,7 @@
 using LorlaNor.Client.Pages.Administration.Tenants;
-using LorlaNor.Client.Pages.Administration.Workspaces;
 using LorlaNor.Client.Services.Api.Features;
 using LorlaNor.Client.Services.Api.Users;
 using LorlaNor.Client.StateContainers;
-using LorlaNor.Shared.DTOs.Users;
 using Havit.Blazor.Components.Web;
 using Havit.Blazor.Components.Web.Bootstrap;
 using Microsoft.AspNetCore.Components;

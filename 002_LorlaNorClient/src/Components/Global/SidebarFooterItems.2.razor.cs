@@ -1,7 +1,5 @@
 using LorlaNor.Client.Pages.Administration.Tenants;
-using LorlaNor.Client.Pages.Administration.Workspaces;
 using LorlaNor.Client.StateContainers;
-using LorlaNor.Shared.DTOs.Users;
 using LorlaNor.Shared.Extensions;
 using Havit.Blazor.Components.Web;
 using Havit.Blazor.Components.Web.Bootstrap;

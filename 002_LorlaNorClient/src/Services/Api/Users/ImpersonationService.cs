@@ -1,6 +1,4 @@
 using LorlaNor.Client.Services;
-using LorlaNor.Shared.Entities.Calendars;
-using LorlaNor.Shared.Models.Appointments;
 using LorlaNor.Shared.Models.Generic;
 using LorlaNor.Shared.Models.Users;
 using Microsoft.AspNetCore.Components;

@@ -8,7 +8,6 @@ using LorlaNor.Client.Layouts;
 using LorlaNor.Client.Services.Api.Ppes;
 using LorlaNor.Shared.Models.Ppes;
 using LorlaNor.Shared.Models.Generic;
-using LorlaNor.Client.Services.Api.Shared;
 using LorlaNor.Client.Helpers;
 
 namespace LorlaNor.Client.Pages.Ppes

@@ -12,6 +12,9 @@ public abstract class TelerikInputBase<T> : ComponentBase
     [Parameter] public EventCallback<T> ValueChanged { get; set; }
     [Parameter] public Expression<Func<T>> ValueExpression { get; set; }
 
+    /// <summary>True when the enclosing form holds a validation message for this input's field.</summary>
+    protected bool Invalid => EditContext != null && ValueExpression != null && EditContext.GetValidationMessages(FieldIdentifier.Create(ValueExpression)).Any();
+
     /// <summary>Raises ValueChanged and tells the enclosing form that the field changed.</summary>
     protected async Task SetValueAsync(T value)
     {

@@ -12,6 +12,7 @@ public class AwardAmountEditModel
     public bool IsActive { get; set; } = true;
 
     [Required]
+    [Range(1, int.MaxValue, ErrorMessage = "The Points field is required.")]
     [Display(Name = "Points")]
     public int Amount { get; set; }
 

@@ -9,7 +9,7 @@ namespace LorlaNor.Shared.Models.DocumentTypes
     public class DocumentTypeEditModel
     {
         public string? Id { get; set; }
-        public bool IsActive { get; set; }
+        public bool IsActive { get; set; } = true;
 
         [Required]
         public string? Name { get; set; }

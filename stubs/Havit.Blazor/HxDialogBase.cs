@@ -17,11 +17,13 @@ public abstract class HxDialogBase : ComponentBase
     [Parameter] public EventCallback OnShown { get; set; }
 
     protected bool Visible { get; private set; }
+    protected bool Covered { get; private set; }
     private bool _shownPending;
 
     public virtual async Task ShowAsync()
     {
         Visible = true;
+        Covered = false;
         _shownPending = true;
         await InvokeAsync(StateHasChanged);
     }
@@ -29,14 +31,15 @@ public abstract class HxDialogBase : ComponentBase
     public async Task HideAsync()
     {
         if (!Visible) return;
-        await CoverAsync();
+        Visible = Covered = false;
+        await InvokeAsync(StateHasChanged);
         await OnClosed.InvokeAsync();
     }
 
-    /// <summary>Hides without raising OnClosed (another offcanvas takes the screen).</summary>
+    /// <summary>Hides without raising OnClosed (another offcanvas takes the screen); the content stays, so a form in it keeps its state.</summary>
     internal Task CoverAsync()
     {
-        Visible = false;
+        Covered = true;
         return InvokeAsync(StateHasChanged);
     }
 

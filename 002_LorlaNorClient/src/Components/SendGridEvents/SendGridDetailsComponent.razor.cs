@@ -16,4 +16,8 @@ public partial class SendGridDetailsComponent(SendgridService sendgridService) :
     [Parameter, EditorRequired] public string? MessageId { get; set; }
 
     #endregion
+
+    private List<SendGridEventViewModel>? _events;
+
+    protected override async Task OnParametersSetAsync() => _events = await sendgridService.GetMessageEvents(MessageId!);
 }

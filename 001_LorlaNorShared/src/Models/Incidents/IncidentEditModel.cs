@@ -7,11 +7,11 @@ public class IncidentEditModel
 	public string Id { get; set; }
 	public string TruckNumber { get; set; }
 	public string TrailerNumber { get; set; }
-	public string DriverName { get; set; }
+	[Required, Display(Name = "Name")] public string DriverName { get; set; }
 	public DateTime? DriverDateOfBirth { get; set; }
 	public int? YearsOfService { get; set; }
-	public DateTime? IncidentDate { get; set; }
-	public DateTime? SupervisorReportedDate { get; set; }
+	[Required, Display(Name = "Date of Occurrence")] public DateTime? IncidentDate { get; set; }
+	[Required, Display(Name = "Date Reported to Supervisor")] public DateTime? SupervisorReportedDate { get; set; }
 	public string LocationOfIncident { get; set; }
 	public string PartOfBodyInjured { get; set; }
 	public string TypeOfInjury { get; set; }

@@ -1,4 +1,3 @@
-using LorlaNor.Client.Components.Base;
 using LorlaNor.Client.Components.Generic.Selectors;
 using LorlaNor.Client.Extensions;
 using LorlaNor.Client.Helpers;

@@ -1,12 +1,10 @@
 using System.Linq;
 using LorlaNor.Client.Components.Generic;
-using LorlaNor.Client.Components.Locations;
 using LorlaNor.Client.Helpers;
 using LorlaNor.Client.Layouts;
 using LorlaNor.Client.Services.Api.Locations;
 using LorlaNor.Shared.Extensions;
 using LorlaNor.Shared.Models.Locations;
-using LorlaNor.Shared.Models.Vehicles;
 using GoogleMapsComponents;
 using GoogleMapsComponents.Maps;
 using Havit.Blazor.Components.Web.Bootstrap;
@@ -102,6 +100,7 @@ public partial class LocationsPage : ComponentBase
         // The map raises "idle" after each pan or zoom ends. That saves the view and reloads with
         // the new bounds.
         await _map1.InteropObject.AddListener("idle", () => OnIdle());
+        _markers.Clear(); // a map shown again is a new map: the markers of the old one are not on it
 
         _isMapReady = true;
     }
@@ -348,8 +347,8 @@ public partial class LocationsPage : ComponentBase
         await localStorage.RemoveItemAsync("previousLocation");
         await localStorage.RemoveItemAsync("previousZoom");
 
-        await _map1.InteropObject.SetCenter(new LatLngLiteral() { Lat = 40.1191680, Lng = -101.0254190 });
-        await _map1.InteropObject.SetZoom(5);
+        if (_map1 != null) await _map1.InteropObject.SetCenter(new LatLngLiteral() { Lat = 40.1191680, Lng = -101.0254190 });
+        if (_map1 != null) await _map1.InteropObject.SetZoom(5);
         
         OnFilter();
     }

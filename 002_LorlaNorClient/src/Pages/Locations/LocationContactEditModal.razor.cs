@@ -1,10 +1,6 @@
 using LorlaNor.Client.Services.Api.Contacts;
 using LorlaNor.Client.Services.Api.Locations;
 using LorlaNor.Client.Services.Api.Users;
-using LorlaNor.Client.Services.GoogleApi;
-using LorlaNor.Client.Services.Modals;
-using LorlaNor.Shared.Dtos.Locations;
-using LorlaNor.Shared.Dtos.Users;
 using LorlaNor.Shared.Entities;
 using LorlaNor.Shared.Extensions;
 using LorlaNor.Shared.Models.Contacts;
@@ -24,7 +20,6 @@ using System.Security.Claims;
 using Telerik.Blazor.Components;
 using Telerik.Blazor.Components.Editor;
 using Agilx.Extensions;
-using LorlaNor.Client.Services.Api.Excel;
 using LorlaNor.Client.Services.Api;
 using LorlaNor.Client.Helpers;
 namespace LorlaNor.Client.Pages.Locations

@@ -14,7 +14,6 @@ using LorlaNor.Shared.Models.Generic;
 using LorlaNor.Shared.Models.Locations;
 using LorlaNor.Shared.Models.LocationPhotos;
 using LorlaNor.Shared.Models.Photos;
-using LorlaNor.Shared.Validation;
 using Havit.Blazor.Components.Web;
 using Havit.Blazor.Components.Web.Bootstrap;
 using Microsoft.AspNetCore.Authorization;

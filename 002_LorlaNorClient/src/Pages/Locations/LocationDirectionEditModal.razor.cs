@@ -14,8 +14,6 @@ using Telerik.Blazor.Components.Editor;
 using LorlaNor.Client.Layouts;
 using LorlaNor.Client.Helpers;
 using LorlaNor.Client.Services.Api;
-using LorlaNor.Shared.ViewModels;
-using LorlaNor.Shared.PendingChanges;
 
 namespace LorlaNor.Client.Pages.Locations
 {

@@ -1,0 +1,199 @@
+using System.IO.Compression;
+using Bunit;
+using LorlaNor.Client.Components.Global;
+using LorlaNor.Client.Pages.Locations;
+using LorlaNor.Shared.Constants.Authentication;
+using LorlaNor.Shared.Models.Locations;
+using LorlaNor.Shared.Models.NoteCategories;
+using LorlaNor.Shared.Models.Sendgrid;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Forms;
+using Microsoft.Extensions.DependencyInjection;
+
+namespace LorlaNor.Tests;
+
+public class LocationDetailTests : PageTest
+{
+	private LocationEditModel _location;
+	private IRenderedComponent<ToastComponent> _toast;
+
+	public LocationDetailTests() => DefaultWaitTimeout = TimeSpan.FromSeconds(5);
+
+	/// <summary>
+	/// Signs in as the Dispatcher, seeds a location and two note categories, and opens the location on the named tab.
+	/// </summary>
+	private async Task<IRenderedComponent<LocationDetail>> Open(string tab, string id = "loc1")
+	{
+		await SignInAs(AccountType.Dispatcher);
+		Store.Set<NoteCategoryEditModel>().AddRange(new[] { new NoteCategoryEditModel { Id = "gate", Name = "Gate" }, new NoteCategoryEditModel { Id = "dock", Name = "Dock" } });
+		Store.Set<LocationEditModel>().Add(_location = new LocationEditModel { Id = "loc1", Name = "North Yard", City = "Springfield" });
+		_toast = Render<ToastComponent>();
+		var page = Render<LocationDetail>(p => p.Add(x => x.Id, id));
+		page.WaitForAssertion(() => Assert.Contains(id == null ? "Cancel" : "North Yard", page.Markup));
+		if (tab != null) Click(page, "button.nav-link", tab);
+		return page;
+	}
+
+	internal static void Fill<T>(IRenderedComponent<T> page, string label, string value) where T : IComponent
+		=> page.Find("#" + page.FindAll("label").Last(l => l.TextContent.Trim() == label).GetAttribute("for")).Change(value);
+
+	/// <summary>
+	/// Clicks the last enabled element whose text starts with the given one, once the page shows it.
+	/// </summary>
+	internal static void Click<T>(IRenderedComponent<T> page, string selector, string text) where T : IComponent
+	{
+		AngleSharp.Dom.IElement element = null;
+		page.WaitForAssertion(() => element = page.FindAll(selector).Last(e => e.TextContent.Trim().StartsWith(text) && !e.HasAttribute("disabled")));
+		element.Click();
+	}
+
+	internal static void Click<T>(IRenderedComponent<T> page, string text) where T : IComponent => Click(page, "button", text);
+
+	/// <summary>
+	/// Writes the offcanvas form's HTML text (the editor's stand-in) and saves it.
+	/// </summary>
+	private static void Save(IRenderedComponent<LocationDetail> page, string text, string shown)
+	{
+		page.WaitForElement(".offcanvas textarea").Change(text);
+		Click(page, "Save");
+		page.WaitForAssertion(() => Assert.True(page.FindAll(".offcanvas").Count == 0 && page.Markup.Contains(shown)));
+	}
+
+	private void DeleteOpened(IRenderedComponent<LocationDetail> page, string shown)
+	{
+		Click(page, "Delete");
+		Click(_toast, "Yes");
+		page.WaitForAssertion(() => Assert.Contains(shown, page.Markup));
+	}
+
+	[Fact]
+	public async Task Saving_a_location_without_a_name_shows_the_error_and_saves_nothing()
+	{
+		var page = await Open(null, null);
+		Fill(page, "City", "Springfield");
+		Click(page, "Save");
+		page.WaitForAssertion(() => Assert.Contains("The Name field is required.", page.Markup));
+		Assert.Single(Store.Set<LocationEditModel>());
+	}
+
+	[Fact]
+	public async Task Notes_are_added_in_their_categories_edited_and_deleted()
+	{
+		var page = await Open("Notes");
+		foreach (var (category, text, count) in new[] { ("gate", "Ring the bell", 1), ("dock", "Back in slowly", 2) })
+		{
+			Click(page, "Add Note");
+			page.WaitForElement(".offcanvas select").Change(category);
+			Save(page, text, $"Notes ({count})");
+		}
+		page.FindAll("i.bi-pencil-fill")[0].Click();
+		Save(page, "Back in very slowly", "very slowly");
+		Click(page, "i.bi-pencil-fill", "");
+		DeleteOpened(page, "Notes (1)");
+		var note = Assert.Single(_location.Notes);
+		Assert.Equal(("dock", "Back in very slowly"), (note.NoteCategoryId, note.Note));
+		Assert.Contains("Dock", page.Markup);
+	}
+
+	[Fact]
+	public async Task Directions_are_added_edited_and_deleted()
+	{
+		var page = await Open("Directions");
+		foreach (var (title, count) in new[] { ("From the north", 1), ("From the south", 2) })
+		{
+			Click(page, "Add Directions");
+			page.WaitForElement(".offcanvas input");
+			Fill(page, "Title", title);
+			Save(page, "Exit 12, then left", $"Directions ({count})");
+		}
+		page.FindAll("i.bi-pencil-fill")[0].Click();
+		Save(page, "Exit 14, then right", "Exit 14");
+		Click(page, "i.bi-pencil-fill", "");
+		DeleteOpened(page, "Directions (1)");
+		Assert.Equal(("From the north", "Exit 14, then right"), (_location.Directions.Single().Title, _location.Directions[0].Direction));
+	}
+
+	[Fact]
+	public async Task Contacts_are_added_edited_and_deleted_through_the_grid()
+	{
+		var page = await Open("Contacts");
+		foreach (var (first, phone) in new[] { ("Ann", "5551234567"), ("Bob", "5559876543") })
+		{
+			Click(page, "Add Contact");
+			page.WaitForElement(".offcanvas input");
+			Fill(page, "First Name", first);
+			Fill(page, "Last Name", "Shipping");
+			page.Find(".offcanvas input[placeholder^='(']").Change(phone);
+			Click(page, "Save");
+			page.WaitForAssertion(() => Assert.Contains(first, page.Find("tbody").TextContent));
+		}
+		Click(page, "div.hover-link", "Ann");
+		page.WaitForElement(".offcanvas input");
+		Fill(page, "Position", "Foreman");
+		Click(page, "Save");
+		page.WaitForAssertion(() => Assert.Contains("Foreman", page.Find("tbody").TextContent));
+		Click(page, "div.hover-link", "Bob");
+		DeleteOpened(page, "Contacts (1)");
+		page.WaitForAssertion(() => Assert.DoesNotContain("Bob", page.Find("tbody").TextContent));
+		Assert.Equal(("Ann", "Foreman", "5551234567"), (_location.Contacts.Single().FirstName, _location.Contacts[0].Position, _location.Contacts[0].Phone));
+	}
+
+	[Fact]
+	public async Task Photos_are_uploaded_downloaded_emailed_as_a_zip_edited_and_deleted()
+	{
+		var page = await Open("Photos");
+		foreach (var (name, count) in new[] { ("dock.jpg", 1), ("gate.png", 2) })
+		{
+			Click(page, "Add Photo or File");
+			page.WaitForComponent<InputFile>().UploadFiles(InputFileContent.CreateFromText(name + " bytes", name, contentType: "image/jpeg"));
+			page.WaitForAssertion(() => Assert.Contains("uploaded", page.Markup));
+			Save(page, "Seen from " + name, $"Photos &amp; Documents ({count})");
+		}
+		page.WaitForAssertion(() => Assert.Equal(2, page.FindAll("tbody img").Count));
+
+		page.FindAll("i.bi-download")[0].Click();
+		page.WaitForAssertion(() => Assert.Equal("dock.jpg", JSInterop.VerifyInvoke("DownloadFile").Arguments[0]));
+
+		for (var row = 0; row < 2; row++)
+		{
+			page.FindAll("tbody input[type=checkbox]")[row].Change(true);
+			page.WaitForAssertion(() => Assert.Contains($"Download ({row + 1})", page.Markup));
+		}
+		Click(page, "Download (2)");
+		_toast.WaitForAssertion(() => Assert.Contains("download link", _toast.Markup));
+		Click(_toast, "OK");
+		var mail = Store.Set<SendGridEventViewModel>().First();
+		Assert.Equal("dispatcher@company.example", mail.Email);
+		using var zip = new ZipArchive(new MemoryStream(await Http.GetByteArrayAsync(mail.Subject[mail.Subject.IndexOf("/api/file/")..])));
+		Assert.Equal(new[] { "1-dock.jpg", "2-gate.png" }, zip.Entries.Select(e => e.Name));
+
+		page.FindAll("tbody img")[0].Click();
+		Save(page, "The loading dock", "The loading dock");
+		page.FindAll("tbody img")[1].Click();
+		DeleteOpened(page, "Photos &amp; Documents (1)");
+		Assert.Equal("The loading dock", _location.LocationPhotos.Single().Note);
+	}
+
+	[Fact]
+	public async Task A_photo_saved_without_a_file_is_refused()
+	{
+		var page = await Open("Photos");
+		Click(page, "Add Photo or File");
+		Click(page, "Save");
+		page.WaitForAssertion(() => Assert.Contains("Select a file to upload.", page.Markup));
+		Assert.Empty(_location.LocationPhotos);
+	}
+
+	[Fact]
+	public async Task A_location_is_deleted_after_the_confirm()
+	{
+		var page = await Open(null);
+		Click(page, "Delete");
+		Click(_toast, "No");
+		Assert.Single(Store.Set<LocationEditModel>());
+		Click(page, "Delete");
+		Click(_toast, "Yes");
+		page.WaitForAssertion(() => Assert.EndsWith("/locations", Services.GetRequiredService<NavigationManager>().Uri));
+		Assert.Empty(Store.Set<LocationEditModel>());
+	}
+}

@@ -34,17 +34,38 @@ public class LocationDetailTests : PageTest
 		return page;
 	}
 
+	/// <summary>
+	/// Changes the input of the (last) label with this text, on the renderer's thread like Click.
+	/// </summary>
 	internal static void Fill<T>(IRenderedComponent<T> page, string label, string value) where T : IComponent
-		=> page.Find("#" + page.FindAll("label").Last(l => l.TextContent.Trim() == label).GetAttribute("for")).Change(value);
+	{
+		AngleSharp.Dom.IElement Input() => page.Find("#" + page.FindAll("label").Last(l => l.TextContent.Trim() == label).GetAttribute("for"));
+		page.WaitForAssertion(() => Input());
+		page.InvokeAsync(() => Input().Change(value)).Wait();
+	}
 
 	/// <summary>
-	/// Clicks the last enabled element whose text starts with the given one, once the page shows it.
+	/// Clicks the enabled element whose text starts with the given one (the last, or the one at index), once the page
+	/// shows it. The click is made on the renderer's thread, so no render can replace the element between finding and clicking.
 	/// </summary>
-	internal static void Click<T>(IRenderedComponent<T> page, string selector, string text) where T : IComponent
+	internal static void Click<T>(IRenderedComponent<T> page, string selector, string text, int index = -1) where T : IComponent
 	{
-		AngleSharp.Dom.IElement element = null;
-		page.WaitForAssertion(() => element = page.FindAll(selector).Last(e => e.TextContent.Trim().StartsWith(text) && !e.HasAttribute("disabled")));
-		element.Click();
+		List<AngleSharp.Dom.IElement> Found() => page.FindAll(selector).Where(e => e.TextContent.Trim().StartsWith(text) && !e.HasAttribute("disabled")).ToList();
+		page.WaitForAssertion(() => Assert.True(Found().Count > Math.Max(index, 0)));
+		page.InvokeAsync(() =>
+		{
+			var found = Found();
+			found[index < 0 ? found.Count - 1 : index].Click();
+		}).Wait();
+	}
+
+	/// <summary>
+	/// Changes the element matching the selector (the one at index) once the page shows it, on the renderer's thread.
+	/// </summary>
+	internal static void Set<T>(IRenderedComponent<T> page, string selector, object value, int index = 0) where T : IComponent
+	{
+		page.WaitForAssertion(() => Assert.True(page.FindAll(selector).Count > index));
+		page.InvokeAsync(() => page.FindAll(selector)[index].Change(value)).Wait();
 	}
 
 	internal static void Click<T>(IRenderedComponent<T> page, string text) where T : IComponent => Click(page, "button", text);
@@ -54,7 +75,7 @@ public class LocationDetailTests : PageTest
 	/// </summary>
 	private static void Save(IRenderedComponent<LocationDetail> page, string text, string shown)
 	{
-		page.WaitForElement(".offcanvas textarea").Change(text);
+		Set(page, ".offcanvas textarea", text);
 		Click(page, "Save");
 		page.WaitForAssertion(() => Assert.True(page.FindAll(".offcanvas").Count == 0 && page.Markup.Contains(shown)));
 	}
@@ -83,10 +104,10 @@ public class LocationDetailTests : PageTest
 		foreach (var (category, text, count) in new[] { ("gate", "Ring the bell", 1), ("dock", "Back in slowly", 2) })
 		{
 			Click(page, "Add Note");
-			page.WaitForElement(".offcanvas select").Change(category);
+			Set(page, ".offcanvas select", category);
 			Save(page, text, $"Notes ({count})");
 		}
-		page.FindAll("i.bi-pencil-fill")[0].Click();
+		Click(page, "i.bi-pencil-fill", "", 0);
 		Save(page, "Back in very slowly", "very slowly");
 		Click(page, "i.bi-pencil-fill", "");
 		DeleteOpened(page, "Notes (1)");
@@ -106,7 +127,7 @@ public class LocationDetailTests : PageTest
 			Fill(page, "Title", title);
 			Save(page, "Exit 12, then left", $"Directions ({count})");
 		}
-		page.FindAll("i.bi-pencil-fill")[0].Click();
+		Click(page, "i.bi-pencil-fill", "", 0);
 		Save(page, "Exit 14, then right", "Exit 14");
 		Click(page, "i.bi-pencil-fill", "");
 		DeleteOpened(page, "Directions (1)");
@@ -123,7 +144,7 @@ public class LocationDetailTests : PageTest
 			page.WaitForElement(".offcanvas input");
 			Fill(page, "First Name", first);
 			Fill(page, "Last Name", "Shipping");
-			page.Find(".offcanvas input[placeholder^='(']").Change(phone);
+			Set(page, ".offcanvas input[placeholder^='(']", phone);
 			Click(page, "Save");
 			page.WaitForAssertion(() => Assert.Contains(first, page.Find("tbody").TextContent));
 		}
@@ -151,12 +172,12 @@ public class LocationDetailTests : PageTest
 		}
 		page.WaitForAssertion(() => Assert.Equal(2, page.FindAll("tbody img").Count));
 
-		page.FindAll("i.bi-download")[0].Click();
+		Click(page, "i.bi-download", "", 0);
 		page.WaitForAssertion(() => Assert.Equal("dock.jpg", JSInterop.VerifyInvoke("DownloadFile").Arguments[0]));
 
 		for (var row = 0; row < 2; row++)
 		{
-			page.FindAll("tbody input[type=checkbox]")[row].Change(true);
+			Set(page, "tbody input[type=checkbox]", true, row);
 			page.WaitForAssertion(() => Assert.Contains($"Download ({row + 1})", page.Markup));
 		}
 		Click(page, "Download (2)");
@@ -167,9 +188,9 @@ public class LocationDetailTests : PageTest
 		using var zip = new ZipArchive(new MemoryStream(await Http.GetByteArrayAsync(mail.Subject[mail.Subject.IndexOf("/api/file/")..])));
 		Assert.Equal(new[] { "1-dock.jpg", "2-gate.png" }, zip.Entries.Select(e => e.Name));
 
-		page.FindAll("tbody img")[0].Click();
+		Click(page, "tbody img", "", 0);
 		Save(page, "The loading dock", "The loading dock");
-		page.FindAll("tbody img")[1].Click();
+		Click(page, "tbody img", "", 1);
 		DeleteOpened(page, "Photos &amp; Documents (1)");
 		Assert.Equal("The loading dock", _location.LocationPhotos.Single().Note);
 	}

@@ -88,6 +88,23 @@ public class LocationDetailTests : PageTest
 	}
 
 	[Fact]
+	public async Task A_new_location_at_a_known_address_finds_its_coordinates_and_an_unknown_address_is_not_found()
+	{
+		var page = await Open(null, null);
+		foreach (var (label, value) in new[] { ("Name", "Springfield Depot"), ("Address", "200 W Main St"), ("City", "Springfield"), ("State", "OH"), ("Zip", "45502") })
+			Fill(page, label, value);
+		Click(page, "Generate Lat/Long From Address");
+		page.WaitForAssertion(() => Assert.Equal("39.9242", page.FindAll("input[type=number]")[0].GetAttribute("value")));
+		Click(page, "Save & continue");
+		page.WaitForAssertion(() => Assert.Contains(Store.Set<LocationEditModel>(), l => l.Name == "Springfield Depot" && l.Latitude == 39.9242m && l.Longitude == -83.8088m));
+
+		Fill(page, "City", "Nowhere");
+		Fill(page, "Zip", "99999");
+		Click(page, "Generate Lat/Long From Address");
+		_toast.WaitForAssertion(() => Assert.Contains("Location not found", _toast.Markup));
+	}
+
+	[Fact]
 	public async Task Saving_a_location_without_a_name_shows_the_error_and_saves_nothing()
 	{
 		var page = await Open(null, null);

@@ -3,6 +3,7 @@ using System.Collections;
 using System.IO.Compression;
 using System.Security.Claims;
 using System.Text.Json;
+using GoogleMapsComponents.Maps;
 using LorlaNor.Shared.Entities;
 using LorlaNor.Shared.Models.Address;
 using LorlaNor.Shared.Models.Contacts;
@@ -120,7 +121,16 @@ public static class LocationsApi
 			Mail.Send(store, user, $"Your location photos are ready to download: {request.Scheme}://{request.Host}{link.Url}", email);
 			return Api.Id(id);
 		});
+
+		api.MapGet("Address/SearchAddress", (string address) => Places.Search(address).Select(Geocoded).ToList());
+		api.MapPost("Address/AddressesFromLatLong", (LatLngLiteral point) => Places.All
+			.Where(p => Math.Abs(p.Latitude - point.Lat) < 0.01 && Math.Abs(p.Longitude - point.Lng) < 0.01)
+			.OrderBy(p => Math.Pow(p.Latitude - point.Lat, 2) + Math.Pow(p.Longitude - point.Lng, 2))
+			.Select(Geocoded).ToList());
 	}
+
+	static AddressLocationModel Geocoded(Place place) =>
+		new() { Latitude = place.Latitude, Longitude = place.Longitude, FormattedAddress = place.FormattedAddress };
 
 	/// <summary>
 	/// GetXById, AddX, UpdateX and DeleteX of one kind of child. Staff write at once; a driver's writes, and any write

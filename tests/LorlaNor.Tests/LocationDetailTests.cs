@@ -96,7 +96,8 @@ public class LocationDetailTests : PageTest
 		Click(page, "Generate Lat/Long From Address");
 		page.WaitForAssertion(() => Assert.Equal("39.9242", page.FindAll("input[type=number]")[0].GetAttribute("value")));
 		Click(page, "Save & continue");
-		page.WaitForAssertion(() => Assert.Contains(Store.Set<LocationEditModel>(), l => l.Name == "Springfield Depot" && l.Latitude == 39.9242m && l.Longitude == -83.8088m));
+		page.WaitForAssertion(() => Assert.Contains(page.FindAll("button"), b => b.TextContent == "Delete"));
+		Assert.Contains(Store.Set<LocationEditModel>(), l => l.Name == "Springfield Depot" && l.Latitude == 39.9242m && l.Longitude == -83.8088m);
 
 		Fill(page, "City", "Nowhere");
 		Fill(page, "Zip", "99999");

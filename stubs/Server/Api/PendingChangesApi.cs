@@ -83,7 +83,7 @@ public static class PendingChangesApi
 		var entityId = stored == null ? null : Prop(stored, "Id") as string;
 		var changes = store.Set<PendingChange>();
 		var change = !string.IsNullOrEmpty(pendingChangeId)
-			? changes.FirstOrDefault(c => c.Id == pendingChangeId && (user.InTenant(c.TenantId) || c.DriverId == user.UserId()))
+			? changes.FirstOrDefault(c => c.Id == pendingChangeId && Mine(c, user))
 			: entityId == null ? null : changes.FirstOrDefault(c => c.DriverId == user.UserId() && c.Entity == entity && c.EntityId == entityId);
 		if (change == null && !string.IsNullOrEmpty(pendingChangeId))
 			return Api.Error("The change is no longer pending.");
@@ -113,10 +113,16 @@ public static class PendingChangesApi
 	/// </summary>
 	public static PendingChange Close(Store store, ClaimsPrincipal user, string id)
 	{
-		var change = store.Set<PendingChange>().FirstOrDefault(c => c.Id == id && (c.DriverId == user.UserId() || (!user.IsDriver() && user.InTenant(c.TenantId))));
+		var change = store.Set<PendingChange>().FirstOrDefault(c => c.Id == id && Mine(c, user));
 		if (change != null) store.Set<PendingChange>().Remove(change);
 		return change;
 	}
+
+	/// <summary>
+	/// A change the caller may edit or close: the driver's own, or any of the tenant's for staff.
+	/// </summary>
+	static bool Mine(PendingChange change, ClaimsPrincipal user) =>
+		change.DriverId == user.UserId() || (!user.IsDriver() && user.InTenant(change.TenantId));
 
 	/// <summary>
 	/// The open change with this id, or else the caller's own open change on the record with this id.
@@ -125,7 +131,7 @@ public static class PendingChangesApi
 	{
 		var changes = store.Set<PendingChange>();
 		return !string.IsNullOrEmpty(pendingChangeId)
-			? changes.FirstOrDefault(c => c.Id == pendingChangeId && (user.InTenant(c.TenantId) || c.DriverId == user.UserId()))
+			? changes.FirstOrDefault(c => c.Id == pendingChangeId && Mine(c, user))
 			: changes.FirstOrDefault(c => c.Id == id && c.DriverId == user.UserId())
 				?? changes.FirstOrDefault(c => c.EntityId == id && c.DriverId == user.UserId() && c.Entity != PendingChangeEntity.LocationPpe);
 	}

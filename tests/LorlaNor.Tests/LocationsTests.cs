@@ -89,7 +89,7 @@ public class LocationsTests : PageTest
 		// The device (client appsettings) is in Dayton, 39.7589 -84.1916: 64.71 miles from Columbus as the crow flies.
 		page.WaitForAssertion(() => Assert.Contains("64.71 mi", page.FindAll("tbody tr").Single(r => r.TextContent.Contains("Columbus Yard")).TextContent), Wait);
 		Assert.DoesNotContain(" mi", page.FindAll("tbody tr").Single(r => r.TextContent.Contains("Unplaced Lot")).TextContent);
-		page.FindAll(".hover-link").First(e => e.TextContent == "Columbus Yard").Click();
+		LocationDetailTests.Click(page, ".hover-link", "Columbus Yard", 0);
 		Assert.EndsWith($"/location/view/{columbus.Id}", Services.GetRequiredService<NavigationManager>().Uri);
 	}
 

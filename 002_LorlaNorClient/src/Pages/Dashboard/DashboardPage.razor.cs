@@ -87,6 +87,8 @@ public class DashboardPage : ComponentBase
                 AddDashboardButton(contentBuilder, 22, "incidents", BootstrapIcon.ExclamationOctagonFill, "Report Incident");
                 AddDashboardButton(contentBuilder, 23, "toolbox", BootstrapIcon.SuitcaseLgFill, "Driver Toolbox");
                 contentBuilder.CloseElement();
+                contentBuilder.OpenComponent<Tour>(24);
+                contentBuilder.CloseComponent();
 
                 contentBuilder.CloseElement();
             }));

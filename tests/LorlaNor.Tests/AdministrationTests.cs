@@ -27,10 +27,6 @@ public class AdministrationTests : PageTest
 	// The machine is shared: give the server's answers time.
 	public AdministrationTests() => DefaultWaitTimeout = TimeSpan.FromSeconds(10);
 
-	/// <summary>The input that the label of that text names.</summary>
-	public static IElement Field<T>(IRenderedComponent<T> cut, string label) where T : IComponent
-		=> cut.Find("#" + cut.FindAll("label").First(l => l.TextContent.Trim() == label).GetAttribute("for"));
-
 	public static void Click<T>(IRenderedComponent<T> cut, string text) where T : IComponent
 		=> cut.FindAll("button, a, div.hover-link").First(b => b.TextContent.Trim() == text).Click();
 

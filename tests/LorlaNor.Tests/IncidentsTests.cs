@@ -19,9 +19,6 @@ public class IncidentsTests : PageTest
 {
 	private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
 
-	private static IElement Field(IRenderedComponent<IncidentDetail> page, string label) =>
-		page.Find("#" + page.FindAll("label").First(l => l.TextContent.Trim() == label).GetAttribute("for"));
-
 	private static IElement Button(IRenderedComponent<IncidentDetail> page, string text) => page.FindAll("button").Single(b => b.TextContent.Trim() == text);
 
 	private string File(string driverName, string userId, string tenantId = Store.TenantId)

@@ -10,7 +10,6 @@ using Microsoft.AspNetCore.Components.WebAssembly.Hosting;
 using Microsoft.AspNetCore.Mvc.Testing;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
-using Microsoft.Extensions.FileProviders;
 
 namespace LorlaNor.Tests;
 
@@ -47,6 +46,12 @@ public abstract class PageTest : BunitContext
 		Services.AddSingleton<IWebAssemblyHostEnvironment>(new Browser());
 		JSInterop.Mode = JSRuntimeMode.Loose;
 	}
+
+	/// <summary>
+	/// The input that the label of that text names.
+	/// </summary>
+	protected static AngleSharp.Dom.IElement Field<T>(IRenderedComponent<T> page, string label) where T : Microsoft.AspNetCore.Components.IComponent
+		=> page.Find("#" + page.FindAll("label").First(l => l.TextContent.Trim() == label).GetAttribute("for"));
 
 	protected override void Dispose(bool disposing)
 	{

@@ -84,7 +84,7 @@ public static class AdministrationApi
 			var multiTenancy = store.Set<FeatureEditModel>().Any(f => f.Name == FeaturesType.MultiTenancy && f.IsEnabled);
 			var tenantId = filter.TenantId ?? (user.IsSystemAdmin() ? null : user.GetTenantId());
 			var tenants = store.Set<TenantEditModel>();
-			return Api.Grid(Users(store, user)
+			return Api.Grid(store.TenantUsers(user)
 				.Where(u => tenantId != null ? u.TenantId == tenantId : !multiTenancy || u.TenantId == null)
 				.Where(u => filter.ShowInactive || u.IsActive)
 				.Where(u => filter.AccountType is not { Count: > 0 } || filter.AccountType.Contains(u.AccountType))
@@ -95,7 +95,7 @@ public static class AdministrationApi
 					TenantName = tenants.FirstOrDefault(t => t.Id == u.TenantId)?.Name, AccountType = u.AccountType, IsActive = u.IsActive,
 				}), filter.DataSourceRequest);
 		});
-		api.MapGet("User/GetById", (Store store, ClaimsPrincipal user, string id) => Api.Found(Users(store, user).FirstOrDefault(u => u.Id == id)));
+		api.MapGet("User/GetById", (Store store, ClaimsPrincipal user, string id) => Api.Found(store.TenantUsers(user).FirstOrDefault(u => u.Id == id)));
 		api.MapPost("User/Add", (Store store, ClaimsPrincipal user, UserEditModel model) =>
 		{
 			if (Refused(store, user, model, null) is { } refused) return refused;
@@ -108,7 +108,7 @@ public static class AdministrationApi
 		});
 		api.MapPost("User/Update", (Store store, ClaimsPrincipal user, UserEditModel model) =>
 		{
-			var stored = Users(store, user).FirstOrDefault(u => u.Id == model?.Id);
+			var stored = store.TenantUsers(user).FirstOrDefault(u => u.Id == model?.Id);
 			if (stored == null) return Api.Error("The user is not there.");
 			if (Refused(store, user, model, stored) is { } refused) return refused;
 			(model.TenantId, model.Permissions, model.ProfileImageUrl, model.ProfilePictureFileServiceId, model.DateLastLoggedInUtc) =
@@ -119,17 +119,17 @@ public static class AdministrationApi
 		});
 		api.MapPost("User/Delete", (Store store, ClaimsPrincipal user, UserEditModel model) =>
 		{
-			if (!IsAdmin(user)) return Api.Error("Only an admin may delete users.");
+			if (!user.IsAdmin()) return Api.Error("Only an admin may delete users.");
 			if (model?.Id == user.UserId()) return Api.Error("You cannot delete your own account.");
 			store.Set<UserEditModel>().RemoveAll(u => u.Id == model?.Id && user.InTenant(u.TenantId));
 			return Results.Ok();
 		});
 		api.MapGet("User/GetUserPermissions", (Store store, ClaimsPrincipal user, string id) =>
-			(Users(store, user).FirstOrDefault(u => u.Id == id)?.Permissions ?? new())
+			(store.TenantUsers(user).FirstOrDefault(u => u.Id == id)?.Permissions ?? new())
 			.Select(p => new PermissionModel { UserId = id, ClaimType = ClaimTypes.Permission, ClaimValue = p }).ToList());
 		api.MapPost("User/UpdateUserPermissions", (Store store, ClaimsPrincipal user, string userId, [FromBody] List<string> permissions) =>
 		{
-			if (!IsAdmin(user) || Users(store, user).FirstOrDefault(u => u.Id == userId) is not { } stored) return Api.Error("The user is not there.");
+			if (!user.IsAdmin() || store.TenantUsers(user).FirstOrDefault(u => u.Id == userId) is not { } stored) return Api.Error("The user is not there.");
 			stored.Permissions = permissions ?? new();
 			return Results.Ok();
 		});
@@ -163,7 +163,7 @@ public static class AdministrationApi
 		api.MapPost("Tenant/Update", (Store store, ClaimsPrincipal user, TenantEditModel model) =>
 		{
 			var tenants = store.Set<TenantEditModel>();
-			var stored = tenants.FirstOrDefault(t => t.Id == model?.Id && IsAdmin(user) && user.InTenant(t.Id));
+			var stored = tenants.FirstOrDefault(t => t.Id == model?.Id && user.IsAdmin() && user.InTenant(t.Id));
 			if (stored == null) return Api.Error("The tenant is not there.");
 			if (Api.Invalid(model) is { } bad) return bad;
 			if (!user.IsSystemAdmin()) model.IsActive = stored.IsActive;
@@ -180,14 +180,10 @@ public static class AdministrationApi
 	}
 
 	/// <summary>The users the caller may see: all for a System Admin, otherwise those of the caller's tenant.</summary>
-	private static IEnumerable<UserEditModel> Users(Store store, ClaimsPrincipal user) => store.Set<UserEditModel>().Where(u => user.InTenant(u.TenantId));
-
-	private static bool IsAdmin(ClaimsPrincipal user) => user.IsSystemAdmin() || user.Claims.HasClaimAnyValue(ClaimTypes.AccountType, AccountType.TenantAdmin);
-
 	/// <summary>Why the caller may not save the user as sent, or null when it may.</summary>
 	private static IResult Refused(Store store, ClaimsPrincipal user, UserEditModel model, UserEditModel stored)
 	{
-		if (!IsAdmin(user)) return Api.Error("Only an admin may save users.");
+		if (!user.IsAdmin()) return Api.Error("Only an admin may save users.");
 		if (Api.Invalid(model) is { } bad) return bad;
 		if (!user.IsSystemAdmin() && (model.AccountType == AccountType.SystemAdmin || stored?.AccountType == AccountType.SystemAdmin))
 			return Api.Error("Only a System Admin may manage System Admin accounts.");
@@ -204,7 +200,7 @@ public static class AdministrationApi
 
 	private static IResult Send(Store store, ClaimsPrincipal user, string userId, string subject, Func<UserEditModel, string> address)
 	{
-		var target = store.Set<UserEditModel>().FirstOrDefault(u => u.Id == userId && (u.Id == user.UserId() || (IsAdmin(user) && user.InTenant(u.TenantId))));
+		var target = store.Set<UserEditModel>().FirstOrDefault(u => u.Id == userId && (u.Id == user.UserId() || (user.IsAdmin() && user.InTenant(u.TenantId))));
 		if (target == null || string.IsNullOrWhiteSpace(address(target))) return Api.Error("There is no one to send it to.");
 		Mail.Send(store, user, subject, address(target));
 		return Results.Ok();

@@ -4,6 +4,7 @@ using System.Security.Claims;
 using LorlaNor.Shared.Constants.Authentication;
 using LorlaNor.Shared.Extensions;
 using LorlaNor.Shared.Models.Generic;
+using LorlaNor.Shared.Models.Users;
 using Telerik.DataSource;
 using Telerik.DataSource.Extensions;
 using ClaimTypes = LorlaNor.Shared.Constants.Authentication.ClaimTypes;
@@ -61,6 +62,15 @@ public static class Api
 	public static string UserId(this ClaimsPrincipal user) => user.FindFirstValue(System.Security.Claims.ClaimTypes.NameIdentifier);
 
 	public static bool IsSystemAdmin(this ClaimsPrincipal user) => user.Claims.HasClaimAnyValue(ClaimTypes.AccountType, AccountType.SystemAdmin);
+
+	public static bool IsAdmin(this ClaimsPrincipal user) => user.Claims.HasClaimAnyValue(ClaimTypes.AccountType, AccountType.SystemAdmin, AccountType.TenantAdmin);
+
+	public static bool IsDriver(this ClaimsPrincipal user) => user.Claims.HasClaimAnyValue(ClaimTypes.AccountType, AccountType.Driver);
+
+	/// <summary>
+	/// The users of the caller's tenant (every user for a System Admin).
+	/// </summary>
+	public static IEnumerable<UserEditModel> TenantUsers(this Store store, ClaimsPrincipal user) => store.Set<UserEditModel>().Where(u => user.InTenant(u.TenantId));
 
 	/// <summary>
 	/// A System Admin sees every tenant; everybody else only their own.

@@ -1,12 +1,9 @@
 // Stand-in for the LorlaNor server: user awards and the leaderboard.
 using System.Security.Claims;
-using LorlaNor.Shared.Constants.Authentication;
-using LorlaNor.Shared.Extensions;
 using LorlaNor.Shared.Models.Generic;
 using LorlaNor.Shared.Models.Locations;
 using LorlaNor.Shared.Models.UserAwards;
 using LorlaNor.Shared.Models.Users;
-using ClaimTypes = LorlaNor.Shared.Constants.Authentication.ClaimTypes;
 
 namespace LorlaNor.Server.Api;
 
@@ -15,7 +12,7 @@ public static class AwardsApi
 	public static void MapAwards(this IEndpointRouteBuilder api)
 	{
 		api.MapGet("User/GetSelector", (Store store, ClaimsPrincipal user) =>
-			Users(store, user).Where(u => u.IsActive).OrderBy(u => u.Name).Select(u => new DropdownItem { Value = u.Id, Name = u.Name }).ToList());
+			store.TenantUsers(user).Where(u => u.IsActive).OrderBy(u => u.Name).Select(u => new DropdownItem { Value = u.Id, Name = u.Name }).ToList());
 
 		api.MapPost("UserAwards/GetGrid", (Store store, ClaimsPrincipal user, UserAwardGridFilterModel filter) =>
 		{
@@ -51,7 +48,7 @@ public static class AwardsApi
 
 		api.MapDelete("UserAwards/Delete", (Store store, ClaimsPrincipal user, string id) =>
 		{
-			if (!IsAdmin(user)) return Api.Error("Only an administrator can delete awards.");
+			if (!user.IsAdmin()) return Api.Error("Only an administrator can delete awards.");
 			var visible = Awards(store, user);
 			store.Set<UserAwardEditModel>().RemoveAll(a => a.Id == id && visible.Contains(a));
 			return Results.Ok();
@@ -60,30 +57,21 @@ public static class AwardsApi
 
 	private static string Name(Store store, string userId) => store.Set<UserEditModel>().FirstOrDefault(u => u.Id == userId)?.Name;
 
-	private static bool IsAdmin(ClaimsPrincipal user) =>
-		user.Claims.HasClaimAnyValue(ClaimTypes.AccountType, AccountType.SystemAdmin, AccountType.TenantAdmin);
-
-	/// <summary>
-	/// The users of the caller's tenant (every user for a System Admin).
-	/// </summary>
-	private static IEnumerable<UserEditModel> Users(Store store, ClaimsPrincipal user) =>
-		store.Set<UserEditModel>().Where(u => user.InTenant(u.TenantId));
-
 	/// <summary>
 	/// The awards of the caller's tenant; a Driver sees only their own unless everyone is asked for (the leaderboard).
 	/// </summary>
 	private static List<UserAwardEditModel> Awards(Store store, ClaimsPrincipal user, bool everyone = false)
 	{
-		var driver = !everyone && user.Claims.HasClaimAnyValue(ClaimTypes.AccountType, AccountType.Driver);
+		var driver = !everyone && user.IsDriver();
 		return store.Set<UserAwardEditModel>()
-			.Where(a => driver ? a.AwardedToUserId == user.UserId() : Users(store, user).Any(u => u.Id == a.AwardedToUserId)).ToList();
+			.Where(a => driver ? a.AwardedToUserId == user.UserId() : store.TenantUsers(user).Any(u => u.Id == a.AwardedToUserId)).ToList();
 	}
 
 	private static IResult Save(Store store, ClaimsPrincipal user, UserAwardEditModel model, bool add)
 	{
 		if (Api.Invalid(model) is { } bad) return bad;
-		if (!IsAdmin(user)) return Api.Error("Only an administrator can award points.");
-		if (!Users(store, user).Any(u => u.Id == model.AwardedToUserId))
+		if (!user.IsAdmin()) return Api.Error("Only an administrator can award points.");
+		if (!store.TenantUsers(user).Any(u => u.Id == model.AwardedToUserId))
 			return Results.ValidationProblem(new Dictionary<string, string[]> { [nameof(model.AwardedToUserId)] = ["The user is not in your tenant."] });
 		var awards = store.Set<UserAwardEditModel>();
 		var old = add ? null : Awards(store, user).FirstOrDefault(a => a.Id == model.Id);

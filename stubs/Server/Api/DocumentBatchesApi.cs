@@ -52,7 +52,7 @@ public static class DocumentBatchesApi
 	/// A Driver sees the batches they sent; staff see their tenant's; a System Admin sees all.
 	/// </summary>
 	private static IEnumerable<DocumentBatchEditModel> Visible(Store store, ClaimsPrincipal user) => store.Set<DocumentBatchEditModel>().Where(b =>
-		user.Claims.HasClaimAnyValue(ClaimTypes.AccountType, AccountType.Driver) ? b.CreatedById == user.UserId() : user.InTenant(Creator(store, b)?.TenantId));
+		user.IsDriver() ? b.CreatedById == user.UserId() : user.InTenant(Creator(store, b)?.TenantId));
 
 	private static DocumentBatchEditModel Find(Store store, ClaimsPrincipal user, string id) => Visible(store, user).FirstOrDefault(b => b.Id == id);
 

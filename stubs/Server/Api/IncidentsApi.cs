@@ -1,9 +1,7 @@
 // Stand-in for the LorlaNor server: incident reports.
 using System.Security.Claims;
-using LorlaNor.Shared.Constants.Authentication;
 using LorlaNor.Shared.Extensions;
 using LorlaNor.Shared.Models.Incidents;
-using ClaimTypes = LorlaNor.Shared.Constants.Authentication.ClaimTypes;
 
 namespace LorlaNor.Server.Api;
 
@@ -66,7 +64,7 @@ public static class IncidentsApi
 	/// </summary>
 	private static IEnumerable<IncidentEditModel> Visible(Store store, ClaimsPrincipal user)
 	{
-		var driver = user.Claims.HasClaimAnyValue(ClaimTypes.AccountType, AccountType.Driver);
+		var driver = user.IsDriver();
 		var mine = store.Set<Filed>().Where(f => user.InTenant(f.TenantId) && (!driver || f.UserId == user.UserId())).Select(f => f.Id).ToHashSet();
 		return store.Set<IncidentEditModel>().Where(i => mine.Contains(i.Id)).ToList();
 	}

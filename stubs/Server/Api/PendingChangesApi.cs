@@ -13,7 +13,6 @@ using LorlaNor.Shared.Models.PendingChanges;
 using LorlaNor.Shared.Models.UserAwards;
 using LorlaNor.Shared.Models.Users;
 using Microsoft.AspNetCore.Mvc;
-using ClaimTypes = LorlaNor.Shared.Constants.Authentication.ClaimTypes;
 
 namespace LorlaNor.Server.Api;
 
@@ -69,8 +68,6 @@ public static class PendingChangesApi
 			return Api.Id(change.Id);
 		});
 	}
-
-	public static bool IsDriver(this ClaimsPrincipal user) => user.Claims.HasClaimAnyValue(ClaimTypes.AccountType, LorlaNor.Shared.Constants.Authentication.AccountType.Driver);
 
 	/// <summary>
 	/// Saves an edit as a pending change instead of applying it: the change named by pendingChangeId (an admin's or a

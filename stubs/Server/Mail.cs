@@ -11,7 +11,7 @@ namespace LorlaNor.Server;
 public static class Mail
 {
 	/// <summary>
-	/// Records one message to each address, sent by the signed-in user; returns the message ids.
+	/// Records one message to each address, sent by the signed-in user, under the recipient's tenant (the sender's when the address is no user's); returns the message ids.
 	/// </summary>
 	public static List<string> Send(Store store, ClaimsPrincipal sender, string subject, params string[] addresses)
 	{
@@ -19,13 +19,14 @@ public static class Mail
 		var ids = new List<string>();
 		foreach (var address in addresses.Select(a => a?.Trim()).Where(a => !string.IsNullOrEmpty(a)))
 		{
+			var recipient = store.Set<UserEditModel>().FirstOrDefault(u => u.Email == address || u.PhoneNumber == address);
 			var messageId = Store.NewId();
 			ids.Add(messageId);
 			var sent = DateTime.UtcNow;
 			foreach (var (type, at) in new[] { (EventType.Processed, sent), (EventType.Delivered, sent.AddSeconds(1)) })
 				store.Set<SendGridEventViewModel>().Add(new SendGridEventViewModel
 				{
-					Id = Store.NewId(), DateCreatedUtc = at, Timestamp = at, IsActive = true, TenantId = sender.GetTenantId(),
+					Id = Store.NewId(), DateCreatedUtc = at, Timestamp = at, IsActive = true, TenantId = recipient?.TenantId ?? sender.GetTenantId(),
 					Email = address, EventType = type.ToString(), MessageId = messageId, Subject = subject,
 					InitiatedByUserId = from?.Id, InitiatedByUserName = from?.Name,
 				});

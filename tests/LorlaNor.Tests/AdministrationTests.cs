@@ -117,18 +117,18 @@ public class AdministrationTests : PageTest
 	}
 
 	[Fact]
-	public async Task Save_and_email_and_save_and_text_are_recorded_as_sent_messages()
+	public async Task Save_and_email_and_save_and_text_are_recorded_as_sent_messages_under_the_recipients_tenant()
 	{
-		await SignInAs(AccountType.TenantAdmin);
+		await SignInAs(AccountType.SystemAdmin);
 		var driver = SeededUser(AccountType.Driver);
 		driver.PhoneNumber = "5551234567";
-		var cut = RenderUsers(null);
+		var cut = RenderUsers(Store.TenantId);
 		cut.WaitForAssertion(() => Click(cut, "Drew"));
 		cut.WaitForAssertion(() => Click(cut, "Save & Email"));
-		cut.WaitForAssertion(() => Assert.Contains(Store.Set<SendGridEventViewModel>(), e => e.Email == driver.Email && e.EventType == "Delivered"));
+		cut.WaitForAssertion(() => Assert.Contains(Store.Set<SendGridEventViewModel>(), e => e.Email == driver.Email && e.EventType == "Delivered" && e.TenantId == Store.TenantId));
 		cut.WaitForAssertion(() => Click(cut, "Drew"));
 		cut.WaitForAssertion(() => Click(cut, "Save & Text"));
-		cut.WaitForAssertion(() => Assert.Contains(Store.Set<SendGridEventViewModel>(), e => e.Email == "5551234567"));
+		cut.WaitForAssertion(() => Assert.Contains(Store.Set<SendGridEventViewModel>(), e => e.Email == "5551234567" && e.TenantId == Store.TenantId));
 	}
 
 	[Fact]

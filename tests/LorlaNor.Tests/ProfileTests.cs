@@ -67,10 +67,10 @@ public class ProfileTests : PageTest
 	}
 
 	[Fact]
-	public async Task Reset_password_records_the_email_to_the_driver()
+	public async Task Reset_password_after_signing_in_records_the_email_to_the_driver()
 	{
 		var cut = await OpenProfileAsDriver();
-		Click(cut, "Send Activation Email");
+		Click(cut, "Send Password Reset Email");
 		cut.WaitForAssertion(() => Assert.Contains(Store.Set<SendGridEventViewModel>(), e => e.Email == User.Email));
 	}
 

@@ -94,18 +94,18 @@ public class ReferenceListsTests : PageTest
 	}
 
 	[Fact]
-	public async Task The_dispatcher_searches_the_toolbox_grid_by_name()
+	public async Task The_dispatcher_searches_the_toolbox_grid_by_name_or_url()
 	{
 		await SignInAs(AccountType.Dispatcher);
 		Store.Set<ToolboxItemEditModel>().AddRange(new[]
 		{
-			new ToolboxItemEditModel { Id = "fuel", Name = "Fuel card", Url = "https://fuel.example.com", Order = 1 },
+			new ToolboxItemEditModel { Id = "fuel", Name = "Fuel card", Url = "https://fleetcards.example.com", Order = 1 },
 			new ToolboxItemEditModel { Id = "wx", Name = "Weather", Url = "https://weather.example.com", Order = 2 },
 		});
 		var page = Render<ToolboxItemsPage>();
 		page.WaitForAssertion(() => Assert.Contains("Weather", page.Find("table tbody").TextContent), Wait);
 
-		page.Find("input[placeholder='Search Name or URL']").Change("fuel");
+		page.Find("input[placeholder='Search Name or URL']").Change("fleetcards");
 		page.WaitForAssertion(() => Assert.DoesNotContain("Weather", page.Find("table tbody").TextContent), Wait);
 		Assert.Contains("Fuel card", page.Find("table tbody").TextContent);
 	}

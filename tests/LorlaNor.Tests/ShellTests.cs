@@ -1,6 +1,9 @@
 using Bunit;
+using Bunit.TestDoubles;
 using LorlaNor.Client.Components.Global;
+using LorlaNor.Client.Pages.Dashboard;
 using LorlaNor.Shared.Constants.Authentication;
+using Microsoft.Extensions.DependencyInjection;
 
 namespace LorlaNor.Tests;
 
@@ -41,5 +44,21 @@ public class ShellTests : PageTest
 				Assert.Contains(entry, sidebar.Markup);
 			Assert.DoesNotContain("Tenant Management", sidebar.Markup);
 		});
+	}
+
+	[Fact]
+	public async Task The_driver_dashboard_tiles_lead_to_their_pages()
+	{
+		await SignInAs(AccountType.Driver);
+		var page = Render<DashboardPage>();
+		var navigation = Services.GetRequiredService<BunitNavigationManager>();
+		page.WaitForAssertion(() => Assert.Equal(4, page.FindAll(".dashboard-button").Count));
+		foreach (var (tile, route) in new[] { ("Locations", "locations"), ("Documents", "documentbatches"), ("Report Incident", "incidents"), ("Driver Toolbox", "toolbox") })
+		{
+			page.FindAll(".dashboard-button").Single(t => t.TextContent.Trim() == tile).Click();
+			Assert.Equal("http://localhost/" + route, navigation.Uri);
+		}
+		page.Find(".yellow-background").Click();
+		Assert.Equal("http://localhost/leaderboard", navigation.Uri);
 	}
 }

@@ -21,6 +21,7 @@ public static class AccountApi
 			var user = store.Set<UserEditModel>().FirstOrDefault(u => u.IsActive && string.Equals(u.Email, email?.Trim(), StringComparison.OrdinalIgnoreCase));
 			if (user == null)
 				return LoginForm(returnUrl, "No active account has that e-mail address.");
+			user.DateLastLoggedInUtc = DateTime.UtcNow;
 			await SignIn(http, user, null);
 			return Results.LocalRedirect(string.IsNullOrEmpty(returnUrl) || !returnUrl.StartsWith('/') ? "/" : returnUrl);
 		}).DisableAntiforgery();

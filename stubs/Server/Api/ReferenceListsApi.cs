@@ -23,20 +23,20 @@ public static class ReferenceListsApi
 
 	public static void MapReferenceLists(this IEndpointRouteBuilder api)
 	{
-		api.MapList<PpeEditModel>("Ppes", p => p.Name, p => p.IsActive).MapSelector(p => p.Id, p => p.Name);
-		api.MapList<NoteCategoryEditModel>("NoteCategories", c => c.Name, c => c.IsActive).MapSelector(c => c.Id, c => c.Name);
-		api.MapList<DocumentTypeEditModel>("DocumentTypes", d => d.Name, d => d.IsActive).MapSelector(d => d.Id, d => d.Name);
-		api.MapList<AwardAmountEditModel>("AwardAmounts", a => a.Amount.ToString(), a => a.IsActive);
+		api.MapList<PpeEditModel>("Ppes", p => [p.Name], p => p.IsActive).MapSelector(p => p.Id, p => p.Name);
+		api.MapList<NoteCategoryEditModel>("NoteCategories", c => [c.Name], c => c.IsActive).MapSelector(c => c.Id, c => c.Name);
+		api.MapList<DocumentTypeEditModel>("DocumentTypes", d => [d.Name], d => d.IsActive).MapSelector(d => d.Id, d => d.Name);
+		api.MapList<AwardAmountEditModel>("AwardAmounts", a => [a.Amount.ToString()], a => a.IsActive);
 		api.MapGet("AwardAmounts/GetAmountsSelector", (Store store) => store.Set<AwardAmountEditModel>().Where(a => a.IsActive)
 			.OrderBy(a => a.Amount).Select(a => new DropdownItem { Value = a.Amount.ToString(), Name = a.Amount.ToString() }));
-		api.MapList<ToolboxItemEditModel>("ToolboxItems", t => t.Name, t => true);
+		api.MapList<ToolboxItemEditModel>("ToolboxItems", t => [t.Name, t.Url], t => true);
 		api.MapGet("ToolboxItems/GetAll", (Store store) => store.Set<ToolboxItemEditModel>().OrderBy(t => t.Order).ToList());
 	}
 
 	/// <summary>
 	/// GetGrid, GetById, Add, Update and Delete of one list kept in the store; its records have a string Id.
 	/// </summary>
-	private static (IEndpointRouteBuilder Api, string Route, Func<T, bool> Active) MapList<T>(this IEndpointRouteBuilder api, string route, Func<T, string> text, Func<T, bool> active) where T : class
+	private static (IEndpointRouteBuilder Api, string Route, Func<T, bool> Active) MapList<T>(this IEndpointRouteBuilder api, string route, Func<T, string[]> text, Func<T, bool> active) where T : class
 	{
 		var idProperty = typeof(T).GetProperty("Id");
 		string Id(T item) => (string)idProperty.GetValue(item);

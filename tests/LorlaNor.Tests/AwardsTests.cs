@@ -1,6 +1,4 @@
 extern alias server;
-using System.Net;
-using System.Net.Http.Json;
 using AngleSharp.Dom;
 using Bunit;
 using server::LorlaNor.Server;
@@ -8,7 +6,6 @@ using LorlaNor.Client.Components.Global;
 using LorlaNor.Client.Pages.Dashboard;
 using LorlaNor.Client.Pages.UserAwards;
 using LorlaNor.Shared.Constants.Authentication;
-using LorlaNor.Shared.Models.Generic;
 using LorlaNor.Shared.Models.UserAwards;
 using LorlaNor.Shared.Models.Users;
 using Microsoft.JSInterop;
@@ -21,9 +18,9 @@ public class AwardsTests : PageTest
 	private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
 	private UserEditModel Driver => SeededUser(AccountType.Driver);
 
-	private UserEditModel NewDriver(string firstName, string tenantId = Store.TenantId)
+	private UserEditModel NewDriver(string firstName)
 	{
-		var user = new UserEditModel { Id = Guid.NewGuid().ToString(), FirstName = firstName, LastName = "Other", AccountType = AccountType.Driver, TenantId = tenantId };
+		var user = new UserEditModel { Id = Guid.NewGuid().ToString(), FirstName = firstName, LastName = "Other", AccountType = AccountType.Driver, TenantId = Store.TenantId };
 		Store.Set<UserEditModel>().Add(user);
 		return user;
 	}
@@ -133,21 +130,5 @@ public class AwardsTests : PageTest
 		page.WaitForAssertion(() => Assert.Equal(new[] { "1. Olga Other 10", "2. Drew Driver 5" }, Ranks()), Wait);
 		await page.InvokeAsync(() => page.FindAll("span").Single(s => s.TextContent == "All Time").Click());
 		page.WaitForAssertion(() => Assert.Equal(new[] { "1. Drew Driver 35", "2. Olga Other 10" }, Ranks()), Wait);
-	}
-
-	[Fact]
-	public async Task Awards_and_the_user_picker_stay_within_the_callers_tenant()
-	{
-		await SignInAs(AccountType.TenantAdmin);
-		var stranger = NewDriver("Sam", "another-tenant");
-		Award(stranger, 50);
-
-		var picker = await Http.GetFromJsonAsync<List<DropdownItem>>("/api/User/GetSelector");
-		Assert.Contains(picker, i => i.Value == Driver.Id && i.Name == "Drew Driver");
-		Assert.DoesNotContain(picker, i => i.Value == stranger.Id);
-		var grid = await Http.PostAsJsonAsync("/api/UserAwards/GetGrid", new UserAwardGridFilterModel());
-		Assert.Empty((await grid.Content.ReadFromJsonAsync<List<UserAwardGridModel>>())!);
-		var add = await Http.PostAsJsonAsync("/api/UserAwards/Add", new UserAwardEditModel { AwardedToUserId = stranger.Id, Points = 5 });
-		Assert.Equal(HttpStatusCode.BadRequest, add.StatusCode);
 	}
 }

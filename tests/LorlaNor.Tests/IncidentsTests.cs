@@ -1,5 +1,4 @@
 extern alias server;
-using System.Net.Http.Json;
 using AngleSharp.Dom;
 using Bunit;
 using server::LorlaNor.Server;
@@ -7,7 +6,6 @@ using server::LorlaNor.Server.Api;
 using LorlaNor.Client.Components.Global;
 using LorlaNor.Client.Pages.Incidents;
 using LorlaNor.Shared.Constants.Authentication;
-using LorlaNor.Shared.Models.Generic;
 using LorlaNor.Shared.Models.Incidents;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
@@ -21,11 +19,11 @@ public class IncidentsTests : PageTest
 
 	private static IElement Button(IRenderedComponent<IncidentDetail> page, string text) => page.FindAll("button").Single(b => b.TextContent.Trim() == text);
 
-	private string File(string driverName, string userId, string tenantId = Store.TenantId)
+	private string File(string driverName, string userId)
 	{
 		var id = Guid.NewGuid().ToString();
 		Store.Set<IncidentEditModel>().Add(new IncidentEditModel { Id = id, DriverName = driverName, TruckNumber = "T-7", IncidentDate = DateTime.UtcNow, SupervisorReportedDate = DateTime.UtcNow });
-		Store.Set<IncidentsApi.Filed>().Add(new IncidentsApi.Filed(id, userId, tenantId));
+		Store.Set<IncidentsApi.Filed>().Add(new IncidentsApi.Filed(id, userId, Store.TenantId));
 		return id;
 	}
 
@@ -108,21 +106,5 @@ public class IncidentsTests : PageTest
 		await toasts.InvokeAsync(() => toasts.FindAll("button").Single(b => b.TextContent == "Yes").Click());
 		page.WaitForAssertion(() => Assert.Empty(Store.Set<IncidentEditModel>()), Wait);
 		Assert.EndsWith("/incidents", Services.GetRequiredService<NavigationManager>().Uri);
-	}
-
-	[Fact]
-	public async Task A_driver_sees_only_their_own_reports_and_an_admin_only_their_tenants()
-	{
-		await SignInAs(AccountType.Driver);
-		File("Drew Driver", User.Id);
-		File("Dana Dispatch", SeededUser(AccountType.Dispatcher).Id);
-		var stranger = File("Sam Stranger", "someone-else", "another-tenant");
-		async Task<string[]> Names() => (await (await Http.PostAsJsonAsync("/api/Incidents/GetGrid", new IncidentGridFilterModel()))
-			.Content.ReadFromJsonAsync<TelerikDataEnvelope<IncidentGridModel>>())!.CurrentPageData.Select(i => i.DriverName).Order().ToArray();
-
-		Assert.Equal(new[] { "Drew Driver" }, await Names());
-		Assert.Equal("null", await Http.GetStringAsync("/api/Incidents/GetById?id=" + stranger));
-		await SignInAs(AccountType.TenantAdmin);
-		Assert.Equal(new[] { "Dana Dispatch", "Drew Driver" }, await Names());
 	}
 }

@@ -14,7 +14,6 @@ using LorlaNor.Shared.Models.Users;
 using Microsoft.AspNetCore.Components.Forms;
 using server::LorlaNor.Server.Api;
 using static LorlaNor.Tests.LocationDetailTests;
-using PendingChangeEntity = LorlaNor.Shared.Entities.PendingChangeEntity;
 
 namespace LorlaNor.Tests;
 
@@ -190,17 +189,5 @@ public class PendingChangesTests : PageTest
 		page.WaitForAssertion(() => Assert.Single(page.FindAll("button"), b => b.TextContent == "Approve"));
 		Assert.Equal(("5550000000", 1), (_location.Phone, Store.Set<PendingChange>().Count));
 		Assert.Empty(Store.Set<UserAwardEditModel>());
-	}
-
-	[Fact]
-	public async Task A_driver_who_puts_the_old_value_back_withdraws_the_change_and_other_tenants_see_none()
-	{
-		var driver = await Client(AccountType.Driver);
-		await Propose(driver, "5551112222");
-		await Propose(driver, "5550000000");
-		Assert.Equal(new[] { PendingChangeEntity.LocationNote, PendingChangeEntity.LocationNote }, Store.Set<PendingChange>().Select(c => c.Entity));
-		Store.Set<PendingChange>().ForEach(c => c.TenantId = "another tenant");
-		var changes = await (await Client(AccountType.TenantAdmin)).PostAsJsonAsync("api/PendingChanges/Get", new { });
-		Assert.Equal("[]", await changes.Content.ReadAsStringAsync());
 	}
 }

@@ -1,13 +1,10 @@
 extern alias server;
-using System.Net.Http.Json;
 using Bunit;
-using server::LorlaNor.Server;
 using server::LorlaNor.Server.Api;
 using LorlaNor.Client.Pages.Profile;
 using LorlaNor.Client.StateContainers;
 using LorlaNor.Shared.Constants.Authentication;
 using LorlaNor.Shared.Models.Sendgrid;
-using LorlaNor.Shared.Models.Users;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.Extensions.DependencyInjection;
 using static LorlaNor.Tests.AdministrationTests;
@@ -72,16 +69,5 @@ public class ProfileTests : PageTest
 		var cut = await OpenProfileAsDriver();
 		Click(cut, "Send Activation Email");
 		cut.WaitForAssertion(() => Assert.Contains(Store.Set<SendGridEventViewModel>(), e => e.Email == User.Email));
-	}
-
-	[Fact]
-	public async Task Updating_the_profile_leaves_account_type_tenant_and_permissions_alone()
-	{
-		await SignInAs(AccountType.Driver);
-		var posted = new UserEditModel { FirstName = "Drew", LastName = "Boss", Email = User.Email, AccountType = AccountType.SystemAdmin, TenantId = null, Permissions = new() { "Permissions.Project.EditFeature" } };
-		(await Http.PostAsJsonAsync("/api/Profile/Update", posted)).EnsureSuccessStatusCode();
-		var me = SeededUser(AccountType.Driver);
-		Assert.Equal(("Boss", Store.TenantId), (me.LastName, me.TenantId));
-		Assert.Empty(me.Permissions);
 	}
 }

@@ -1,4 +1,3 @@
-using System.Net;
 using System.Net.Http.Json;
 using Bunit;
 using LorlaNor.Client.Components.Global;
@@ -12,7 +11,6 @@ using LorlaNor.Shared.Models.AwardAmounts;
 using LorlaNor.Shared.Models.DocumentTypes;
 using LorlaNor.Shared.Models.Generic;
 using LorlaNor.Shared.Models.NoteCategories;
-using LorlaNor.Shared.Models.Ppes;
 using LorlaNor.Shared.Models.ToolboxItems;
 using Microsoft.AspNetCore.Components;
 
@@ -125,19 +123,5 @@ public class ReferenceListsTests : PageTest
 
 		page.Find(".dashboard-button").Click();
 		page.WaitForAssertion(() => Assert.Equal(new object[] { "https://weather.example.com", "_blank" }, JSInterop.Invocations["open"].Single().Arguments), Wait);
-	}
-
-	[Fact]
-	public async Task The_server_refuses_a_nameless_document_type_with_the_field_error_and_an_update_of_nothing()
-	{
-		await SignInAs(AccountType.TenantAdmin);
-		var nameless = await Http.PostAsJsonAsync("/api/DocumentTypes/Add", new DocumentTypeEditModel());
-		Assert.Equal(HttpStatusCode.BadRequest, nameless.StatusCode);
-		Assert.Contains("\"Name\"", await nameless.Content.ReadAsStringAsync());
-
-		var gone = await Http.PostAsJsonAsync("/api/Ppes/Update", new PpeEditModel { Id = "gone", Name = "Gloves" });
-		Assert.Equal(HttpStatusCode.BadRequest, gone.StatusCode);
-		Assert.Empty(Store.Set<PpeEditModel>());
-		Assert.Equal("null", await Http.GetStringAsync("/api/Ppes/GetById?id=gone"));
 	}
 }

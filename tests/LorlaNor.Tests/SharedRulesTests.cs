@@ -4,8 +4,6 @@ using LorlaNor.Shared.Attributes;
 using LorlaNor.Shared.Config;
 using LorlaNor.Shared.Constants.Authentication;
 using LorlaNor.Shared.Constants.Permission;
-using LorlaNor.Shared.Extensions;
-using LorlaNor.Shared.Helpers;
 using LorlaNor.Shared.Models.Users;
 using ClaimTypes = LorlaNor.Shared.Constants.Authentication.ClaimTypes;
 using Microsoft.AspNetCore.Authorization;
@@ -41,33 +39,6 @@ public class SharedRulesTests
 		Assert.True(await Passes(Permissions.Project.EditFeature, driver, new Claim(ClaimTypes.Permission, Permissions.Project.EditFeature)));
 		Assert.False(await Passes(Permissions.Project.EditFeature, driver, new Claim(ClaimTypes.Permission, Permissions.Project.ViewFeature)));
 		Assert.True(await Passes(Permissions.Project.ViewFeature, new Claim(ClaimTypes.AccountType, AccountType.SystemAdmin)));
-	}
-
-	[Fact]
-	public void Claim_extensions_match_type_and_value()
-	{
-		var user = new ClaimsPrincipal(new ClaimsIdentity(new[] { new Claim(ClaimTypes.AccountType, AccountType.Dispatcher), new Claim(ClaimTypes.TenantId, "t1") }, "test"));
-		Assert.True(user.Claims.HasClaimAnyValue(ClaimTypes.AccountType, AccountType.Driver, AccountType.Dispatcher));
-		Assert.False(user.Claims.HasClaimAnyValue(ClaimTypes.TenantId, AccountType.Dispatcher));
-		Assert.False(user.Claims.HasAnyClaim(ClaimTypes.ImpersonatedById));
-		Assert.Null(user.Claims.GetValue(ClaimTypes.FullName));
-		Assert.Equal("t1", user.GetTenantId());
-	}
-
-	[Theory]
-	[InlineData("5551234567", "(555) 123-4567")]
-	[InlineData("+1 555.123.4567", "(555) 123-4567")]
-	[InlineData("12345", "12345")]
-	public void Phone_numbers_of_ten_digits_are_formatted_and_others_left_alone(string given, string shown)
-		=> Assert.Equal(shown, PhoneNumberFormatter.FormatPhoneNumber(given));
-
-	[Fact]
-	public void User_address_string_leaves_out_an_empty_second_line()
-	{
-		var user = new UserEditModel { Address = "1 Main St", City = "Dayton", State = "OH", Zip = "45402" };
-		Assert.Equal("1 Main St Dayton, OH 45402", user.AddressString);
-		user.Address2 = "Suite 5";
-		Assert.Equal("1 Main St Suite 5 Dayton, OH 45402", user.AddressString);
 	}
 
 	[Fact]

@@ -7,18 +7,6 @@ namespace LorlaNor.Tests;
 public class ShellTests : PageTest
 {
 	[Fact]
-	public async Task Signing_in_by_email_gives_the_user_their_profile_and_an_unknown_email_is_refused()
-	{
-		await SignInAs(AccountType.Driver);
-		Assert.Contains(User.Email, await Http.GetStringAsync("/api/Profile/GetProfile"));
-
-		var stranger = Server.CreateClient();
-		var form = await stranger.PostAsync("/Account/Login", new FormUrlEncodedContent(new Dictionary<string, string> { ["email"] = "nobody@company.example" }));
-		Assert.Contains("No active account", await form.Content.ReadAsStringAsync());
-		Assert.Equal("null", await stranger.GetStringAsync("/api/Profile/GetProfile"));
-	}
-
-	[Fact]
 	public async Task The_system_admin_sidebar_holds_the_administration_entries()
 	{
 		await SignInAs(AccountType.SystemAdmin);

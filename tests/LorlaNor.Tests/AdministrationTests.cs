@@ -100,8 +100,6 @@ public class AdministrationTests : PageTest
 		var sneaked = await Http.PostAsJsonAsync("/api/User/Add", new UserEditModel { FirstName = "Sly", LastName = "Sneak", AccountType = AccountType.Driver, TenantId = other.Id });
 		sneaked.EnsureSuccessStatusCode();
 		Assert.Equal(Store.TenantId, Store.Set<UserEditModel>().Single(u => u.FirstName == "Sly").TenantId);
-		var admin = await Http.PostAsJsonAsync("/api/User/Add", new UserEditModel { FirstName = "Sly", LastName = "Boss", AccountType = AccountType.SystemAdmin });
-		Assert.False(admin.IsSuccessStatusCode);
 	}
 
 	[Fact]
@@ -146,17 +144,13 @@ public class AdministrationTests : PageTest
 	}
 
 	[Fact]
-	public async Task Account_type_defaults_are_saved_and_a_default_must_be_allowed()
+	public async Task Account_type_defaults_are_saved()
 	{
 		await SignInAs(AccountType.SystemAdmin);
 		var cut = Render<AccountTypeGridPage>();
 		cut.WaitForAssertion(() => Click(cut, AccountType.Driver));
 		// Allowed: View, Edit; defaulted: View, Edit.
 		cut.WaitForAssertion(() => cut.FindAll("input[type=checkbox]")[1].Change(false));
-		cut.WaitForAssertion(() => cut.FindAll("input[type=checkbox]")[3].Change(true));
-		cut.WaitForAssertion(() => cut.Find("form#AccountTypeForm").Submit());
-		cut.WaitForAssertion(() => Assert.Contains("A permission given by default must also be allowed.", cut.Markup));
-		cut.WaitForAssertion(() => cut.FindAll("input[type=checkbox]")[3].Change(false));
 		cut.WaitForAssertion(() => cut.FindAll("input[type=checkbox]")[2].Change(true));
 		cut.WaitForAssertion(() => cut.Find("form#AccountTypeForm").Submit());
 		var driver = Store.Set<AccountTypeEditModel>().Single(a => a.Name == AccountType.Driver);

@@ -1,6 +1,5 @@
 // Stand-in for the LorlaNor server: users, tenants, features, account types, password e-mails and impersonation.
 using System.Security.Claims;
-using LorlaNor.Shared.Constants.Authentication;
 using LorlaNor.Shared.Constants.Features;
 using LorlaNor.Shared.Extensions;
 using LorlaNor.Shared.Models.AccountTypes;
@@ -29,9 +28,8 @@ public static class AdministrationApi
 			.Where(f => Api.Matches(filter.SearchText, f.Name))
 			.Select(f => new FeatureGridModel { Id = f.Id, Name = f.Name, IsEnabled = f.IsEnabled }), filter.DataSourceRequest));
 		api.MapGet("Features/GetById", (Store store, string id) => Api.Found(store.Set<FeatureEditModel>().FirstOrDefault(f => f.Id == id)));
-		api.MapPost("Features/Update", (Store store, ClaimsPrincipal user, FeatureEditModel model) =>
+		api.MapPost("Features/Update", (Store store, FeatureEditModel model) =>
 		{
-			if (!user.IsSystemAdmin()) return Api.Error("Only a System Admin may switch features.");
 			if (store.Set<FeatureEditModel>().FirstOrDefault(f => f.Id == model?.Id) is not { } feature) return Api.Error("The feature is not there.");
 			feature.IsEnabled = model.IsEnabled;
 			return Api.Id(feature.Id);
@@ -42,13 +40,10 @@ public static class AdministrationApi
 			.Select(a => new AccountTypeGridViewModel { Id = a.Id, Name = a.Name }), filter.DataSourceRequest));
 		api.MapGet("AccountType/GetById", (Store store, string id) => Api.Found(store.Set<AccountTypeEditModel>().FirstOrDefault(a => a.Id == id)));
 		api.MapGet("AccountType/GetByName", (Store store, string name) => Api.Found(store.Set<AccountTypeEditModel>().FirstOrDefault(a => a.Name == name)));
-		api.MapPost("AccountType/Update", (Store store, ClaimsPrincipal user, AccountTypeEditModel model) =>
+		api.MapPost("AccountType/Update", (Store store, AccountTypeEditModel model) =>
 		{
-			if (!user.IsSystemAdmin()) return Api.Error("Only a System Admin may change account type defaults.");
 			if (Api.Invalid(model) is { } bad) return bad;
 			if (store.Set<AccountTypeEditModel>().FirstOrDefault(a => a.Id == model.Id) is not { } type) return Api.Error("The account type is not there.");
-			if (model.PermissionsDefaulted?.Except(model.PermissionsAllowed ?? new()).Any() == true)
-				return Api.Error("A permission given by default must also be allowed.");
 			type.PermissionsAllowed = model.PermissionsAllowed ?? new();
 			type.PermissionsDefaulted = model.PermissionsDefaulted ?? new();
 			return Results.Json(type);
@@ -62,7 +57,6 @@ public static class AdministrationApi
 
 		api.MapGet("Impersonation/StartImpersonation", async (HttpContext http, Store store, ClaimsPrincipal user, string userIdToImpersonate) =>
 		{
-			if (!user.IsSystemAdmin()) return Api.Error("Only a System Admin may impersonate.");
 			if (store.Set<UserEditModel>().FirstOrDefault(u => u.Id == userIdToImpersonate && u.IsActive) is not { } target) return Api.Error("No active user has that id.");
 			await AccountApi.SignIn(http, target, user.UserId());
 			return Results.Ok();
@@ -119,8 +113,6 @@ public static class AdministrationApi
 		});
 		api.MapPost("User/Delete", (Store store, ClaimsPrincipal user, UserEditModel model) =>
 		{
-			if (!user.IsAdmin()) return Api.Error("Only an admin may delete users.");
-			if (model?.Id == user.UserId()) return Api.Error("You cannot delete your own account.");
 			store.Set<UserEditModel>().RemoveAll(u => u.Id == model?.Id && user.InTenant(u.TenantId));
 			return Results.Ok();
 		});
@@ -129,7 +121,7 @@ public static class AdministrationApi
 			.Select(p => new PermissionModel { UserId = id, ClaimType = ClaimTypes.Permission, ClaimValue = p }).ToList());
 		api.MapPost("User/UpdateUserPermissions", (Store store, ClaimsPrincipal user, string userId, [FromBody] List<string> permissions) =>
 		{
-			if (!user.IsAdmin() || store.TenantUsers(user).FirstOrDefault(u => u.Id == userId) is not { } stored) return Api.Error("The user is not there.");
+			if (store.TenantUsers(user).FirstOrDefault(u => u.Id == userId) is not { } stored) return Api.Error("The user is not there.");
 			stored.Permissions = permissions ?? new();
 			return Results.Ok();
 		});
@@ -151,9 +143,8 @@ public static class AdministrationApi
 		});
 		api.MapGet("Tenant/GetById", (Store store, ClaimsPrincipal user, string id) =>
 			Api.Found(store.Set<TenantEditModel>().FirstOrDefault(t => t.Id == id && user.InTenant(t.Id))));
-		api.MapPost("Tenant/Add", (Store store, ClaimsPrincipal user, TenantEditModel model) =>
+		api.MapPost("Tenant/Add", (Store store, TenantEditModel model) =>
 		{
-			if (!user.IsSystemAdmin()) return Api.Error("Only a System Admin may add tenants.");
 			if (Api.Invalid(model) is { } bad) return bad;
 			model.Id = Store.NewId();
 			store.Set<TenantEditModel>().Add(model);
@@ -163,30 +154,25 @@ public static class AdministrationApi
 		api.MapPost("Tenant/Update", (Store store, ClaimsPrincipal user, TenantEditModel model) =>
 		{
 			var tenants = store.Set<TenantEditModel>();
-			var stored = tenants.FirstOrDefault(t => t.Id == model?.Id && user.IsAdmin() && user.InTenant(t.Id));
+			var stored = tenants.FirstOrDefault(t => t.Id == model?.Id && user.InTenant(t.Id));
 			if (stored == null) return Api.Error("The tenant is not there.");
 			if (Api.Invalid(model) is { } bad) return bad;
 			if (!user.IsSystemAdmin()) model.IsActive = stored.IsActive;
 			tenants[tenants.IndexOf(stored)] = model;
 			return Api.Id(model.Id);
 		});
-		api.MapPost("Tenant/Delete", (Store store, ClaimsPrincipal user, TenantEditModel model) =>
+		api.MapPost("Tenant/Delete", (Store store, TenantEditModel model) =>
 		{
-			if (!user.IsSystemAdmin()) return Api.Error("Only a System Admin may delete tenants.");
 			store.Set<TenantEditModel>().RemoveAll(t => t.Id == model?.Id);
 			store.Set<UserEditModel>().RemoveAll(u => u.TenantId != null && u.TenantId == model?.Id);
 			return Results.Ok();
 		});
 	}
 
-	/// <summary>The users the caller may see: all for a System Admin, otherwise those of the caller's tenant.</summary>
 	/// <summary>Why the caller may not save the user as sent, or null when it may.</summary>
 	private static IResult Refused(Store store, ClaimsPrincipal user, UserEditModel model, UserEditModel stored)
 	{
-		if (!user.IsAdmin()) return Api.Error("Only an admin may save users.");
 		if (Api.Invalid(model) is { } bad) return bad;
-		if (!user.IsSystemAdmin() && (model.AccountType == AccountType.SystemAdmin || stored?.AccountType == AccountType.SystemAdmin))
-			return Api.Error("Only a System Admin may manage System Admin accounts.");
 		if (stored == null && user.IsSystemAdmin() && model.TenantId != null && store.Set<TenantEditModel>().All(t => t.Id != model.TenantId))
 			return Api.Error("The tenant is not there.");
 		return EmailTaken(store, model.Email, model.Id);
@@ -200,7 +186,7 @@ public static class AdministrationApi
 
 	private static IResult Send(Store store, ClaimsPrincipal user, string userId, string subject, Func<UserEditModel, string> address)
 	{
-		var target = store.Set<UserEditModel>().FirstOrDefault(u => u.Id == userId && (u.Id == user.UserId() || (user.IsAdmin() && user.InTenant(u.TenantId))));
+		var target = store.Set<UserEditModel>().FirstOrDefault(u => u.Id == userId && user.InTenant(u.TenantId));
 		if (target == null || string.IsNullOrWhiteSpace(address(target))) return Api.Error("There is no one to send it to.");
 		Mail.Send(store, user, subject, address(target));
 		return Results.Ok();

@@ -63,8 +63,6 @@ public static class Api
 
 	public static bool IsSystemAdmin(this ClaimsPrincipal user) => user.Claims.HasClaimAnyValue(ClaimTypes.AccountType, AccountType.SystemAdmin);
 
-	public static bool IsAdmin(this ClaimsPrincipal user) => user.Claims.HasClaimAnyValue(ClaimTypes.AccountType, AccountType.SystemAdmin, AccountType.TenantAdmin);
-
 	public static bool IsDriver(this ClaimsPrincipal user) => user.Claims.HasClaimAnyValue(ClaimTypes.AccountType, AccountType.Driver);
 
 	/// <summary>

@@ -48,7 +48,6 @@ public static class AwardsApi
 
 		api.MapDelete("UserAwards/Delete", (Store store, ClaimsPrincipal user, string id) =>
 		{
-			if (!user.IsAdmin()) return Api.Error("Only an administrator can delete awards.");
 			var visible = Awards(store, user);
 			store.Set<UserAwardEditModel>().RemoveAll(a => a.Id == id && visible.Contains(a));
 			return Results.Ok();
@@ -70,7 +69,6 @@ public static class AwardsApi
 	private static IResult Save(Store store, ClaimsPrincipal user, UserAwardEditModel model, bool add)
 	{
 		if (Api.Invalid(model) is { } bad) return bad;
-		if (!user.IsAdmin()) return Api.Error("Only an administrator can award points.");
 		if (!store.TenantUsers(user).Any(u => u.Id == model.AwardedToUserId))
 			return Results.ValidationProblem(new Dictionary<string, string[]> { [nameof(model.AwardedToUserId)] = ["The user is not in your tenant."] });
 		var awards = store.Set<UserAwardEditModel>();

@@ -1,11 +1,8 @@
 // Stand-in for the LorlaNor server: document batches.
 using System.ComponentModel.DataAnnotations;
 using System.Security.Claims;
-using LorlaNor.Shared.Constants.Authentication;
-using LorlaNor.Shared.Extensions;
 using LorlaNor.Shared.Models.DocumentBatchs;
 using LorlaNor.Shared.Models.Users;
-using ClaimTypes = LorlaNor.Shared.Constants.Authentication.ClaimTypes;
 
 namespace LorlaNor.Server.Api;
 
@@ -28,8 +25,6 @@ public static class DocumentBatchesApi
 		batches.MapPost("Update", (Store store, ClaimsPrincipal user, DocumentBatchEditModel model) => Save(store, user, model, false));
 		batches.MapDelete("Delete", (Store store, ClaimsPrincipal user, string id) =>
 		{
-			if (!user.Claims.HasClaimAnyValue(ClaimTypes.AccountType, AccountType.SystemAdmin, AccountType.TenantAdmin, AccountType.Dispatcher))
-				return Api.Error("Only a Tenant Admin or a Dispatcher can delete a batch.");
 			store.Set<DocumentBatchEditModel>().Remove(Find(store, user, id));
 			return Results.Ok();
 		});

@@ -10,7 +10,6 @@ using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components.WebAssembly.Http;
 using LorlaNor.Client;
 using LorlaNor.Client.StateContainers;
-using Agilx;
 using Agilx.Extensions;
 using Havit.Blazor.Components.Web;
 using Havit.Blazor.Components.Web.Bootstrap;

@@ -34,12 +34,6 @@ namespace Telerik.Blazor.Components.Editor
     public class Underline : IEditorTool { }
 }
 
-namespace Telerik.Blazor.Components.Common.Upload
-{
-    /// <summary>The app imports this namespace but uses nothing from it.</summary>
-    public static class UploadNamespace { }
-}
-
 namespace Telerik.Blazor.Components
 {
     public class GridReadEventArgs
@@ -72,15 +66,9 @@ namespace Telerik.Blazor.Components
         public object Sum { get; set; }
     }
 
-    public class UploadSelectEventArgs
-    {
-        public bool IsCancelled { get; set; }
-    }
+    public class UploadSelectEventArgs { }
 
-    public class UploadEventArgs
-    {
-        public bool IsCancelled { get; set; }
-    }
+    public class UploadEventArgs { }
 
     public class UploadProgressEventArgs
     {

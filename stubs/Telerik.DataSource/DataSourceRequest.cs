@@ -1,6 +1,4 @@
 // Stand-in for Telerik.DataSource (commercial, not served here): the grid request the client sends to the server.
-using System.Text.Json.Serialization;
-
 namespace Telerik.DataSource;
 
 public class DataSourceRequest
@@ -22,30 +20,9 @@ public class SortDescriptor
     public ListSortDirection SortDirection { get; set; }
 }
 
-/// <summary>A filter travels as JSON with a "$type" of "filter" or "composite".</summary>
-[JsonPolymorphic]
-[JsonDerivedType(typeof(FilterDescriptor), "filter")]
-[JsonDerivedType(typeof(CompositeFilterDescriptor), "composite")]
 public interface IFilterDescriptor { }
 
-public enum FilterOperator { IsEqualTo, IsNotEqualTo, Contains }
-
-public class FilterDescriptor : IFilterDescriptor
-{
-    public string Member { get; set; }
-    public FilterOperator Operator { get; set; }
-    public object Value { get; set; }
-}
-
-public enum FilterCompositionLogicalOperator { And, Or }
-
-public class CompositeFilterDescriptor : IFilterDescriptor
-{
-    public FilterCompositionLogicalOperator LogicalOperator { get; set; }
-    public IList<IFilterDescriptor> FilterDescriptors { get; set; } = new List<IFilterDescriptor>();
-}
-
-/// <summary>An aggregate to compute over the filtered rows; Function is "Sum" (the only one the app uses).</summary>
+/// <summary>An aggregate to compute over all the rows; Function is "Sum" (the only one the app uses).</summary>
 public class AggregateDescriptor
 {
     public string Member { get; set; }

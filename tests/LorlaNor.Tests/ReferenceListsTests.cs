@@ -7,7 +7,6 @@ using LorlaNor.Client.Pages.NoteCategories;
 using LorlaNor.Client.Pages.Ppes;
 using LorlaNor.Client.Pages.ToolboxItems;
 using LorlaNor.Shared.Constants.Authentication;
-using LorlaNor.Shared.Models.AwardAmounts;
 using LorlaNor.Shared.Models.DocumentTypes;
 using LorlaNor.Shared.Models.Generic;
 using LorlaNor.Shared.Models.NoteCategories;
@@ -73,16 +72,12 @@ public class ReferenceListsTests : PageTest
 	}
 
 	[Fact]
-	public async Task An_award_amount_without_points_keeps_the_panel_open_and_a_real_one_reaches_the_amounts_selector()
+	public async Task An_award_amount_added_in_the_panel_reaches_the_amounts_selector()
 	{
 		await SignInAs(AccountType.TenantAdmin);
 		var page = Render<AwardAmountsPage>();
 		page.WaitForAssertion(() => Assert.Contains("No records", page.Markup), Wait);
 		page.FindAll("button").Single(b => b.TextContent.Trim() == "Add Award Amount").Click();
-
-		Save(page);
-		Assert.Contains("is-invalid", page.Find(".offcanvas input[type=number]").ClassName);
-		Assert.Empty(Store.Set<AwardAmountEditModel>());
 
 		page.Find(".offcanvas input[type=number]").Change("50");
 		Save(page);

@@ -1,7 +1,6 @@
-// Stand-in for Telerik.DataSource (commercial, not served here): filtering, sorting, paging and sums in memory.
+// Stand-in for Telerik.DataSource (commercial, not served here): sorting, paging and sums in memory.
 using System.Globalization;
 using System.Reflection;
-using System.Text.Json;
 
 namespace Telerik.DataSource.Extensions;
 
@@ -10,7 +9,7 @@ public static class QueryableExtensions
     public static DataSourceResult ToDataSourceResult<T>(this IEnumerable<T> source, DataSourceRequest request)
     {
         request ??= new DataSourceRequest();
-        var rows = (source ?? []).Where(x => request.Filters?.All(f => Matches(x, f)) ?? true).ToList();
+        var rows = (source ?? []).ToList();
 
         IOrderedEnumerable<T> ordered = null;
         foreach (var sort in request.Sorts ?? [])
@@ -38,60 +37,8 @@ public static class QueryableExtensions
         };
     }
 
-    public static DataSourceResult ToDataSourceResult<T>(this IQueryable<T> source, DataSourceRequest request)
-        => ((IEnumerable<T>)source).ToDataSourceResult(request);
-
     public static Task<DataSourceResult> ToDataSourceResultAsync<T>(this IEnumerable<T> source, DataSourceRequest request)
         => Task.FromResult(source.ToDataSourceResult(request));
-
-    public static Task<DataSourceResult> ToDataSourceResultAsync<T>(this IQueryable<T> source, DataSourceRequest request)
-        => Task.FromResult(source.ToDataSourceResult(request));
-
-    static bool Matches(object item, IFilterDescriptor filter) => filter switch
-    {
-        CompositeFilterDescriptor c when c.LogicalOperator == FilterCompositionLogicalOperator.Or
-            => c.FilterDescriptors.Count == 0 || c.FilterDescriptors.Any(f => Matches(item, f)),
-        CompositeFilterDescriptor c => c.FilterDescriptors.All(f => Matches(item, f)),
-        FilterDescriptor f => f.Operator switch
-        {
-            FilterOperator.Contains => Read(item, f.Member)?.ToString()?.Contains(Text(f.Value) ?? "", StringComparison.OrdinalIgnoreCase) ?? false,
-            FilterOperator.IsNotEqualTo => !Same(Read(item, f.Member), f.Value),
-            _ => Same(Read(item, f.Member), f.Value),
-        },
-        _ => true
-    };
-
-    static bool Same(object actual, object wanted)
-    {
-        var text = Text(wanted);
-        if (actual == null || text == null) return actual == null && text == null;
-        if (actual is string s) return string.Equals(s, text, StringComparison.OrdinalIgnoreCase);
-        var type = actual.GetType();
-        object parsed;
-        try
-        {
-            parsed = type.IsEnum ? Enum.Parse(type, text, true)
-                : type == typeof(Guid) ? Guid.Parse(text)
-                : type == typeof(DateTime) ? DateTime.Parse(text, CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind)
-                : Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
-        }
-        catch (Exception e) when (e is FormatException or InvalidCastException or OverflowException or ArgumentException)
-        {
-            return false;
-        }
-        return actual.Equals(parsed);
-    }
-
-    /// <summary>A filter value as text; values read back from JSON arrive as JsonElement.</summary>
-    static string Text(object value) => value switch
-    {
-        null => null,
-        JsonElement { ValueKind: JsonValueKind.Null or JsonValueKind.Undefined } => null,
-        JsonElement { ValueKind: JsonValueKind.String } e => e.GetString(),
-        JsonElement e => e.GetRawText(),
-        IFormattable f => f.ToString(null, CultureInfo.InvariantCulture),
-        _ => value.ToString()
-    };
 
     /// <summary>Reads a (possibly dotted) property path by name, ignoring case.</summary>
     internal static object Read(object item, string member)

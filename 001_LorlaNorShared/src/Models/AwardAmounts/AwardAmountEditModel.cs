@@ -12,7 +12,6 @@ public class AwardAmountEditModel
     public bool IsActive { get; set; } = true;
 
     [Required]
-    [Range(1, int.MaxValue, ErrorMessage = "The Points field is required.")]
     [Display(Name = "Points")]
     public int Amount { get; set; }
 

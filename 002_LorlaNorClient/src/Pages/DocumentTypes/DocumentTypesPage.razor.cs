@@ -19,7 +19,6 @@ using LorlaNor.Client.Components.Generic.Environment;
 using Havit.Blazor.Components.Web;
 using Havit.Blazor.Components.Web.Bootstrap;
 using System.Collections.Generic;
-using static LorlaNor.Client.Components.Generic.HxPageSizeButton;
 using HxThemeColor = Havit.Blazor.Components.Web.Bootstrap.ThemeColor;
 
 namespace LorlaNor.Client.Pages.DocumentTypes;

@@ -20,7 +20,6 @@ using System.Security.Claims;
 using System.Text.Json;
 using Telerik.Blazor;
 using Telerik.Blazor.Components;
-using Telerik.Blazor.Components.Common.Upload;
 
 namespace LorlaNor.Client.Pages.Profile
 {

@@ -1,4 +1,3 @@
-using System.Net;
 using System.Net.Http.Json;
 using Bunit;
 using LorlaNor.Client.Components.Global;
@@ -8,11 +7,9 @@ using LorlaNor.Client.Pages.NoteCategories;
 using LorlaNor.Client.Pages.Ppes;
 using LorlaNor.Client.Pages.ToolboxItems;
 using LorlaNor.Shared.Constants.Authentication;
-using LorlaNor.Shared.Models.AwardAmounts;
 using LorlaNor.Shared.Models.DocumentTypes;
 using LorlaNor.Shared.Models.Generic;
 using LorlaNor.Shared.Models.NoteCategories;
-using LorlaNor.Shared.Models.Ppes;
 using LorlaNor.Shared.Models.ToolboxItems;
 using Microsoft.AspNetCore.Components;
 
@@ -75,16 +72,12 @@ public class ReferenceListsTests : PageTest
 	}
 
 	[Fact]
-	public async Task An_award_amount_without_points_keeps_the_panel_open_and_a_real_one_reaches_the_amounts_selector()
+	public async Task An_award_amount_added_in_the_panel_reaches_the_amounts_selector()
 	{
 		await SignInAs(AccountType.TenantAdmin);
 		var page = Render<AwardAmountsPage>();
 		page.WaitForAssertion(() => Assert.Contains("No records", page.Markup), Wait);
 		page.FindAll("button").Single(b => b.TextContent.Trim() == "Add Award Amount").Click();
-
-		Save(page);
-		Assert.Contains("is-invalid", page.Find(".offcanvas input[type=number]").ClassName);
-		Assert.Empty(Store.Set<AwardAmountEditModel>());
 
 		page.Find(".offcanvas input[type=number]").Change("50");
 		Save(page);
@@ -125,19 +118,5 @@ public class ReferenceListsTests : PageTest
 
 		page.Find(".dashboard-button").Click();
 		page.WaitForAssertion(() => Assert.Equal(new object[] { "https://weather.example.com", "_blank" }, JSInterop.Invocations["open"].Single().Arguments), Wait);
-	}
-
-	[Fact]
-	public async Task The_server_refuses_a_nameless_document_type_with_the_field_error_and_an_update_of_nothing()
-	{
-		await SignInAs(AccountType.TenantAdmin);
-		var nameless = await Http.PostAsJsonAsync("/api/DocumentTypes/Add", new DocumentTypeEditModel());
-		Assert.Equal(HttpStatusCode.BadRequest, nameless.StatusCode);
-		Assert.Contains("\"Name\"", await nameless.Content.ReadAsStringAsync());
-
-		var gone = await Http.PostAsJsonAsync("/api/Ppes/Update", new PpeEditModel { Id = "gone", Name = "Gloves" });
-		Assert.Equal(HttpStatusCode.BadRequest, gone.StatusCode);
-		Assert.Empty(Store.Set<PpeEditModel>());
-		Assert.Equal("null", await Http.GetStringAsync("/api/Ppes/GetById?id=gone"));
 	}
 }

@@ -88,6 +88,15 @@ public class AdministrationTests : PageTest
 	}
 
 	[Fact]
+	public async Task The_users_grid_shows_a_ten_digit_phone_number_with_its_leading_zero()
+	{
+		SeededUser(AccountType.Driver).PhoneNumber = "0123456789";
+		await SignInAs(AccountType.TenantAdmin);
+		var cut = RenderUsers(null);
+		cut.WaitForAssertion(() => Assert.Contains("(012) 345-6789", cut.Find("table").TextContent));
+	}
+
+	[Fact]
 	public async Task A_tenant_admin_lists_and_adds_only_users_of_their_own_tenant()
 	{
 		var other = OtherTenant();

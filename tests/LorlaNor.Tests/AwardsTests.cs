@@ -49,6 +49,27 @@ public class AwardsTests : PageTest
 	}
 
 	[Fact]
+	public async Task An_award_the_server_refuses_for_a_field_keeps_the_panel_open_until_the_field_is_mended()
+	{
+		await SignInAs(AccountType.TenantAdmin);
+		var leaver = NewDriver("Lee");
+		var page = Render<UserAwardsPage>();
+		page.WaitForElement(".bi-plus-circle-fill", Wait);
+		await page.InvokeAsync(() => page.Find(".bi-plus-circle-fill").Click());
+		page.WaitForElement(".offcanvas select", Wait);
+		await page.InvokeAsync(() => page.Find(".offcanvas select").Change(leaver.Id));
+		await page.InvokeAsync(() => page.Find(".offcanvas input[type=number]").Change("10"));
+		leaver.TenantId = "another tenant";
+		await page.InvokeAsync(() => Button(page, "Save").Click());
+
+		page.WaitForAssertion(() => Assert.Contains("The user is not in your tenant.", page.Find(".offcanvas").TextContent), Wait);
+		await page.InvokeAsync(() => page.Find(".offcanvas select").Change(Driver.Id));
+		await page.InvokeAsync(() => Button(page, "Save").Click());
+		page.WaitForAssertion(() => Assert.Empty(page.FindAll(".offcanvas")), Wait);
+		Assert.Equal(Driver.Id, Assert.Single(Store.Set<UserAwardEditModel>()).AwardedToUserId);
+	}
+
+	[Fact]
 	public async Task Saving_an_award_with_no_user_shows_the_error_and_stores_nothing()
 	{
 		await SignInAs(AccountType.TenantAdmin);

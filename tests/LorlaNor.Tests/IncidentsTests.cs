@@ -97,8 +97,8 @@ public class IncidentsTests : PageTest
 		var id = File("Drew Driver", SeededUser(AccountType.Driver).Id);
 		var toasts = Render<ToastComponent>();
 		var page = Render<IncidentDetail>(p => p.Add(x => x.Id, id));
-		page.WaitForAssertion(() => Assert.Equal("Drew Driver", Field(page, "Name").GetAttribute("value")), Wait);
-		Assert.True(Field(page, "Name").HasAttribute("disabled"));
+		// A later render may replace the input, so both are checked until they hold together.
+		page.WaitForAssertion(() => Assert.Equal(("Drew Driver", true), (Field(page, "Name").GetAttribute("value"), Field(page, "Name").HasAttribute("disabled"))), Wait);
 		Assert.DoesNotContain(page.FindAll("button"), b => b.TextContent.Trim() == "Save");
 
 		await page.InvokeAsync(() => Button(page, "Delete").Click());

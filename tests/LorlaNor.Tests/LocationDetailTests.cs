@@ -211,6 +211,10 @@ public class LocationDetailTests : PageTest
 		Click(page, "tbody img", "", 1);
 		DeleteOpened(page, "Photos &amp; Documents (1)");
 		Assert.Equal("The loading dock", _location.LocationPhotos.Single().Note);
+
+		Click(page, "tbody img", "", 0);
+		page.WaitForComponent<InputFile>().UploadFiles(InputFileContent.CreateFromText("yard bytes", "yard.pdf", contentType: "application/pdf"));
+		page.WaitForAssertion(() => Assert.Contains("yard.pdf", page.Find(".offcanvas table").TextContent));
 	}
 
 	[Fact]

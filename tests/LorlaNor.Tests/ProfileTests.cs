@@ -38,7 +38,7 @@ public class ProfileTests : PageTest
 		cut.Find("form#UserForm").Submit();
 		cut.WaitForAssertion(() => Assert.Equal("Drover", Services.GetRequiredService<ProfileStateContainer>().Profile.LastName));
 		cut.WaitForAssertion(() => Assert.Empty(cut.FindAll("form#UserForm")));
-		Assert.Contains("Drover", cut.Markup);
+		cut.WaitForAssertion(() => Assert.Contains("Drover", cut.Markup));
 		var me = SeededUser(AccountType.Driver);
 		Assert.StartsWith("/api/file/", me.ProfileImageUrl);
 		Assert.Contains("image/png", (await Http.GetAsync(me.ProfileImageUrl)).Content.Headers.ContentType.ToString());

@@ -12,12 +12,17 @@ namespace LorlaNor.Shared.ReportViewModels;
 public class InvoiceReportAPIViewModel
 {
 	/// <summary>
+	/// One client for every call, so repeated reports reuse its connections instead of leaking them.
+	/// </summary>
+	private static readonly HttpClient SharedHttpClient = new();
+
+	/// <summary>
 	/// baseApiUrl must be Base64 of a UTF-8 URL ending in '/', because the path is appended
 	/// straight after it.
 	/// </summary>
 	public EX_Invoice GetInvoice(string invoiceId, string baseApiUrl)
 	{
-		var httpClient = new HttpClient();
+		var httpClient = SharedHttpClient;
 		// invoiceId is inserted without URL-encoding, so it must not contain reserved characters.
 		var ret = httpClient.GetFromJsonAsync<EX_Invoice>(ToBaseUrl(baseApiUrl) +
 		                                                  $"api/Examples_Invoices/GetInvoiceByIdAnon?invoiceId={invoiceId}&key=YOUR_API_KEY").Result;
@@ -26,7 +31,7 @@ public class InvoiceReportAPIViewModel
 
 	public List<EX_InvoiceItem> GetInvoiceItems(string invoiceId, string baseApiUrl)
 	{
-		var httpClient = new HttpClient();
+		var httpClient = SharedHttpClient;
 		var ret = httpClient.GetFromJsonAsync<List<EX_InvoiceItem>>(ToBaseUrl(baseApiUrl) +
 		                                                            $"api/Examples_Invoices/GetInvoiceItemsByInvoiceIdAnon?invoiceId={invoiceId}&key=YOUR_API_KEY").Result;
 		return ret;
@@ -34,7 +39,7 @@ public class InvoiceReportAPIViewModel
 
 	public EX_InvoiceReportViewModel GetInvoiceReportViewModel(string invoiceId, string baseApiUrl)
 	{
-		var httpClient = new HttpClient();
+		var httpClient = SharedHttpClient;
 		var ret = httpClient.GetFromJsonAsync<EX_InvoiceReportViewModel>(ToBaseUrl(baseApiUrl) +
 		                                                                 $"api/Examples_Invoices/GetInvoiceReportViewModel?invoiceId={invoiceId}&key=YOUR_API_KEY").Result;
 		return ret;
@@ -42,7 +47,7 @@ public class InvoiceReportAPIViewModel
 
 	public List<EX_InvoicePayment> GetInvoicePayments(string invoiceId, string baseApiUrl)
 	{
-		var httpClient = new HttpClient();
+		var httpClient = SharedHttpClient;
 		var ret = httpClient.GetFromJsonAsync<List<EX_InvoicePayment>>(ToBaseUrl(baseApiUrl) +
 		                                                               $"api/Examples_Invoices/GetInvoicePaymentsByInvoiceIdAnon?invoiceId={invoiceId}&key=YOUR_API_KEY").Result;
 		return ret;

@@ -20,7 +20,9 @@ namespace LorlaNor.Client.Layouts
             {
                 // Sequence numbers 0 to 2 must stay fixed per call site so the diff algorithm can
                 // match frames between renders.
-                childBuilder.AddContent(2, ChildContent);
+                // Wrapped around markup, it shows its ChildContent; declared as a page's layout,
+                // it shows the page's Body.
+                childBuilder.AddContent(2, ChildContent ?? Body);
             }));
             builder.CloseComponent();
         }

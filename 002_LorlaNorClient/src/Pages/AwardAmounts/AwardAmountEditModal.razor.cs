@@ -71,7 +71,7 @@ public class AwardAmountEditModal : ComponentBase
         else
         {
             // The server's field errors are mapped onto the EditContext; whatever comes back here
-            // is listed above the form, and SaveAndClose treats a non-empty list as a failed save.
+            // is listed above the form, and SaveAndClose treats a non-empty list or a field error as a failed save.
             _additionalErrors = ApiResponseHelper.ProcessServerValidation(EditContext, response);
         }
         _saving = false;
@@ -85,9 +85,8 @@ public class AwardAmountEditModal : ComponentBase
             {
                 shouldsubmit = true;
                 await OnValidSubmit();
-                // The panel closes only when the save left no listed errors; a failed request that
-                // returns no listed errors therefore still closes it.
-                if (_additionalErrors == null || _additionalErrors.Count == 0)
+                // The panel closes only when the save left no listed errors and no field errors.
+                if ((_additionalErrors == null || _additionalErrors.Count == 0) && !EditContext.GetValidationMessages().Any())
                 {
                     await HandleCloseClick();
                 }

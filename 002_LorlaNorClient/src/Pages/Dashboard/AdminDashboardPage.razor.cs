@@ -94,7 +94,8 @@ namespace LorlaNor.Client.Pages.Dashboard
             _dates = _pendingChanges.Select(x => new DropdownItemDate
             {
                 Value = x.DateCreatedUtc.Date,
-                Name = x.DateCreatedUtc.ToLocalTime().Date.ToString("d"),
+                // Named by the UTC date it filters on, so two changes of one UTC day share one entry.
+                Name = x.DateCreatedUtc.Date.ToString("d"),
             })
             .Distinct()
             .OrderBy(x => x.Value)

@@ -92,9 +92,9 @@ public class ApproveChangeModal : ComponentBase
         {
             shouldsubmit = true;
             await OnValidSubmit();
-            // Closing depends only on _additionalErrors being empty, so a failed response that
-            // yields no unmapped errors still closes the dialog.
-            if (_additionalErrors == null || _additionalErrors.Count == 0)
+            // A failed response leaves unmapped errors or field messages, which keep the dialog
+            // open.
+            if ((_additionalErrors == null || _additionalErrors.Count == 0) && !EditContext.GetValidationMessages().Any())
             {
                 await HandleCloseClick();
             }

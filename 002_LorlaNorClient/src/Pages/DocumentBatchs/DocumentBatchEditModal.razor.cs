@@ -100,7 +100,7 @@ public partial class DocumentBatchEditModal : ComponentBase
 
             // Closes only when the save produced no errors, so a failed submit keeps the user's
             // photos on screen.
-            if (_additionalErrors is null || _additionalErrors.Count == 0)
+            if ((_additionalErrors is null || _additionalErrors.Count == 0) && !EditContext.GetValidationMessages().Any())
             {
                 await HandleCloseClick();
             }

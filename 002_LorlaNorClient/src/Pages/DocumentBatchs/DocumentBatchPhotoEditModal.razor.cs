@@ -53,6 +53,9 @@ namespace LorlaNor.Client.Pages.DocumentBatchs
         DocumentEditModel _currentUploadedDocument;
         protected bool _showCropTool = false;
         protected bool _showScanbot = false;
+        // One reference for every script call, released when the component is disposed.
+        DotNetObjectReference<DocumentBatchPhotoEditModal> _selfReference;
+        DotNetObjectReference<DocumentBatchPhotoEditModal> SelfReference => _selfReference ??= DotNetObjectReference.Create(this);
         #endregion
 
         #region Method(s)
@@ -108,9 +111,8 @@ namespace LorlaNor.Client.Pages.DocumentBatchs
             await InvokeAsync(StateHasChanged);
 
             await DisposeCroppingTool();
-            // Each call creates a new object reference that is never released here; the script
-            // calls back OnDocumentDetected by that name.
-            await JS.InvokeVoidAsync("createDocumentScanner", "OnDocumentDetected", DotNetObjectReference.Create(this));
+            // The script calls back OnDocumentDetected by that name on the component's reference.
+            await JS.InvokeVoidAsync("createDocumentScanner", "OnDocumentDetected", SelfReference);
         }
 
         public async Task OpenCroppingTool()
@@ -125,9 +127,9 @@ namespace LorlaNor.Client.Pages.DocumentBatchs
             await JS.InvokeVoidAsync("openCroppingTool");
         }
 
-        async Task CropImage() => await JS.InvokeVoidAsync("cropImage", "ImageUpdated", DotNetObjectReference.Create(this));
+        async Task CropImage() => await JS.InvokeVoidAsync("cropImage", "ImageUpdated", SelfReference);
         async Task RotateImage() => await JS.InvokeVoidAsync("rotateImage");
-        async Task ApplyFilter() => await JS.InvokeVoidAsync("applyFilter", "ImageUpdated", DotNetObjectReference.Create(this));
+        async Task ApplyFilter() => await JS.InvokeVoidAsync("applyFilter", "ImageUpdated", SelfReference);
 
         /// <summary>
         /// Called from script when a document is detected; the image argument is not used here, and
@@ -157,10 +159,14 @@ namespace LorlaNor.Client.Pages.DocumentBatchs
         public async Task DisposeCroppingTool() => await JS.InvokeVoidAsync("disposeCroppingTool");
 
         /// <summary>
-        /// Only the scanner is released on disposal; the crop tool is released in HandleCloseClick
-        /// and CreateDocumentScanner.
+        /// The scanner, the crop tool and the component's script reference are released on disposal.
         /// </summary>
-        public async ValueTask DisposeAsync() => await DisposeDocumentScanner();
+        public async ValueTask DisposeAsync()
+        {
+            await DisposeDocumentScanner();
+            await DisposeCroppingTool();
+            _selfReference?.Dispose();
+        }
 
         public MultipartFormDataContent ConvertBase64ToMultipartFormData(string base64ImageData, string fileName)
         {

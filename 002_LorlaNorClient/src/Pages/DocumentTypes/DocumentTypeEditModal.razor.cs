@@ -90,9 +90,9 @@ public class DocumentTypeEditModal : ComponentBase
                     
             await OnValidSubmit();
                     
-            // The panel closes only when the save produced no extra errors; otherwise it stays
-            // open to show them.
-            if (_additionalErrors == null || _additionalErrors.Count == 0)
+            // The panel closes only when the save produced no extra or field errors; otherwise it
+            // stays open to show them.
+            if ((_additionalErrors == null || _additionalErrors.Count == 0) && !EditContext.GetValidationMessages().Any())
             {
                 await HandleCloseClick();
             }

@@ -169,7 +169,7 @@ public class IncidentDetail : ComponentBase
         {
             shouldsubmit = true;
             await OnValidSubmit();
-            if (_additionalErrors == null || _additionalErrors.Count == 0)
+            if ((_additionalErrors == null || _additionalErrors.Count == 0) && !EditContext.GetValidationMessages().Any())
             {
                 await HandleCloseClick();
             }
@@ -403,8 +403,8 @@ public class IncidentDetail : ComponentBase
 
         builder.OpenComponent<HxBreadcrumbItem>(6);
         // Builds the link from the current model id. For a new report the id is null, so the link
-        // ends in "/incidents/edit/".
-        builder.AddAttribute(7, "Href", "/incidents/edit/" + IncidentEditModel.Id);
+        // ends in "/incident/edit/".
+        builder.AddAttribute(7, "Href", "/incident/edit/" + IncidentEditModel.Id);
         builder.AddAttribute(8, "Text", "Incident");
         builder.AddAttribute(9, "Active", true);
         builder.CloseComponent();

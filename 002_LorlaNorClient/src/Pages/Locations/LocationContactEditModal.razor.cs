@@ -106,8 +106,7 @@ namespace LorlaNor.Client.Pages.Locations
         {
             _saving = true;
 
-            // Old server errors are cleared first. An empty list after the call then means the
-            // save succeeded.
+            // Old server errors are cleared first.
             _additionalErrors.Clear();
             var response = IsNew
                 ? await ContactService.Add(ContactEditModel)
@@ -124,8 +123,8 @@ namespace LorlaNor.Client.Pages.Locations
             else
             {
                 // Server validation failures are mapped onto the EditContext where possible. Any
-                // messages left over come back as a list shown above the fields. A non-empty list
-                // is also what keeps SaveAndClose from hiding the panel.
+                // messages left over come back as a list shown above the fields. Either keeps
+                // SaveAndClose from hiding the panel.
                 _additionalErrors = ApiResponseHelper.ProcessServerValidation(EditContext, response);
             }
 
@@ -146,7 +145,7 @@ namespace LorlaNor.Client.Pages.Locations
                 await OnValidSubmit();
                 // The panel closes only when the save left no server errors. A failed save stays
                 // open with its messages shown.
-                if (_additionalErrors == null || _additionalErrors.Count == 0)
+                if ((_additionalErrors == null || _additionalErrors.Count == 0) && !EditContext.GetValidationMessages().Any())
                 {
                     await HandleCloseClick();
                 }

@@ -161,7 +161,7 @@ public partial class LocationDetail
             shouldsubmit = true;
             await this.OnValidSubmit();
 
-            if (_additionalErrors == null || _additionalErrors.Count == 0)
+            if ((_additionalErrors == null || _additionalErrors.Count == 0) && !EditContext.GetValidationMessages().Any())
             {
                 await HandleCloseClick();
             }

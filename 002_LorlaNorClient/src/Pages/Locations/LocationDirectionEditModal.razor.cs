@@ -115,7 +115,7 @@ namespace LorlaNor.Client.Pages.Locations
             {
                 shouldsubmit = true;
                 await OnValidSubmit();
-                if (_additionalErrors is null or { Count: 0 })
+                if ((_additionalErrors is null or { Count: 0 }) && !EditContext.GetValidationMessages().Any())
                 {
                     await HandleCloseClick();
                 }

@@ -94,7 +94,7 @@ public class LocationEditModal : ComponentBase
             await OnValidSubmit();
             // The panel closes only when the save produced no errors, so server validation
             // messages stay visible.
-            if (_additionalErrors == null || _additionalErrors.Count == 0)
+            if ((_additionalErrors == null || _additionalErrors.Count == 0) && !EditContext.GetValidationMessages().Any())
             {
                 await HandleCloseClick();
             }

@@ -124,7 +124,7 @@ public partial class LocationNoteEditModal
 
         // Closes only when the save left no server errors; a failed save keeps the panel open so
         // the errors stay visible.
-        if (_additionalErrors == null || _additionalErrors.Count == 0)
+        if ((_additionalErrors == null || _additionalErrors.Count == 0) && !EditContext.GetValidationMessages().Any())
             await HandleCloseClick();
     }
     

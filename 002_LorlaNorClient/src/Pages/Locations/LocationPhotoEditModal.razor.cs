@@ -101,7 +101,7 @@ namespace LorlaNor.Client.Pages.Locations
             else
             {
                 // The server's field errors go into the EditContext, and the rest come back as a
-                // list that the form shows above the fields. SaveAndClose reads that list to
+                // list that the form shows above the fields. SaveAndClose reads both to
                 // decide whether to close.
                 _additionalErrors = Helpers.ApiResponseHelper.ProcessServerValidation(EditContext, response);
             }
@@ -121,10 +121,10 @@ namespace LorlaNor.Client.Pages.Locations
                 shouldsubmit = true;
                 await OnValidSubmit(); // Perform your save operation
 
-                // A non-empty error list keeps the panel open so the user can see what failed. It
-                // is cleared at the start of OnValidSubmit, so errors from an earlier attempt
-                // never block closing.
-                if (_additionalErrors == null || _additionalErrors.Count == 0)
+                // A non-empty error list, or a field error, keeps the panel open so the user can
+                // see what failed. Both are cleared before the save, so errors from an earlier
+                // attempt never block closing.
+                if ((_additionalErrors == null || _additionalErrors.Count == 0) && !EditContext.GetValidationMessages().Any())
                 {
                     await HandleCloseClick();
                 }
@@ -276,10 +276,17 @@ namespace LorlaNor.Client.Pages.Locations
                 // id and URL.
                 if (uploadedFile != null)
                 {
-                    // Only the new file's id and URL are set here. OriginalFileName is not, so the
-                    // preview below stays hidden until both fields are set.
+                    // Only the new file's id and URL are set for a first file, so the preview below
+                    // stays hidden until it is saved. A file that replaces an earlier one also takes
+                    // over its name, size and date, so the preview and download describe it.
                     LocationPhotoEditModel.UploadedFileId = uploadedFile.Id;
                     LocationPhotoEditModel.Url = uploadedFile.Url;
+                    if (LocationPhotoEditModel.OriginalFileName != null)
+                    {
+                        LocationPhotoEditModel.OriginalFileName = uploadedFile.OriginalFileName;
+                        LocationPhotoEditModel.FileSize = uploadedFile.FileSizeInBytes;
+                        LocationPhotoEditModel.DateCreatedUtc = uploadedFile.DateCreatedUtc;
+                    }
                 }
             }
 

@@ -101,8 +101,8 @@ namespace LorlaNor.Client.Pages.Locations
             else
             {
                 // Server validation messages are attached to the current EditContext and any
-                // leftovers are listed above the form; a non-empty list keeps SaveAndClose from
-                // closing the panel.
+                // leftovers are listed above the form; either keeps SaveAndClose from closing the
+                // panel.
                 _additionalErrors = ApiResponseHelper.ProcessServerValidation(EditContext, response);
             }
 
@@ -120,7 +120,7 @@ namespace LorlaNor.Client.Pages.Locations
                 await OnValidSubmit();
                 // Closes only when the save left no errors, so a failed save keeps the panel open
                 // with its messages shown.
-                if (_additionalErrors == null || _additionalErrors.Count == 0)
+                if ((_additionalErrors == null || _additionalErrors.Count == 0) && !EditContext.GetValidationMessages().Any())
                     await HandleCloseClick();
             }
         }

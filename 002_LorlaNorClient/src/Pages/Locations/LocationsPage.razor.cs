@@ -122,6 +122,7 @@ public partial class LocationsPage : ComponentBase
     private bool _isMapReady;
     private bool _isGridReady;
     private bool _isMarkersLoading;
+    private int _markerPass;
     private string _selectedView;
 
     #endregion
@@ -216,6 +217,7 @@ public partial class LocationsPage : ComponentBase
         if (_isMarkersLoading) return;
         
         _isMarkersLoading = true;
+        var pass = ++_markerPass;
         
         // Null and zero coordinates are treated as missing, so no marker appears at 0,0.
         var gridData = CurrentGridData.Where(m => m.Latitude.HasValue && m.Longitude.HasValue)
@@ -266,7 +268,7 @@ public partial class LocationsPage : ComponentBase
                 await marker.AddListener<MouseEvent>("click", async (MouseEvent e) =>
                 {
                     var model = CurrentGridData.FirstOrDefault(m =>
-                        (double)m.Latitude.Value == e.LatLng.Lat && (double)m.Longitude.Value == e.LatLng.Lng);
+                        (double?)m.Latitude == e.LatLng.Lat && (double?)m.Longitude == e.LatLng.Lng);
 
                     await e.Stop();
 
@@ -276,6 +278,13 @@ public partial class LocationsPage : ComponentBase
 
                     StateHasChanged();
                 });
+                // A pass that a newer one (after a pan or filter) has overtaken drops its marker
+                // and stops, as the newer pass makes the markers still missing.
+                if (pass != _markerPass)
+                {
+                    await marker.SetMap(null);
+                    break;
+                }
                 _markers.Add(new MarkerExtra
                 {
                     Id = item.Id,

@@ -112,9 +112,9 @@ namespace LorlaNor.Client.Pages.NoteCategories
                 {
                     shouldsubmit = true;
                     await OnValidSubmit();
-                    // Closing is decided only by the error list, so a failed save that yields no
-                    // additional errors still closes the panel.
-                    if (_additionalErrors == null || _additionalErrors.Count == 0)
+                    // A failed save leaves additional errors or field errors, which keep the
+                    // panel open.
+                    if ((_additionalErrors == null || _additionalErrors.Count == 0) && !EditContext.GetValidationMessages().Any())
                     {
                         await HandleCloseClick();
                     }

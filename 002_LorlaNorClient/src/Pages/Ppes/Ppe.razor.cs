@@ -87,9 +87,8 @@ public partial class PpeEditModal
         {
             shouldsubmit = true;
             await OnValidSubmit();
-            // Close only when the save left no extra errors; field errors put into EditContext
-            // alone do not stop the close.
-            if (_additionalErrors == null || _additionalErrors.Count == 0)
+            // Close only when the save left no extra errors and no field errors in EditContext.
+            if ((_additionalErrors == null || _additionalErrors.Count == 0) && !EditContext.GetValidationMessages().Any())
             {
                 await HandleCloseClick();
             }

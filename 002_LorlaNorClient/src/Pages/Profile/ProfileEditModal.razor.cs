@@ -118,7 +118,15 @@ namespace LorlaNor.Client.Pages.Profile
             _resettingPassword = true;
             // Yielding here lets the spinner render before the reset request runs.
             await Task.Delay(1);
-            await ProfileService.ResetPassword();
+            try
+            {
+                await ProfileService.ResetPassword();
+            }
+            finally
+            {
+                // Cleared also when ResetPassword throws, so the spinner stops.
+                _resettingPassword = false;
+            }
 
             MessengerService.AddMessage(new MessengerMessage
             {
@@ -128,9 +136,6 @@ namespace LorlaNor.Client.Pages.Profile
                 CssClass = "bg-success text-white",
                 AutohideDelay = 3000,
             });
-
-            // This clear runs only when ResetPassword returns without throwing.
-            _resettingPassword = false;
         }
 
         private TelerikUpload UploadRef { get; set; } = null!;

@@ -97,7 +97,7 @@ public partial class ToolboxItemEditModal : ComponentBase
         else
         {
             // Server validation errors are mapped onto the current EditContext; any left over come
-            // back as a list shown above the fields and keep the panel open.
+            // back as a list shown above the fields. Either keeps the panel open.
             _additionalErrors = ApiResponseHelper.ProcessServerValidation(EditContext, response);
         }
 
@@ -115,9 +115,9 @@ public partial class ToolboxItemEditModal : ComponentBase
 
             await OnValidSubmit();
 
-            // Close only when the save produced no extra errors; a failed save leaves the panel
-            // open with the messages shown.
-            if (_additionalErrors is null || _additionalErrors.Count == 0)
+            // Close only when the save produced no extra or field errors; a failed save leaves
+            // the panel open with the messages shown.
+            if ((_additionalErrors is null || _additionalErrors.Count == 0) && !EditContext.GetValidationMessages().Any())
             {
                 await HandleCloseClick();
             }

@@ -94,9 +94,9 @@ public partial class UserAwardEditModal : ComponentBase
         {
             shouldsubmit = true;
             await OnValidSubmit();
-            // Server validation failures leave entries in _additionalErrors, so the panel stays
-            // open only when the save was rejected.
-            if (_additionalErrors == null || _additionalErrors.Count == 0)
+            // Server validation failures leave entries in _additionalErrors or on the fields, so
+            // the panel stays open only when the save was rejected.
+            if ((_additionalErrors == null || _additionalErrors.Count == 0) && !EditContext.GetValidationMessages().Any())
             {
                 await HandleCloseClick();
             }

@@ -9,6 +9,7 @@ using LorlaNor.Client.Services.Api.Tenants;
 using LorlaNor.Client.Services.Api.Users;
 using LorlaNor.Shared.Constants.Authentication;
 using LorlaNor.Shared.Extensions;
+using LorlaNor.Shared.Helpers;
 using LorlaNor.Shared.Models.Generic;
 using LorlaNor.Shared.Models.Tenants;
 using LorlaNor.Shared.Models.Users;
@@ -447,13 +448,13 @@ namespace LorlaNor.Client.Pages.Administration.Users
             builder.AddComponentParameter(17, "Template", (RenderFragment<object>)(context => cell =>
             {
                 var user = (UserGridModel)context;
-                // Only exactly ten-character numbers are formatted, e.g. "5551234567" shows as
-                // "(555) 123-4567"; any other length renders an empty cell. long.Parse throws if
-                // those ten characters are not all digits.
+                // Only exactly ten-character numbers are shown, e.g. "5551234567" shows as
+                // "(555) 123-4567"; any other length renders an empty cell, and ten characters
+                // that are not all digits show as stored.
                 if (!string.IsNullOrEmpty(user.PhoneNumber) && user.PhoneNumber.Length == 10)
                 {
                     cell.OpenElement(0, "span");
-                    cell.AddContent(1, long.Parse(user.PhoneNumber).ToString("(###) ###-####"));
+                    cell.AddContent(1, PhoneNumberFormatter.FormatPhoneNumber(user.PhoneNumber));
                     cell.CloseElement();
                 }
             }));

@@ -22,35 +22,27 @@ public class InvoiceReportAPIViewModel
 	/// </summary>
 	public EX_Invoice GetInvoice(string invoiceId, string baseApiUrl)
 	{
-		var httpClient = SharedHttpClient;
 		// invoiceId is inserted without URL-encoding, so it must not contain reserved characters.
-		var ret = httpClient.GetFromJsonAsync<EX_Invoice>(ToBaseUrl(baseApiUrl) +
-		                                                  $"api/Examples_Invoices/GetInvoiceByIdAnon?invoiceId={invoiceId}&key=YOUR_API_KEY").Result;
-		return ret;
+		return SharedHttpClient.GetFromJsonAsync<EX_Invoice>(ToBaseUrl(baseApiUrl) +
+			$"api/Examples_Invoices/GetInvoiceByIdAnon?invoiceId={invoiceId}&key=YOUR_API_KEY").Result;
 	}
 
 	public List<EX_InvoiceItem> GetInvoiceItems(string invoiceId, string baseApiUrl)
 	{
-		var httpClient = SharedHttpClient;
-		var ret = httpClient.GetFromJsonAsync<List<EX_InvoiceItem>>(ToBaseUrl(baseApiUrl) +
-		                                                            $"api/Examples_Invoices/GetInvoiceItemsByInvoiceIdAnon?invoiceId={invoiceId}&key=YOUR_API_KEY").Result;
-		return ret;
+		return SharedHttpClient.GetFromJsonAsync<List<EX_InvoiceItem>>(ToBaseUrl(baseApiUrl) +
+			$"api/Examples_Invoices/GetInvoiceItemsByInvoiceIdAnon?invoiceId={invoiceId}&key=YOUR_API_KEY").Result;
 	}
 
 	public EX_InvoiceReportViewModel GetInvoiceReportViewModel(string invoiceId, string baseApiUrl)
 	{
-		var httpClient = SharedHttpClient;
-		var ret = httpClient.GetFromJsonAsync<EX_InvoiceReportViewModel>(ToBaseUrl(baseApiUrl) +
-		                                                                 $"api/Examples_Invoices/GetInvoiceReportViewModel?invoiceId={invoiceId}&key=YOUR_API_KEY").Result;
-		return ret;
+		return SharedHttpClient.GetFromJsonAsync<EX_InvoiceReportViewModel>(ToBaseUrl(baseApiUrl) +
+			$"api/Examples_Invoices/GetInvoiceReportViewModel?invoiceId={invoiceId}&key=YOUR_API_KEY").Result;
 	}
 
 	public List<EX_InvoicePayment> GetInvoicePayments(string invoiceId, string baseApiUrl)
 	{
-		var httpClient = SharedHttpClient;
-		var ret = httpClient.GetFromJsonAsync<List<EX_InvoicePayment>>(ToBaseUrl(baseApiUrl) +
-		                                                               $"api/Examples_Invoices/GetInvoicePaymentsByInvoiceIdAnon?invoiceId={invoiceId}&key=YOUR_API_KEY").Result;
-		return ret;
+		return SharedHttpClient.GetFromJsonAsync<List<EX_InvoicePayment>>(ToBaseUrl(baseApiUrl) +
+			$"api/Examples_Invoices/GetInvoicePaymentsByInvoiceIdAnon?invoiceId={invoiceId}&key=YOUR_API_KEY").Result;
 	}
 
 	/// <summary>

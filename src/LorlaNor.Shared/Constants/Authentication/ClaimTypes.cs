@@ -1,10 +1,16 @@
-namespace LorlaNor.Shared.Constants.Authentication
+namespace LorlaNor.Shared.Constants.Authentication;
+
+/// <summary>
+/// Claim keys are written into user identities and read back by these exact names, so renaming one
+/// orphans claims already issued.
+/// </summary>
+public static partial class ClaimTypes
 {
-	public static partial class ClaimTypes
-	{
-		/// <summary>
-		/// Every custom claim type the app issues, kept in one list for enumeration.
-		/// </summary>
-		public static IEnumerable<string> List = new[] { AccountType, ImpersonatedById, ProfileImageUrl, ProfileImageFileServiceId, TenantId, Permission, FullName };
-	}
+    public const string FullName = "FullName";
+    public const string AccountType = "AccountType";
+    public const string ImpersonatedById = "ImpersonatedById";
+    public const string ProfileImageUrl = "ProfileImageUrl";
+    public const string ProfileImageFileServiceId = "ProfileImageFileServiceId";
+    public const string Permission = "Permission";
+    public const string TenantId = "TenantId";
 }

@@ -23,15 +23,15 @@ namespace LorlaNor.Shared.Entities.Examples
         /// missing status or unknown name falls back to Dark.
         /// </summary>
         [NotMapped]
-        public ThemeColor ThemeColor => Enum.Parse<ThemeColor>(Status?.Name switch
+        public ThemeColor ThemeColor => Status?.Name switch
         {
-            "DRAFT" => ThemeColor.Light.ToString(),
-            "TODO" => ThemeColor.Secondary.ToString(),
-            "IN PROGRESS" => ThemeColor.Primary.ToString(),
-            "COMPLETE" => ThemeColor.Success.ToString(),
-            "IMPEDIMENT" => ThemeColor.Warning.ToString(),
-            _ => ThemeColor.Dark.ToString()
-        });
+            "DRAFT" => ThemeColor.Light,
+            "TODO" => ThemeColor.Secondary,
+            "IN PROGRESS" => ThemeColor.Primary,
+            "COMPLETE" => ThemeColor.Success,
+            "IMPEDIMENT" => ThemeColor.Warning,
+            _ => ThemeColor.Dark
+        };
 
         public string AssignedToId { get; set; }
         public virtual ApplicationUser AssignedTo { get; set; }

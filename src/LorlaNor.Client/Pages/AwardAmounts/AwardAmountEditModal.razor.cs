@@ -153,8 +153,8 @@ public class AwardAmountEditModal : ComponentBase
         {
             // The Delete button is rendered only when the Id is non-blank, so Id is expected to be
             // set here.
-            var success = await AwardAmountService.Delete(AwardAmountEditModel.Id!);
-            if (success.HttpResponseMessage.IsSuccessStatusCode)
+            var response = await AwardAmountService.Delete(AwardAmountEditModel.Id!);
+            if (response.HttpResponseMessage.IsSuccessStatusCode)
             {
                 await HandleCloseClick();
             }
@@ -162,7 +162,7 @@ public class AwardAmountEditModal : ComponentBase
             {
                 // On failure the service's own error list replaces the shown errors, and the panel
                 // stays open.
-                _additionalErrors = success.AdditionalErrors;
+                _additionalErrors = response.AdditionalErrors;
             }
         }
     }

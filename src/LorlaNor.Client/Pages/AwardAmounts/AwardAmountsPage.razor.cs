@@ -107,9 +107,9 @@ public partial class AwardAmountsPage
         Filter = new AwardAmountGridFilterModel();
         
         // Dereferences _grid without a null check, unlike OnFilter.
-        GridState<AwardAmountGridModel> grid = _grid.GetState();
-        grid.FilterDescriptors = new List<IFilterDescriptor>();
-        await _grid.SetStateAsync(grid);
+        GridState<AwardAmountGridModel> state = _grid.GetState();
+        state.FilterDescriptors = new List<IFilterDescriptor>();
+        await _grid.SetStateAsync(state);
         
         OnFilter();
     }

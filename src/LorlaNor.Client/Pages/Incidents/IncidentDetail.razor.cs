@@ -22,7 +22,6 @@ using System.Linq.Expressions;
 using System.Net.Http.Json;
 using System.Text.Json;
 using Telerik.Blazor.Components;
-using UploadSelectedEventArgs = Telerik.Blazor.Components.UploadSelectEventArgs;
 
 namespace LorlaNor.Client.Pages.Incidents;
 
@@ -299,7 +298,7 @@ public class IncidentDetail : ComponentBase
         _isUploading = false;
     }
 
-    private async Task UploadOnSelect(UploadSelectedEventArgs e)
+    private async Task UploadOnSelect(UploadSelectEventArgs e)
     {
     }
 
@@ -652,7 +651,7 @@ public class IncidentDetail : ComponentBase
                 column.AddAttribute(5, "MaxFileSize", (long?)20480000L);
                 column.AddAttribute(6, "Multiple", false);
                 column.AddAttribute(7, "OnSuccess", EventCallback.Factory.Create<UploadSuccessEventArgs>(this, new Action<UploadSuccessEventArgs>(UploadOnSuccess)));
-                column.AddAttribute(8, "OnSelect", EventCallback.Factory.Create<UploadSelectedEventArgs>(this, new Func<UploadSelectedEventArgs, Task>(UploadOnSelect)));
+                column.AddAttribute(8, "OnSelect", EventCallback.Factory.Create<UploadSelectEventArgs>(this, new Func<UploadSelectEventArgs, Task>(UploadOnSelect)));
                 column.AddAttribute(9, "OnProgress", EventCallback.Factory.Create<UploadProgressEventArgs>(this, new Func<UploadProgressEventArgs, Task>(UploadOnProgress)));
                 column.AddAttribute(10, "OnUpload", EventCallback.Factory.Create<UploadEventArgs>(this, new Func<UploadEventArgs, Task>(UploadOnUpload)));
                 column.AddAttribute(11, "OnError", EventCallback.Factory.Create<UploadErrorEventArgs>(this, new Func<UploadErrorEventArgs, Task>(UploadOnError)));

@@ -92,13 +92,13 @@ namespace LorlaNor.Client.Pages.Locations
         {
             _editorTools = new List<IEditorTool>();
 
-            var undoRedoButtonGroup = new EditorButtonGroup(
+            var editorButtonGroup = new EditorButtonGroup(
                 new Bold(),
                 new Italic(),
                 new Underline()
                 );
 
-            _editorTools.Insert(0, undoRedoButtonGroup);
+            _editorTools.Insert(0, editorButtonGroup);
         }
 
         #region CRUD

@@ -205,15 +205,15 @@ public partial class LocationDetail
 
         if (confirmed)
         {
-            var r = await LocationService.Delete(LocationEditModel.Id);
+            var response = await LocationService.Delete(LocationEditModel.Id);
 
-            if (r.HttpResponseMessage.IsSuccessStatusCode)
+            if (response.HttpResponseMessage.IsSuccessStatusCode)
             {
                 await HandleCloseClick();
             }
             else
             {
-                _additionalErrors = r.AdditionalErrors;
+                _additionalErrors = response.AdditionalErrors;
             }
         }
     }
@@ -259,7 +259,7 @@ public partial class LocationDetail
         }
 
         // Building the request model
-        var r = new ContactGridFilterModel()
+        var request = new ContactGridFilterModel()
         {
             LocationId = Id,
             SearchText = FilterContacts.SearchText,
@@ -267,7 +267,7 @@ public partial class LocationDetail
             DataSourceRequest = args.Request
         };
 
-        var response = await ContactService.GetGrid(r);
+        var response = await ContactService.GetGrid(request);
 
         // This extension method takes an ODataResult, but if you need to set up your own IEnumerable result you can still use the GridReadEventArgs.SetDataClientResult overloads 
         response.ToTelerikDataClientResult(args);
@@ -324,13 +324,13 @@ public partial class LocationDetail
     private async Task ReadItemsPhotos(GridReadEventArgs args)
     {
         // Building the request model
-        var r = new LocationPhotoGridFilterModel()
+        var request = new LocationPhotoGridFilterModel()
         {
             LocationId = Id,
             DataSourceRequest = args.Request
         };
 
-        var response = await LocationPhotoService.GetGrid(r);
+        var response = await LocationPhotoService.GetGrid(request);
 
         // This extension method takes an ODataResult, but if you need to set up your own IEnumerable result you can still use the GridReadEventArgs.SetDataClientResult overloads 
         response.ToTelerikDataClientResult(args);
@@ -355,12 +355,12 @@ public partial class LocationDetail
 
     private async Task DownloadAsync(string id)
     {
-        var location = await LocationPhotoService.GetById(id);
+        var photo = await LocationPhotoService.GetById(id);
 
         await JS.InvokeAsync<object>(
             "DownloadFile",
-            location.OriginalFileName,
-            location.Url
+            photo.OriginalFileName,
+            photo.Url
         );
     }
 

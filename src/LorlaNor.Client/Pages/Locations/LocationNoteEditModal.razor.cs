@@ -77,13 +77,13 @@ public partial class LocationNoteEditModal
         _editorTools = new List<IEditorTool>();
 
         // add tools in the first group
-        var customToolGroup1 = new EditorButtonGroup(
+        var editorButtonGroup = new EditorButtonGroup(
             new Bold(),
             new Italic(),
             new Underline());
         
         // The single bold, italic and underline group is the editor's only toolbar.
-        _editorTools.Insert(0, customToolGroup1);
+        _editorTools.Insert(0, editorButtonGroup);
     }
 
     private async Task OnValidSubmit()

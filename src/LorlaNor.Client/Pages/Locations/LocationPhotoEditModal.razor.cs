@@ -71,11 +71,11 @@ namespace LorlaNor.Client.Pages.Locations
         private void BuildEditorMenu()
         {
             _editorTools = new List<IEditorTool>();
-            var headingTools2 = new EditorButtonGroup(
+            var editorButtonGroup = new EditorButtonGroup(
                  new Bold(), new Italic(), new Underline()
             );
 
-            _editorTools.Insert(0, headingTools2);
+            _editorTools.Insert(0, editorButtonGroup);
 
 
         }

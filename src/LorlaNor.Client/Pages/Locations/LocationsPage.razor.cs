@@ -92,14 +92,14 @@ public partial class LocationsPage : ComponentBase
 
     #region Map
 
-    private GoogleMap _map1;
+    private GoogleMap _map;
     private GoogleMapsComponents.Maps.MapOptions mapOptions;
 
     private async Task AfterMapRender()
     {
         // The map raises "idle" after each pan or zoom ends. That saves the view and reloads with
         // the new bounds.
-        await _map1.InteropObject.AddListener("idle", () => OnIdle());
+        await _map.InteropObject.AddListener("idle", () => OnIdle());
         _markers.Clear(); // a map shown again is a new map: the markers of the old one are not on it
 
         _isMapReady = true;
@@ -107,10 +107,10 @@ public partial class LocationsPage : ComponentBase
 
     private async Task OnIdle()
     {
-        _bounds = await _map1.InteropObject.GetBounds();
+        _bounds = await _map.InteropObject.GetBounds();
         // These keys are the same ones read in OnInitializedAsync and removed in ClearFilter.
-        await localStorage.SetItemAsync("previousLocation", await _map1.InteropObject.GetCenter());
-        await localStorage.SetItemAsync("previousZoom", await _map1.InteropObject.GetZoom());
+        await localStorage.SetItemAsync("previousLocation", await _map.InteropObject.GetCenter());
+        await localStorage.SetItemAsync("previousZoom", await _map.InteropObject.GetZoom());
 
         OnFilter();
         
@@ -240,11 +240,11 @@ public partial class LocationsPage : ComponentBase
         {
             try
             {
-                var jsRuntime = _map1.JsRuntime;
+                var jsRuntime = _map.JsRuntime;
                 var option = new GoogleMarkerOptions()
                 {
                     Position = new LatLngLiteral { Lat = (double)item.Latitude.Value, Lng = (double)item.Longitude.Value },
-                    Map = _map1.InteropObject,
+                    Map = _map.InteropObject,
                     Title = item.Name ?? "",
                 };
 
@@ -257,7 +257,7 @@ public partial class LocationsPage : ComponentBase
                     $"<a style='float: right;' href='/location/view/{System.Net.WebUtility.HtmlEncode(Uri.EscapeDataString(item.Id ?? ""))}'>View Location</a>" +
                     $"<a class='me-3' href='https://www.google.com/maps/search/?api=1&query={(double)item.Latitude.Value},{item.Longitude.Value}'>View on Google Maps</a>";
 
-                var infoWindow = await InfoWindow.CreateAsync(_map1.JsRuntime, new InfoWindowOptions
+                var infoWindow = await InfoWindow.CreateAsync(_map.JsRuntime, new InfoWindowOptions
                 {
                     Content = html,
                     Position = new LatLngLiteral
@@ -274,7 +274,7 @@ public partial class LocationsPage : ComponentBase
 
                     await marker.GetTitle();
 
-                    await infoWindow.Open(_map1.InteropObject, marker);
+                    await infoWindow.Open(_map.InteropObject, marker);
 
                     StateHasChanged();
                 });
@@ -356,8 +356,8 @@ public partial class LocationsPage : ComponentBase
         await localStorage.RemoveItemAsync("previousLocation");
         await localStorage.RemoveItemAsync("previousZoom");
 
-        if (_map1 != null) await _map1.InteropObject.SetCenter(new LatLngLiteral() { Lat = 40.1191680, Lng = -101.0254190 });
-        if (_map1 != null) await _map1.InteropObject.SetZoom(5);
+        if (_map != null) await _map.InteropObject.SetCenter(new LatLngLiteral() { Lat = 40.1191680, Lng = -101.0254190 });
+        if (_map != null) await _map.InteropObject.SetZoom(5);
         
         OnFilter();
     }

@@ -56,13 +56,13 @@ namespace LorlaNor.Client.Pages.NoteCategories
 
             // A fresh request model is built on each read. Search text and the inactive flag come
             // from the page state, and paging and sorting come from the grid's request.
-            var serviceItemGrid = new NoteCategoryGridFilterModel
+            var filter = new NoteCategoryGridFilterModel
             {
                 SearchText = this.SearchText,
                 DataSourceRequest = args.Request,
                 ShowInactive = this.ShowInactive,
             };
-            var apiResult = await NoteCategoryService.GetGrid(serviceItemGrid);
+            var apiResult = await NoteCategoryService.GetGrid(filter);
             // Hands the API result to the grid's read arguments. The grid only shows rows and the
             // page total once this has run.
             apiResult.ToTelerikDataClientResult(args);

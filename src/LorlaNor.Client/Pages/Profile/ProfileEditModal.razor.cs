@@ -38,7 +38,7 @@ namespace LorlaNor.Client.Pages.Profile
         [Inject] protected IHxMessengerService MessengerService { get; set; } = null!;
         [Inject] private UserService UserService { get; set; } = default!;
         [Inject] private ImpersonationService ImpersonationService { get; set; } = default!;
-        [Inject] private AuthenticationStateProvider GetAuthenticationStateAsync { get; set; } = default!;
+        [Inject] private AuthenticationStateProvider AuthenticationStateProvider { get; set; } = default!;
         [Inject] private ProfileService ProfileService { get; set; } = default!;
 
         [Parameter] public EventCallback OffCanvasClosed { get; set; }
@@ -59,7 +59,7 @@ namespace LorlaNor.Client.Pages.Profile
 
         protected override async Task OnInitializedAsync()
         {
-            var authState = await GetAuthenticationStateAsync.GetAuthenticationStateAsync();
+            var authState = await AuthenticationStateProvider.GetAuthenticationStateAsync();
             // The flag is true only when an "AccountType" claim holds "System Admin". It is
             // evaluated once, when the component initializes.
             _isSysAdmin = authState.User.Claims.HasClaimAnyValue("AccountType", new[] { "System Admin" });

@@ -49,14 +49,14 @@ namespace LorlaNor.Client.Pages.Administration.Features
         /// Replaces the model wholesale rather than mutating it, then re-renders so the title and
         /// the fields match the newly loaded data.
         /// </summary>
-        protected async Task LoadDataAsync(string? FeatureId = null)
+        protected async Task LoadDataAsync(string? featureId = null)
         {
-            if (FeatureId != null)
+            if (featureId != null)
             {
-                FeatureEditModel? FeatureEditModel = await FeatureService.GetById(FeatureId);
+                FeatureEditModel? featureEditModel = await FeatureService.GetById(featureId);
                 // A missing feature falls back to an empty model, so the form still renders, but
                 // in add mode.
-                this.FeatureEditModel = FeatureEditModel ?? new FeatureEditModel();
+                this.FeatureEditModel = featureEditModel ?? new FeatureEditModel();
             }
             else
             {
@@ -75,19 +75,19 @@ namespace LorlaNor.Client.Pages.Administration.Features
             // next to the result of this one.
             _additionalErrors.Clear();
 
-            Services.Api.ApiResponse<string> ApiResponse;
+            Services.Api.ApiResponse<string> apiResponse;
             if (IsNew)
             {
-                ApiResponse = await FeatureService.Add(FeatureEditModel);
+                apiResponse = await FeatureService.Add(FeatureEditModel);
             }
             else
             {
-                ApiResponse = await FeatureService.Update(FeatureEditModel);
+                apiResponse = await FeatureService.Update(FeatureEditModel);
             }
 
             // The null-forgiving operator relies on every ApiResponse carrying its
             // HttpResponseMessage; if it is missing, this throws.
-            if (ApiResponse.HttpResponseMessage!.IsSuccessStatusCode)
+            if (apiResponse.HttpResponseMessage!.IsSuccessStatusCode)
             {
                 await _addEditFeatureOffCanvas.HideAsync();
             }
@@ -95,7 +95,7 @@ namespace LorlaNor.Client.Pages.Administration.Features
             {
                 // Whatever list the helper returns replaces the current one and is rendered above
                 // the fields in RenderDetailsForm.
-                _additionalErrors = ApiResponseHelper.ProcessServerValidation(editContext, ApiResponse);
+                _additionalErrors = ApiResponseHelper.ProcessServerValidation(editContext, apiResponse);
             }
             _saving = false;
         }
@@ -104,7 +104,7 @@ namespace LorlaNor.Client.Pages.Administration.Features
 
         #region Offcanvas actions
 
-        public async Task AddEditAsync(string? FeatureId = null)
+        public async Task AddEditAsync(string? featureId = null)
         {
             // Returns without showing anything if called before the first render has captured the
             // panel reference.
@@ -114,7 +114,7 @@ namespace LorlaNor.Client.Pages.Administration.Features
             }
 
             _additionalErrors.Clear();
-            await LoadDataAsync(FeatureId);
+            await LoadDataAsync(featureId);
             await _addEditFeatureOffCanvas.ShowAsync();
             // This is only fed to the tab panel as InitialActiveTabId, so resetting it sets the
             // initial tab for the next render rather than switching the tab that is already open.

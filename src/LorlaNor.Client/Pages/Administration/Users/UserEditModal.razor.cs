@@ -34,7 +34,7 @@ namespace LorlaNor.Client.Pages.Administration.Users
         [Inject] protected IHxMessengerService MessengerService { get; set; } = null!;
         [Inject] private UserService UserService { get; set; } = null!;
         [Inject] private ImpersonationService ImpersonationService { get; set; } = null!;
-        [Inject] private AuthenticationStateProvider GetAuthenticationStateAsync { get; set; } = null!;
+        [Inject] private AuthenticationStateProvider AuthenticationStateProvider { get; set; } = null!;
         [Inject] protected AccountTypeService AccountTypeService { get; set; } = null!;
         [Inject] protected IHxMessageBoxService MessageBox { get; set; } = null!;
         [Parameter] public EventCallback OffCanvasClosed { get; set; }
@@ -60,7 +60,7 @@ namespace LorlaNor.Client.Pages.Administration.Users
         private bool _isSysAdmin;
         protected override async Task OnInitializedAsync()
         {
-            _authState = await GetAuthenticationStateAsync.GetAuthenticationStateAsync();
+            _authState = await AuthenticationStateProvider.GetAuthenticationStateAsync();
             var user = _authState.User;
             _isSysAdmin = user.Claims.HasClaimAnyValue("AccountType", "System Admin");
         }

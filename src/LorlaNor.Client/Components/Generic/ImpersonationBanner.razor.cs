@@ -55,12 +55,12 @@ public class ImpersonationBanner : ComponentBase
                 // This is the icon form of the banner. It starts hidden by d-none, and the tooltip
                 // repeats the banner text.
                 __builder2.OpenComponent<HxTooltip>(19);
-                __builder2.AddComponentParameter(20, "Text", (string)("Impersonating " + GetProfileName(context)));
+                __builder2.AddComponentParameter(20, "Text", "Impersonating " + GetProfileName(context));
                 __builder2.AddAttribute(21, "ChildContent", (RenderFragment)(__builder3 => {
                     __builder3.OpenElement(22, "div");
                     __builder3.AddAttribute(23, "class", "showIcons d-none");
                     __builder3.OpenComponent<HxIcon>(24);
-                    __builder3.AddComponentParameter(25, "Icon", (IconBase)BootstrapIcon.Person);
+                    __builder3.AddComponentParameter(25, "Icon", BootstrapIcon.Person);
                     __builder3.CloseComponent();
                     __builder3.CloseElement();
                 }));

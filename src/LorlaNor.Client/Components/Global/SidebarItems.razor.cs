@@ -25,7 +25,7 @@ public class SidebarItems : ComponentBase
     {
         // Each account-type block is independent, so a user holding several AccountType values
         // gets every matching block, and shared entries such as Locations appear once per block.
-        if (ClaimsExtensions.HasClaimAnyValue(Auth.User.Claims, "AccountType", new[] { "System Admin" }))
+        if (Auth.User.Claims.HasClaimAnyValue("AccountType", new[] { "System Admin" }))
         {
             if (FeaturesStateContainer.Features.ContainsKey("MultiTenancy"))
             {
@@ -37,7 +37,7 @@ public class SidebarItems : ComponentBase
             AddItem(builder, 4, "Data Conversion", BootstrapIcon.DatabaseFillGear, "/conversion");
         }
 
-        if (ClaimsExtensions.HasClaimAnyValue(Auth.User.Claims, "AccountType", new[] { "Tenant Admin" }))
+        if (Auth.User.Claims.HasClaimAnyValue("AccountType", new[] { "Tenant Admin" }))
         {
             // Each block uses its own sequence range (0s, 10s, 20s, 30s) so the diffing sees
             // stable positions when a block is skipped for another user.
@@ -61,7 +61,7 @@ public class SidebarItems : ComponentBase
             });
         }
 
-        if (ClaimsExtensions.HasClaimAnyValue(Auth.User.Claims, "AccountType", new[] { "Dispatcher" }))
+        if (Auth.User.Claims.HasClaimAnyValue("AccountType", new[] { "Dispatcher" }))
         {
             AddItem(builder, 20, "Locations", BootstrapIcon.GeoAltFill, "/locations");
             AddItem(builder, 21, "Documents", BootstrapIcon.FileEarmarkText, "/documentbatches");
@@ -69,7 +69,7 @@ public class SidebarItems : ComponentBase
             AddItem(builder, 23, "Driver Toolbox", BootstrapIcon.SuitcaseLgFill, "/toolbox");
         }
 
-        if (ClaimsExtensions.HasClaimAnyValue(Auth.User.Claims, "AccountType", new[] { "Driver" }))
+        if (Auth.User.Claims.HasClaimAnyValue("AccountType", new[] { "Driver" }))
         {
             AddTourDashboard(builder, 30, "/dashboard");
             AddItem(builder, 31, "Locations", BootstrapIcon.GeoAltFill, "/locations");
@@ -105,9 +105,8 @@ public class SidebarItems : ComponentBase
         {
             builder.AddComponentParameter(3, "Href", href);
         }
-        // The cast matches the nullable parameter type; with NavLinkMatch.All the item is active
-        // only on an exact URL match, not for sub-paths.
-        builder.AddComponentParameter(4, "Match", (NavLinkMatch?)NavLinkMatch.All);
+        // With NavLinkMatch.All the item is active only on an exact URL match, not for sub-paths.
+        builder.AddComponentParameter(4, "Match", NavLinkMatch.All);
         if (childContent != null)
         {
             builder.AddComponentParameter(5, "ChildContent", childContent);

@@ -177,14 +177,14 @@ public class ApproveChangeModal : ComponentBase
     protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
         builder.OpenComponent<HxModal>(0);
-        builder.AddComponentParameter(1, "Size", (ModalSize?)ModalSize.Regular);
+        builder.AddComponentParameter(1, "Size", ModalSize.Regular);
         // OnClosed forwards to the parent's ModalClosed, so the parent is notified on every hide,
         // both after a successful approval and on Close.
         builder.AddComponentParameter(2, "OnClosed", EventCallback.Factory.Create(this, ModalClosed));
-        builder.AddComponentParameter(3, "ShowCloseButton", (bool?)false);
+        builder.AddComponentParameter(3, "ShowCloseButton", false);
         // A static backdrop and no header close button mean the dialog closes only through the
         // footer buttons or a successful approval.
-        builder.AddComponentParameter(4, "Backdrop", (ModalBackdrop?)ModalBackdrop.Static);
+        builder.AddComponentParameter(4, "Backdrop", ModalBackdrop.Static);
         builder.AddAttribute(5, "HeaderTemplate", (RenderFragment)RenderHeader);
         builder.AddAttribute(6, "BodyTemplate", (RenderFragment)RenderBody);
         builder.AddAttribute(7, "FooterTemplate", (RenderFragment)RenderFooter);
@@ -276,12 +276,12 @@ public class ApproveChangeModal : ComponentBase
         builder.OpenComponent<HxSelect<string, Shared.Models.Generic.DropdownItem>>(12);
         builder.AddComponentParameter(13, "Label", "Points to Award");
         builder.AddComponentParameter(14, "LabelCssClass", "small text-muted");
-        builder.AddComponentParameter(15, "Data", (IEnumerable<Shared.Models.Generic.DropdownItem>?)_pointItems);
+        builder.AddComponentParameter(15, "Data", _pointItems);
         builder.AddComponentParameter(16, "TextSelector", new Func<Shared.Models.Generic.DropdownItem, string>(p => p.Name));
         builder.AddComponentParameter(17, "ValueSelector", new Func<Shared.Models.Generic.DropdownItem, string>(p => p.Value));
         // AutoSort is off, so the points list keeps the order the service returns.
         builder.AddComponentParameter(18, "AutoSort", false);
-        builder.AddComponentParameter(19, "ValidationMessageMode", (ValidationMessageMode?)ValidationMessageMode.Regular);
+        builder.AddComponentParameter(19, "ValidationMessageMode", ValidationMessageMode.Regular);
         builder.AddComponentParameter(20, "Value", ApprovePendingChangeModel.Points);
         builder.AddComponentParameter(21, "ValueChanged", EventCallback.Factory.Create<string>(this, (string value) =>
         {
@@ -304,15 +304,15 @@ public class ApproveChangeModal : ComponentBase
 
         builder.OpenComponent<HxButton>(4);
         builder.AddComponentParameter(5, "CssClass", "me-1");
-        builder.AddComponentParameter(6, "Color", (ThemeColor?)ThemeColor.Secondary);
+        builder.AddComponentParameter(6, "Color", ThemeColor.Secondary);
         builder.AddComponentParameter(7, "Text", "Close");
         builder.AddComponentParameter(8, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, HandleCloseClick));
         builder.CloseComponent();
 
         builder.OpenComponent<HxButton>(9);
-        builder.AddComponentParameter(10, "Color", (ThemeColor?)ThemeColor.Primary);
+        builder.AddComponentParameter(10, "Color", ThemeColor.Primary);
         builder.AddComponentParameter(11, "Text", "Approve");
-        builder.AddComponentParameter(12, "Enabled", (bool?)!_saving);
+        builder.AddComponentParameter(12, "Enabled", !_saving);
         builder.AddComponentParameter(13, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, SaveAndClose));
         builder.CloseComponent();
 

@@ -246,12 +246,12 @@ namespace LorlaNor.Client.Pages.DocumentBatchs
 
             builder.OpenComponent<HxOffcanvas>(1);
             builder.AddComponentParameter(2, "CssClass", "photocanvas");
-            builder.AddComponentParameter(3, "Size", (OffcanvasSize?)OffcanvasSize.Large);
+            builder.AddComponentParameter(3, "Size", OffcanvasSize.Large);
             builder.AddComponentParameter(4, "OnShown", EventCallback.Factory.Create(this, ModalShown));
             // With no close button and a static backdrop, Cancel Photo or a finished upload are
             // the only ways out, both of which run HandleCloseClick cleanup.
-            builder.AddComponentParameter(5, "ShowCloseButton", (bool?)false);
-            builder.AddComponentParameter(6, "Backdrop", (OffcanvasBackdrop?)OffcanvasBackdrop.Static);
+            builder.AddComponentParameter(5, "ShowCloseButton", false);
+            builder.AddComponentParameter(6, "Backdrop", OffcanvasBackdrop.Static);
 
             builder.AddAttribute(7, "HeaderTemplate", (RenderFragment)(header =>
             {
@@ -289,25 +289,25 @@ namespace LorlaNor.Client.Pages.DocumentBatchs
                     body.OpenComponent<HxButton>(24);
                     body.AddComponentParameter(25, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, CreateDocumentScanner));
                     body.AddComponentParameter(26, "CssClass", "me-1 w-100");
-                    body.AddComponentParameter(27, "Color", (ThemeColor?)ThemeColor.Secondary);
+                    body.AddComponentParameter(27, "Color", ThemeColor.Secondary);
                     body.AddComponentParameter(28, "Text", "Retake");
-                    body.AddComponentParameter(29, "Icon", (Havit.Blazor.Components.Web.IconBase)BootstrapIcon.Camera);
+                    body.AddComponentParameter(29, "Icon", BootstrapIcon.Camera);
                     body.CloseComponent();
 
                     body.OpenComponent<HxButton>(31);
                     body.AddComponentParameter(32, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, RotateImage));
                     body.AddComponentParameter(33, "CssClass", "me-1 w-100");
-                    body.AddComponentParameter(34, "Color", (ThemeColor?)ThemeColor.Secondary);
+                    body.AddComponentParameter(34, "Color", ThemeColor.Secondary);
                     body.AddComponentParameter(35, "Text", "Rotate");
-                    body.AddComponentParameter(36, "Icon", (Havit.Blazor.Components.Web.IconBase)BootstrapIcon.ArrowClockwise);
+                    body.AddComponentParameter(36, "Icon", BootstrapIcon.ArrowClockwise);
                     body.CloseComponent();
 
                     body.OpenComponent<HxButton>(38);
                     body.AddComponentParameter(39, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, CropImage));
                     body.AddComponentParameter(40, "CssClass", "me-1 w-100");
-                    body.AddComponentParameter(41, "Color", (ThemeColor?)ThemeColor.Primary);
+                    body.AddComponentParameter(41, "Color", ThemeColor.Primary);
                     body.AddComponentParameter(42, "Text", "Crop & Save");
-                    body.AddComponentParameter(43, "Icon", (Havit.Blazor.Components.Web.IconBase)BootstrapIcon.Crop);
+                    body.AddComponentParameter(43, "Icon", BootstrapIcon.Crop);
                     body.CloseComponent();
 
                     body.CloseElement();
@@ -326,7 +326,7 @@ namespace LorlaNor.Client.Pages.DocumentBatchs
 
                 footer.OpenComponent<HxButton>(49);
                 footer.AddComponentParameter(50, "CssClass", "me-1");
-                footer.AddComponentParameter(51, "Color", (ThemeColor?)ThemeColor.Secondary);
+                footer.AddComponentParameter(51, "Color", ThemeColor.Secondary);
                 footer.AddComponentParameter(52, "Text", "Cancel Photo");
                 footer.AddComponentParameter(53, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, (MouseEventArgs _) => HandleCloseClick(null)));
                 footer.CloseComponent();

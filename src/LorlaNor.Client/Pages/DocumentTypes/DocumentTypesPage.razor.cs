@@ -335,7 +335,7 @@ public class DocumentTypesPage : ComponentBase
                 cell.AddAttribute(113, "ChildContent", (RenderFragment)(tooltip =>
                 {
                     tooltip.OpenComponent<HxIcon>(114);
-                    tooltip.AddAttribute(115, "Icon", (IconBase)BootstrapIcon.PencilFill);
+                    tooltip.AddAttribute(115, "Icon", BootstrapIcon.PencilFill);
                     tooltip.AddAttribute(116, "style", "cursor: pointer; margin-left: 10px;");
                     tooltip.AddAttribute(117, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, _ => AddEdit(model.Id)));
                     tooltip.CloseComponent();

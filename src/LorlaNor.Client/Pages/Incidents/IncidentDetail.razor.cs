@@ -416,7 +416,7 @@ public class IncidentDetail : ComponentBase
         builder.OpenComponent<EditForm>(2);
         // The form's own submit also goes through OnValidSubmit, which chooses between add and
         // update using IsNew.
-        builder.AddAttribute(3, "OnValidSubmit", EventCallback.Factory.Create<EditContext>(this, new Func<Task>(OnValidSubmit)));
+        builder.AddAttribute(3, "OnValidSubmit", EventCallback.Factory.Create<EditContext>(this, OnValidSubmit));
         builder.AddAttribute(4, "EditContext", EditContext);
         builder.AddAttribute(5, "ChildContent", (RenderFragment<EditContext>)(context => RenderFormContent));
         builder.CloseComponent();
@@ -478,7 +478,7 @@ public class IncidentDetail : ComponentBase
         // The same button cancels a new report or closes an existing one; both just return to the
         // list.
         builder.AddAttribute(25, "Text", IsNew ? "Cancel" : "Close");
-        builder.AddAttribute(26, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, new Func<Task>(HandleCloseClick)));
+        builder.AddAttribute(26, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, HandleCloseClick));
         builder.AddAttribute(27, "Color", ThemeColor.Secondary);
         builder.CloseComponent();
 
@@ -491,7 +491,7 @@ public class IncidentDetail : ComponentBase
             builder.AddAttribute(30, "Color", ThemeColor.Primary);
             builder.AddAttribute(31, "Text", "Save");
             builder.AddAttribute(32, "Enabled", !_saving);
-            builder.AddAttribute(33, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, new Func<Task>(SaveAndClose)));
+            builder.AddAttribute(33, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, SaveAndClose));
             builder.CloseComponent();
         }
 
@@ -561,7 +561,7 @@ public class IncidentDetail : ComponentBase
                 column.AddMarkupContent(0, "<label class=\"small text-muted\">Who provided the service?</label>");
                 column.OpenComponent<HxRadioButtonList<string, DropdownItem>>(1);
                 column.AddAttribute(2, "Label", "");
-                column.AddAttribute(3, "Data", (IEnumerable<DropdownItem>)_medicalOptions);
+                column.AddAttribute(3, "Data", _medicalOptions);
                 column.AddAttribute(4, "Inline", true);
                 column.AddAttribute(5, "Enabled", IsNew);
                 column.AddAttribute(6, "ItemTextSelector", (Func<DropdownItem, string>)(m => m.Name));
@@ -648,13 +648,13 @@ public class IncidentDetail : ComponentBase
                 column.AddAttribute(4, "RemoveField", "fileToRemove");
                 // The limit is given in bytes: 20480000 bytes is about 19.5 MiB (20480000 /
                 // 1048576).
-                column.AddAttribute(5, "MaxFileSize", (long?)20480000L);
+                column.AddAttribute(5, "MaxFileSize", 20480000L);
                 column.AddAttribute(6, "Multiple", false);
-                column.AddAttribute(7, "OnSuccess", EventCallback.Factory.Create<UploadSuccessEventArgs>(this, new Action<UploadSuccessEventArgs>(UploadOnSuccess)));
-                column.AddAttribute(8, "OnSelect", EventCallback.Factory.Create<UploadSelectEventArgs>(this, new Func<UploadSelectEventArgs, Task>(UploadOnSelect)));
-                column.AddAttribute(9, "OnProgress", EventCallback.Factory.Create<UploadProgressEventArgs>(this, new Func<UploadProgressEventArgs, Task>(UploadOnProgress)));
-                column.AddAttribute(10, "OnUpload", EventCallback.Factory.Create<UploadEventArgs>(this, new Func<UploadEventArgs, Task>(UploadOnUpload)));
-                column.AddAttribute(11, "OnError", EventCallback.Factory.Create<UploadErrorEventArgs>(this, new Func<UploadErrorEventArgs, Task>(UploadOnError)));
+                column.AddAttribute(7, "OnSuccess", EventCallback.Factory.Create<UploadSuccessEventArgs>(this, UploadOnSuccess));
+                column.AddAttribute(8, "OnSelect", EventCallback.Factory.Create<UploadSelectEventArgs>(this, UploadOnSelect));
+                column.AddAttribute(9, "OnProgress", EventCallback.Factory.Create<UploadProgressEventArgs>(this, UploadOnProgress));
+                column.AddAttribute(10, "OnUpload", EventCallback.Factory.Create<UploadEventArgs>(this, UploadOnUpload));
+                column.AddAttribute(11, "OnError", EventCallback.Factory.Create<UploadErrorEventArgs>(this, UploadOnError));
                 column.AddAttribute(12, "SelectFilesButtonTemplate", (RenderFragment)(button => button.AddContent(0, "Select File")));
                 // Captures the upload component so OpenFileUpload can open its file dialog. The
                 // reference exists only while the upload is rendered, which is only for new
@@ -733,7 +733,7 @@ public class IncidentDetail : ComponentBase
                 tooltip.OpenComponent<HxIcon>(0);
                 tooltip.AddAttribute(1, "style", "margin-left: 4px; cursor: pointer;");
                 tooltip.AddAttribute(2, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => DownloadFile(file)));
-                tooltip.AddAttribute(3, "Icon", (IconBase)BootstrapIcon.CloudDownload);
+                tooltip.AddAttribute(3, "Icon", BootstrapIcon.CloudDownload);
                 tooltip.CloseComponent();
             }));
             builder.CloseComponent();
@@ -744,7 +744,7 @@ public class IncidentDetail : ComponentBase
             {
                 tooltip.OpenComponent<HxIcon>(0);
                 tooltip.AddAttribute(1, "style", "margin-left: 4px; cursor: pointer;");
-                tooltip.AddAttribute(2, "Icon", (IconBase)BootstrapIcon.Trash);
+                tooltip.AddAttribute(2, "Icon", BootstrapIcon.Trash);
                 // Removal only changes the in-memory list and needs no confirmation.
                 tooltip.AddAttribute(3, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => { IncidentEditModel.IncidentPhotos.Remove(file); }));
                 tooltip.CloseComponent();

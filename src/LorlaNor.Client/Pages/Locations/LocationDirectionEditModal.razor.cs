@@ -237,10 +237,10 @@ namespace LorlaNor.Client.Pages.Locations
         protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
             builder.OpenComponent<HxOffcanvas>(0);
-            builder.AddComponentParameter(1, "Size", (OffcanvasSize?)OffcanvasSize.Large);
+            builder.AddComponentParameter(1, "Size", OffcanvasSize.Large);
             builder.AddComponentParameter(2, "OnClosed", EventCallback.Factory.Create(this, ModalClosed));
-            builder.AddComponentParameter(3, "ShowCloseButton", (bool?)false);
-            builder.AddComponentParameter(4, "Backdrop", (OffcanvasBackdrop?)OffcanvasBackdrop.Static);
+            builder.AddComponentParameter(3, "ShowCloseButton", false);
+            builder.AddComponentParameter(4, "Backdrop", OffcanvasBackdrop.Static);
 
             builder.AddAttribute(5, "HeaderTemplate", (RenderFragment)(headerBuilder =>
             {
@@ -290,7 +290,7 @@ namespace LorlaNor.Client.Pages.Locations
                     formBuilder.OpenComponent<HxInputText>(26);
                     formBuilder.AddComponentParameter(27, "Label", "Title");
                     formBuilder.AddComponentParameter(28, "LabelCssClass", "small text-muted");
-                    formBuilder.AddComponentParameter(29, "ValidationMessageMode", (ValidationMessageMode?)ValidationMessageMode.Regular);
+                    formBuilder.AddComponentParameter(29, "ValidationMessageMode", ValidationMessageMode.Regular);
                     formBuilder.AddComponentParameter(30, "Value", LocationDirectionEditModel.Title);
                     formBuilder.AddComponentParameter(31, "ValueChanged", EventCallback.Factory.Create<string>(this, value => LocationDirectionEditModel.Title = value));
                     formBuilder.AddComponentParameter(32, "ValueExpression", (Expression<Func<string>>)(() => LocationDirectionEditModel.Title));
@@ -339,8 +339,8 @@ namespace LorlaNor.Client.Pages.Locations
                     footerBuilder.OpenComponent<HxButton>(56);
                     footerBuilder.AddComponentParameter(57, "Text", "Delete");
                     footerBuilder.AddComponentParameter(58, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, Delete));
-                    footerBuilder.AddComponentParameter(59, "Color", (ThemeColor?)ThemeColor.Danger);
-                    footerBuilder.AddComponentParameter(60, "Outline", (bool?)true);
+                    footerBuilder.AddComponentParameter(59, "Color", ThemeColor.Danger);
+                    footerBuilder.AddComponentParameter(60, "Outline", true);
                     footerBuilder.CloseComponent();
                     footerBuilder.CloseElement();
                 }
@@ -349,15 +349,15 @@ namespace LorlaNor.Client.Pages.Locations
                 footerBuilder.AddAttribute(62, "style", "float: right;");
                 footerBuilder.OpenComponent<HxButton>(63);
                 footerBuilder.AddComponentParameter(64, "CssClass", "me-1");
-                footerBuilder.AddComponentParameter(65, "Color", (ThemeColor?)ThemeColor.Secondary);
+                footerBuilder.AddComponentParameter(65, "Color", ThemeColor.Secondary);
                 footerBuilder.AddComponentParameter(66, "Text", IsNew ? "Cancel" : "Close");
                 footerBuilder.AddComponentParameter(67, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, HandleCloseClick));
                 footerBuilder.CloseComponent();
                 footerBuilder.AddMarkupContent(68, "\r\n                ");
                 footerBuilder.OpenComponent<HxButton>(69);
-                footerBuilder.AddComponentParameter(70, "Color", (ThemeColor?)ThemeColor.Primary);
+                footerBuilder.AddComponentParameter(70, "Color", ThemeColor.Primary);
                 footerBuilder.AddComponentParameter(71, "Text", "Save");
-                footerBuilder.AddComponentParameter(72, "Enabled", (bool?)!_saving);
+                footerBuilder.AddComponentParameter(72, "Enabled", !_saving);
                 footerBuilder.AddComponentParameter(73, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, SaveAndClose));
                 footerBuilder.CloseComponent();
                 footerBuilder.CloseElement();

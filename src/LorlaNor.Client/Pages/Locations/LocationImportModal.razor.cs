@@ -168,15 +168,15 @@ public class LocationImportModal : ComponentBase
     protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
         builder.OpenComponent<HxModal>(0);
-        builder.AddComponentParameter(1, "Size", (ModalSize?)ModalSize.Regular);
+        builder.AddComponentParameter(1, "Size", ModalSize.Regular);
         // Passes the parent's ModalClosed callback through, so the parent is notified however the
         // modal gets closed.
         builder.AddComponentParameter(2, "OnClosed", EventCallback.Factory.Create(this, ModalClosed));
         // The header close button is hidden, so the footer Close button is the visible way to
         // dismiss the dialog.
-        builder.AddComponentParameter(3, "ShowCloseButton", (bool?)false);
+        builder.AddComponentParameter(3, "ShowCloseButton", false);
         // With a static backdrop, clicking outside the dialog does not close it.
-        builder.AddComponentParameter(4, "Backdrop", (ModalBackdrop?)ModalBackdrop.Static);
+        builder.AddComponentParameter(4, "Backdrop", ModalBackdrop.Static);
         builder.AddAttribute(5, "HeaderTemplate", (RenderFragment)(header =>
         {
             header.OpenElement(6, "h5");
@@ -222,14 +222,14 @@ public class LocationImportModal : ComponentBase
             body.AddComponentParameter(27, "RemoveField", "fileToRemove");
             // The limit is in bytes: 20,480,000 bytes is about 19.5 MiB. Larger files are rejected
             // on the client before any request is sent.
-            body.AddComponentParameter(28, "MaxFileSize", (long?)20480000L);
+            body.AddComponentParameter(28, "MaxFileSize", 20480000L);
             // Only one file can be selected per upload.
             body.AddComponentParameter(29, "Multiple", false);
-            body.AddComponentParameter(30, "OnSuccess", EventCallback.Factory.Create<UploadSuccessEventArgs>(this, new Action<UploadSuccessEventArgs>(UploadOnSuccess)));
-            body.AddComponentParameter(31, "OnSelect", EventCallback.Factory.Create<UploadSelectEventArgs>(this, new Func<UploadSelectEventArgs, Task>(UploadOnSelect)));
-            body.AddComponentParameter(32, "OnProgress", EventCallback.Factory.Create<UploadProgressEventArgs>(this, new Func<UploadProgressEventArgs, Task>(UploadOnProgress)));
-            body.AddComponentParameter(33, "OnUpload", EventCallback.Factory.Create<UploadEventArgs>(this, new Func<UploadEventArgs, Task>(UploadOnUpload)));
-            body.AddComponentParameter(34, "OnError", EventCallback.Factory.Create<UploadErrorEventArgs>(this, new Func<UploadErrorEventArgs, Task>(UploadOnError)));
+            body.AddComponentParameter(30, "OnSuccess", EventCallback.Factory.Create<UploadSuccessEventArgs>(this, UploadOnSuccess));
+            body.AddComponentParameter(31, "OnSelect", EventCallback.Factory.Create<UploadSelectEventArgs>(this, UploadOnSelect));
+            body.AddComponentParameter(32, "OnProgress", EventCallback.Factory.Create<UploadProgressEventArgs>(this, UploadOnProgress));
+            body.AddComponentParameter(33, "OnUpload", EventCallback.Factory.Create<UploadEventArgs>(this, UploadOnUpload));
+            body.AddComponentParameter(34, "OnError", EventCallback.Factory.Create<UploadErrorEventArgs>(this, UploadOnError));
             body.AddAttribute(35, "SelectFilesButtonTemplate", (RenderFragment)(button =>
             {
                 button.AddMarkupContent(36, "\r\n                            Select File\r\n                        ");
@@ -249,9 +249,9 @@ public class LocationImportModal : ComponentBase
             footer.AddAttribute(42, "style", "float: right;");
             footer.OpenComponent<HxButton>(43);
             footer.AddComponentParameter(44, "CssClass", "me-1");
-            footer.AddComponentParameter(45, "Color", (ThemeColor?)ThemeColor.Secondary);
+            footer.AddComponentParameter(45, "Color", ThemeColor.Secondary);
             footer.AddComponentParameter(46, "Text", "Close");
-            footer.AddComponentParameter(47, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, new Func<Task>(HandleCloseClick)));
+            footer.AddComponentParameter(47, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, HandleCloseClick));
             footer.CloseComponent();
             footer.CloseElement();
             footer.CloseElement();

@@ -326,12 +326,12 @@ namespace LorlaNor.Client.Pages.Locations
             builder.AddMarkupContent(0, "<style>\n    .k-dropzone-hint {\n        display: none !important\n    }\n\n    .k-upload-button-wrap {\n        width: 100%;\n    }\n\n    .k-upload-button {\n        width: 100%;\n    }\n</style>\n\n");
 
             builder.OpenComponent<HxOffcanvas>(1);
-            builder.AddComponentParameter(2, "Size", (OffcanvasSize?)OffcanvasSize.Large);
+            builder.AddComponentParameter(2, "Size", OffcanvasSize.Large);
             builder.AddComponentParameter(3, "OnClosed", EventCallback.Factory.Create(this, ModalClosed));
-            builder.AddComponentParameter(4, "ShowCloseButton", (bool?)false);
+            builder.AddComponentParameter(4, "ShowCloseButton", false);
             // A static backdrop keeps the panel from closing on an outside click. Closing goes
             // through the footer buttons, which are the only paths that raise OnClosed.
-            builder.AddComponentParameter(5, "Backdrop", (OffcanvasBackdrop?)OffcanvasBackdrop.Static);
+            builder.AddComponentParameter(5, "Backdrop", OffcanvasBackdrop.Static);
             builder.AddComponentParameter(6, "HeaderTemplate", (RenderFragment)(header =>
             {
                 header.OpenElement(7, "h5");
@@ -397,7 +397,7 @@ namespace LorlaNor.Client.Pages.Locations
             form.AddComponentParameter(30, "SaveField", "file");
             form.AddComponentParameter(31, "RemoveField", "fileToRemove");
             // The limit is 20,480,000 bytes, which is 20000 × 1024, or about 19.5 MiB.
-            form.AddComponentParameter(32, "MaxFileSize", (long?)20480000L);
+            form.AddComponentParameter(32, "MaxFileSize", 20480000L);
             // Only one file is allowed because the model holds a single UploadedFileId.
             form.AddComponentParameter(33, "Multiple", false);
             form.AddComponentParameter(34, "OnSuccess", EventCallback.Factory.Create<UploadSuccessEventArgs>(this, UploadOnSuccess));
@@ -504,7 +504,7 @@ namespace LorlaNor.Client.Pages.Locations
                 // The id passed here is not used. The download uses the model's file name and URL
                 // through the JS "DownloadFile" function.
                 tooltip.AddComponentParameter(75, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => DownloadFile(LocationPhotoEditModel.Id)));
-                tooltip.AddComponentParameter(76, "Icon", (IconBase)BootstrapIcon.CloudDownload);
+                tooltip.AddComponentParameter(76, "Icon", BootstrapIcon.CloudDownload);
                 tooltip.CloseComponent();
             }));
             table.CloseComponent();
@@ -528,8 +528,8 @@ namespace LorlaNor.Client.Pages.Locations
                 footer.OpenComponent<HxButton>(100);
                 footer.AddComponentParameter(101, "Text", "Delete");
                 footer.AddComponentParameter(102, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, Delete));
-                footer.AddComponentParameter(103, "Color", (ThemeColor?)ThemeColor.Danger);
-                footer.AddComponentParameter(104, "Outline", (bool?)true);
+                footer.AddComponentParameter(103, "Color", ThemeColor.Danger);
+                footer.AddComponentParameter(104, "Outline", true);
                 footer.CloseComponent();
                 footer.CloseElement();
             }
@@ -538,17 +538,17 @@ namespace LorlaNor.Client.Pages.Locations
             footer.AddAttribute(106, "style", "float: right;");
             footer.OpenComponent<HxButton>(107);
             footer.AddComponentParameter(108, "CssClass", "me-1");
-            footer.AddComponentParameter(109, "Color", (ThemeColor?)ThemeColor.Secondary);
+            footer.AddComponentParameter(109, "Color", ThemeColor.Secondary);
             footer.AddComponentParameter(110, "Text", IsNew ? "Cancel" : "Close");
             footer.AddComponentParameter(111, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, HandleCloseClick));
             footer.CloseComponent();
             footer.AddMarkupContent(112, "\n");
             footer.OpenComponent<HxButton>(113);
-            footer.AddComponentParameter(114, "Color", (ThemeColor?)ThemeColor.Primary);
+            footer.AddComponentParameter(114, "Color", ThemeColor.Primary);
             footer.AddComponentParameter(115, "Text", "Save");
             // Save is disabled while a request is running, to prevent duplicate adds. _saving is
             // set back to false after both success and failure.
-            footer.AddComponentParameter(116, "Enabled", (bool?)!_saving);
+            footer.AddComponentParameter(116, "Enabled", !_saving);
             footer.AddComponentParameter(117, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, SaveAndClose));
             footer.CloseComponent();
             footer.CloseElement();

@@ -199,8 +199,8 @@ namespace LorlaNor.Client.Pages.NoteCategories
             builder.AddAttribute(17, "class", "d-flex w-100 justify-content-between");
             builder.AddMarkupContent(18, "<h5 class=\"mb-0\">Note Categories</h5>");
             builder.OpenComponent<HxButton>(19);
-            builder.AddComponentParameter(20, "Size", (ButtonSize?)ButtonSize.Small);
-            builder.AddComponentParameter(21, "Color", (ThemeColor?)ThemeColor.Primary);
+            builder.AddComponentParameter(20, "Size", ButtonSize.Small);
+            builder.AddComponentParameter(21, "Color", ThemeColor.Primary);
             builder.AddComponentParameter(22, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, async _ => await AddEdit(null!)));
             builder.AddComponentParameter(23, "Text", "Add Note Category");
             builder.CloseComponent();
@@ -238,8 +238,8 @@ namespace LorlaNor.Client.Pages.NoteCategories
             builder.CloseComponent();
             builder.OpenComponent<HxButton>(47);
             builder.AddComponentParameter(48, "Text", "Clear");
-            builder.AddComponentParameter(49, "Color", (ThemeColor?)ThemeColor.Secondary);
-            builder.AddComponentParameter(50, "Outline", (bool?)true);
+            builder.AddComponentParameter(49, "Color", ThemeColor.Secondary);
+            builder.AddComponentParameter(50, "Outline", true);
             builder.AddComponentParameter(51, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, ClearFilter));
             builder.CloseComponent();
             builder.CloseElement();
@@ -288,7 +288,7 @@ namespace LorlaNor.Client.Pages.NoteCategories
             builder.AddComponentParameter(75, "Field", "Name");
             builder.AddComponentParameter(76, "Title", "Name");
             builder.AddComponentParameter(77, "Width", "400px");
-            builder.AddComponentParameter(78, "TextAlign", (ColumnTextAlign?)ColumnTextAlign.Left);
+            builder.AddComponentParameter(78, "TextAlign", ColumnTextAlign.Left);
             // The whole name cell opens the edit dialog for that row.
             builder.AddAttribute(79, "Template", (RenderFragment<object>)(context => cellBuilder =>
             {
@@ -313,17 +313,17 @@ namespace LorlaNor.Client.Pages.NoteCategories
                 if (((NoteCategoryGridModel)context).IsActive)
                 {
                     cellBuilder.OpenComponent<HxBadge>(91);
-                    cellBuilder.AddComponentParameter(92, "Type", (BadgeType?)BadgeType.RoundedPill);
+                    cellBuilder.AddComponentParameter(92, "Type", BadgeType.RoundedPill);
                     cellBuilder.AddComponentParameter(93, "CssClass", "w-100");
-                    cellBuilder.AddComponentParameter(94, "Color", (ThemeColor?)ThemeColor.Success);
+                    cellBuilder.AddComponentParameter(94, "Color", ThemeColor.Success);
                     cellBuilder.AddAttribute(95, "ChildContent", (RenderFragment)(badgeBuilder => badgeBuilder.AddContent(96, "Active")));
                     cellBuilder.CloseComponent();
                     return;
                 }
                 cellBuilder.OpenComponent<HxBadge>(97);
-                cellBuilder.AddComponentParameter(98, "Type", (BadgeType?)BadgeType.RoundedPill);
+                cellBuilder.AddComponentParameter(98, "Type", BadgeType.RoundedPill);
                 cellBuilder.AddComponentParameter(99, "CssClass", "w-100");
-                cellBuilder.AddComponentParameter(100, "Color", (ThemeColor?)ThemeColor.Danger);
+                cellBuilder.AddComponentParameter(100, "Color", ThemeColor.Danger);
                 cellBuilder.AddAttribute(101, "ChildContent", (RenderFragment)(badgeBuilder => badgeBuilder.AddContent(102, "Inactive")));
                 cellBuilder.CloseComponent();
             }));
@@ -346,7 +346,7 @@ namespace LorlaNor.Client.Pages.NoteCategories
                     cellBuilder.AddAttribute(113, "ChildContent", (RenderFragment)(tooltipBuilder =>
                     {
                         tooltipBuilder.OpenComponent<HxIcon>(114);
-                        tooltipBuilder.AddComponentParameter(115, "Icon", (IconBase)BootstrapIcon.PencilFill);
+                        tooltipBuilder.AddComponentParameter(115, "Icon", BootstrapIcon.PencilFill);
                         tooltipBuilder.AddComponentParameter(116, "style", "cursor: pointer; margin-left: 10px;");
                         tooltipBuilder.AddComponentParameter(117, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, _ => AddEdit(model.Id)));
                         tooltipBuilder.CloseComponent();

@@ -207,14 +207,14 @@ namespace LorlaNor.Client.Pages.Profile
         protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
             builder.OpenComponent<HxOffcanvas>(0);
-            builder.AddComponentParameter(1, "Size", (OffcanvasSize?)OffcanvasSize.Large);
+            builder.AddComponentParameter(1, "Size", OffcanvasSize.Large);
             // Closing the panel by any route raises the same parent callback. The Close button
             // also invokes it directly after hiding.
             builder.AddComponentParameter(2, "OnClosed", EventCallback.Factory.Create(this, OffCanvasClosed));
             // With a static backdrop, clicking outside does not close the panel. It closes only
             // through the footer or a successful save.
-            builder.AddComponentParameter(3, "Backdrop", (OffcanvasBackdrop?)OffcanvasBackdrop.Static);
-            builder.AddComponentParameter(4, "ShowCloseButton", (bool?)false);
+            builder.AddComponentParameter(3, "Backdrop", OffcanvasBackdrop.Static);
+            builder.AddComponentParameter(4, "ShowCloseButton", false);
             builder.AddComponentParameter(5, "HeaderTemplate", (RenderFragment)RenderHeader);
             builder.AddComponentParameter(6, "BodyTemplate", (RenderFragment)RenderBody);
             builder.AddComponentParameter(7, "FooterTemplate", (RenderFragment)RenderFooter);
@@ -329,9 +329,9 @@ namespace LorlaNor.Client.Pages.Profile
             builder.AddComponentParameter(17, "LabelCssClass", "small text-muted");
             // Dates are limited to 1 Jan 1900 through today. Today is read on each render, so the
             // upper bound moves if the panel stays open past midnight.
-            builder.AddComponentParameter(18, "MinDate", (DateTime?)new DateTime(1900, 1, 1));
-            builder.AddComponentParameter(19, "MaxDate", (DateTime?)DateTime.Today);
-            builder.AddComponentParameter(20, "ValidationMessageMode", (ValidationMessageMode?)ValidationMessageMode.Regular);
+            builder.AddComponentParameter(18, "MinDate", new DateTime(1900, 1, 1));
+            builder.AddComponentParameter(19, "MaxDate", DateTime.Today);
+            builder.AddComponentParameter(20, "ValidationMessageMode", ValidationMessageMode.Regular);
             builder.AddComponentParameter(21, "Value", UserEditModel.DateBirthdayLocal);
             builder.AddComponentParameter(22, "ValueChanged", EventCallback.Factory.Create<DateTime?>(this, (DateTime? value) => UserEditModel.DateBirthdayLocal = value));
             builder.AddComponentParameter(23, "ValueExpression", (Expression<Func<DateTime?>>)(() => UserEditModel.DateBirthdayLocal));
@@ -401,7 +401,7 @@ namespace LorlaNor.Client.Pages.Profile
                     // Progress is a whole-number percentage, cast to float because that is what
                     // the bar takes. For example, 42 is displayed as "42%".
                     progressBuilder.AddComponentParameter(1, "Value", (float)_fileUploadProgressValue);
-                    progressBuilder.AddComponentParameter(2, "Animated", (bool?)true);
+                    progressBuilder.AddComponentParameter(2, "Animated", true);
                     progressBuilder.AddComponentParameter(3, "Label", $"{_fileUploadProgressValue:F0}%");
                     progressBuilder.CloseComponent();
                 }));
@@ -433,7 +433,7 @@ namespace LorlaNor.Client.Pages.Profile
             // accepted.
             builder.AddComponentParameter(18, "AllowedExtensions", new List<string> { ".jpg", ".JPG", ".png", ".PNG", ".jpeg", ".JPEG", ".heic", ".HEIC", ".heif", ".HEIF" });
             // The size limit is in bytes: 20,480,000 bytes is about 19.5 MiB.
-            builder.AddComponentParameter(19, "MaxFileSize", (long?)20480000L);
+            builder.AddComponentParameter(19, "MaxFileSize", 20480000L);
             // Only one file is accepted, since a single profile picture is stored.
             builder.AddComponentParameter(20, "Multiple", false);
             builder.AddComponentParameter(21, "OnSuccess", EventCallback.Factory.Create<UploadSuccessEventArgs>(this, UploadOnSuccess));
@@ -459,7 +459,7 @@ namespace LorlaNor.Client.Pages.Profile
             builder.OpenComponent<HxInputText>(2);
             builder.AddComponentParameter(3, "Label", label);
             builder.AddComponentParameter(4, "LabelCssClass", "small text-muted");
-            builder.AddComponentParameter(5, "ValidationMessageMode", (ValidationMessageMode?)ValidationMessageMode.Regular);
+            builder.AddComponentParameter(5, "ValidationMessageMode", ValidationMessageMode.Regular);
             builder.AddComponentParameter(6, "Value", value);
             builder.AddComponentParameter(7, "ValueChanged", EventCallback.Factory.Create<string>(this, valueChanged));
             builder.AddComponentParameter(8, "ValueExpression", valueExpression);
@@ -479,12 +479,12 @@ namespace LorlaNor.Client.Pages.Profile
             // The label depends on whether the user has ever logged in. Both labels trigger the
             // same ResetPassword call.
             builder.AddComponentParameter(5, "Text", UserEditModel.DateLastLoggedInUtc.HasValue ? "Send Password Reset Email" : "Send Activation Email");
-            builder.AddComponentParameter(6, "Outline", (bool?)true);
-            builder.AddComponentParameter(7, "Color", (ThemeColor?)ThemeColor.Primary);
-            builder.AddComponentParameter(8, "Spinner", (bool?)_resettingPassword);
+            builder.AddComponentParameter(6, "Outline", true);
+            builder.AddComponentParameter(7, "Color", ThemeColor.Primary);
+            builder.AddComponentParameter(8, "Spinner", _resettingPassword);
             // The button is disabled while the bound email is blank or whitespace. It tracks the
             // field as it is edited, not the saved value.
-            builder.AddComponentParameter(9, "Enabled", (bool?)!string.IsNullOrWhiteSpace(UserEditModel.Email));
+            builder.AddComponentParameter(9, "Enabled", !string.IsNullOrWhiteSpace(UserEditModel.Email));
             builder.AddComponentParameter(10, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, SendPasswordResetAsync));
             builder.CloseComponent();
             builder.CloseElement();
@@ -494,16 +494,16 @@ namespace LorlaNor.Client.Pages.Profile
             builder.OpenComponent<HxButton>(13);
             builder.AddComponentParameter(14, "Text", "Close");
             builder.AddComponentParameter(15, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, HandleCloseClick));
-            builder.AddComponentParameter(16, "Color", (ThemeColor?)ThemeColor.Secondary);
+            builder.AddComponentParameter(16, "Color", ThemeColor.Secondary);
             builder.CloseComponent();
             builder.OpenComponent<HxSubmit>(17);
             builder.AddComponentParameter(18, "Text", "Save");
             builder.AddComponentParameter(19, "CssClass", "ms-auto");
-            builder.AddComponentParameter(20, "Spinner", (bool?)_saving);
+            builder.AddComponentParameter(20, "Spinner", _saving);
             // The submit button sits in the footer, outside the EditForm, and is tied to it by the
             // form id "UserForm" set in RenderBody.
             builder.AddComponentParameter(21, "FormId", "UserForm");
-            builder.AddComponentParameter(22, "Color", (ThemeColor?)ThemeColor.Primary);
+            builder.AddComponentParameter(22, "Color", ThemeColor.Primary);
             builder.CloseComponent();
             builder.CloseElement();
 

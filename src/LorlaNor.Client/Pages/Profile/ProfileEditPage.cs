@@ -117,7 +117,7 @@ namespace LorlaNor.Client.Pages.Profile
             builder.AddComponentParameter(1, "id", "editprofile");
             builder.AddComponentParameter(2, "style", "cursor: pointer;");
             builder.AddComponentParameter(3, "CssClass", "mb-2");
-            builder.AddComponentParameter(4, "Icon", (IconBase)BootstrapIcon.PencilFill);
+            builder.AddComponentParameter(4, "Icon", BootstrapIcon.PencilFill);
             // The edit panel opens from this icon only; the page has no other entry point to
             // editing.
             builder.AddComponentParameter(5, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, AddEditAsync));

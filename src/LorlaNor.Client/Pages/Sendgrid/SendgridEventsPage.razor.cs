@@ -179,8 +179,8 @@ public class SendgridEventsPage : ComponentBase
         builder.AddAttribute(13, "class", "d-inline-flex align-items-center");
         builder.OpenComponent<HxButton>(14);
         builder.AddComponentParameter(15, "Text", "Clear");
-        builder.AddComponentParameter(16, "Color", (ThemeColor?)ThemeColor.Secondary);
-        builder.AddComponentParameter(17, "Outline", (bool?)true);
+        builder.AddComponentParameter(16, "Color", ThemeColor.Secondary);
+        builder.AddComponentParameter(17, "Outline", true);
         builder.AddComponentParameter(18, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, ClearFilter));
         builder.CloseComponent();
         builder.CloseElement();
@@ -338,8 +338,8 @@ public class SendgridEventsPage : ComponentBase
         };
 
         builder.OpenComponent<HxBadge>(0);
-        builder.AddComponentParameter(1, "Type", (BadgeType?)BadgeType.RoundedPill);
-        builder.AddComponentParameter(2, "Color", (ThemeColor?)color);
+        builder.AddComponentParameter(1, "Type", BadgeType.RoundedPill);
+        builder.AddComponentParameter(2, "Color", color);
         builder.AddComponentParameter(3, "CssClass", "w-100");
         builder.AddAttribute(4, "ChildContent", (RenderFragment)(content => content.AddContent(0, text)));
         builder.CloseComponent();

@@ -75,7 +75,7 @@ namespace LorlaNor.Client.Pages.UserAwards
                 // Sums every row the service returned, across all pages, so the footer total
                 // ignores paging. Three pages of 100 rows give one total, not the current page's
                 // sum.
-                _totalPoints = (decimal)currentGridData.Sum(x => x.Points);
+                _totalPoints = currentGridData.Sum(x => x.Points);
             }
             else
             {

@@ -47,7 +47,7 @@ public class EnvironmentBanner : ComponentBase
             content.OpenElement(11, "div");
             content.AddAttribute(12, "class", "showIcons d-none");
             content.OpenComponent<HxIcon>(13);
-            content.AddComponentParameter(14, "Icon", (IconBase)BootstrapIcon.CodeSlash);
+            content.AddComponentParameter(14, "Icon", BootstrapIcon.CodeSlash);
             content.CloseComponent();
             content.CloseElement();
         }));

@@ -15,7 +15,7 @@ namespace LorlaNor.Client.Components.Generic.Selectors
         {
             __builder.OpenComponent<HxSelect<string, DropdownItem>>(0);
             __builder.AddComponentParameter(1, "Label", "Province");
-            __builder.AddComponentParameter(2, "Data", (IEnumerable<DropdownItem>)Data);
+            __builder.AddComponentParameter(2, "Data", Data);
             __builder.AddComponentParameter(3, "TextSelector", (Func<DropdownItem, string>)(p => p.Name));
             __builder.AddComponentParameter(4, "ValueSelector", (Func<DropdownItem, string>)(p => p.Value));
             __builder.AddComponentParameter(5, "Nullable", true);

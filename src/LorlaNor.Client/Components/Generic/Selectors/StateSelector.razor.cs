@@ -16,15 +16,15 @@ public class StateSelector : ComponentBase
     {
         builder.OpenComponent<HxSelect<string, DropdownItem>>(0);
         builder.AddComponentParameter(1, "Label", "State");
-        builder.AddComponentParameter(2, "Data", (IEnumerable<DropdownItem>)Data);
+        builder.AddComponentParameter(2, "Data", Data);
         // Both the shown text and the bound value are the two-letter code, so the list displays
         // "CA" rather than "California" and Name is never shown.
         builder.AddComponentParameter(3, "TextSelector", new Func<DropdownItem, string>(p => p.Value));
         builder.AddComponentParameter(4, "ValueSelector", new Func<DropdownItem, string>(p => p.Value));
         // Nullable lets the user clear the choice back to null, shown as NullText.
-        builder.AddComponentParameter(5, "Nullable", (bool?)true);
+        builder.AddComponentParameter(5, "Nullable", true);
         builder.AddComponentParameter(6, "NullText", NullText);
-        builder.AddComponentParameter(7, "Enabled", (bool?)Enabled);
+        builder.AddComponentParameter(7, "Enabled", Enabled);
         builder.AddComponentParameter(8, "Value", Value);
         builder.AddComponentParameter(9, "LabelCssClass", "small text-muted");
         // Wraps the parameter callback with this component as receiver so the parent's binding
@@ -32,7 +32,7 @@ public class StateSelector : ComponentBase
         builder.AddComponentParameter(10, "ValueChanged", EventCallback.Factory.Create<string>(this, ValueChanged));
         // Passed through so validation messages resolve to the parent's bound field.
         builder.AddComponentParameter(11, "ValueExpression", ValueExpression);
-        builder.AddComponentParameter(12, "ValidationMessageMode", (ValidationMessageMode?)ValidationMessageMode);
+        builder.AddComponentParameter(12, "ValidationMessageMode", ValidationMessageMode);
         builder.CloseComponent();
     }
 

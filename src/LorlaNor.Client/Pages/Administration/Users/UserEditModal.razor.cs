@@ -330,11 +330,11 @@ namespace LorlaNor.Client.Pages.Administration.Users
         {
             builder.OpenComponent<HxOffcanvas>(0);
             builder.AddAttribute(1, "Title", Title);
-            builder.AddAttribute(2, "Size", (OffcanvasSize?)OffcanvasSize.Large);
+            builder.AddAttribute(2, "Size", OffcanvasSize.Large);
             // The parent's OffCanvasClosed runs whenever the offcanvas closes, including after a
             // save, so it may fire twice where it is also invoked explicitly.
             builder.AddAttribute(3, "OnClosed", EventCallback.Factory.Create(this, OffCanvasClosed));
-            builder.AddAttribute(4, "ShowCloseButton", (bool?)false);
+            builder.AddAttribute(4, "ShowCloseButton", false);
             builder.AddAttribute(5, "BodyTemplate", (RenderFragment)RenderBody);
             builder.AddAttribute(6, "FooterTemplate", (RenderFragment)RenderFooter);
             // The captured reference is what AddEditAsync and RenderBody wait for; before it
@@ -448,9 +448,9 @@ namespace LorlaNor.Client.Pages.Administration.Users
             builder.AddAttribute(21, "Label", "Birthday");
             builder.AddAttribute(22, "LabelCssClass", "small text-muted");
             // Birthdays are limited to dates from 1900-01-01 up to today.
-            builder.AddAttribute(23, "MinDate", (DateTime?)new DateTime(1900, 1, 1));
-            builder.AddAttribute(24, "MaxDate", (DateTime?)DateTime.Today);
-            builder.AddAttribute(25, "ValidationMessageMode", (ValidationMessageMode?)ValidationMessageMode.Regular);
+            builder.AddAttribute(23, "MinDate", new DateTime(1900, 1, 1));
+            builder.AddAttribute(24, "MaxDate", DateTime.Today);
+            builder.AddAttribute(25, "ValidationMessageMode", ValidationMessageMode.Regular);
             builder.AddAttribute(26, "Value", UserEditModel.DateBirthdayLocal);
             builder.AddAttribute(27, "ValueChanged", EventCallback.Factory.Create<DateTime?>(this, value => UserEditModel.DateBirthdayLocal = value));
             builder.AddAttribute(28, "ValueExpression", (Expression<Func<DateTime?>>)(() => UserEditModel.DateBirthdayLocal));
@@ -512,7 +512,7 @@ namespace LorlaNor.Client.Pages.Administration.Users
             builder.AddAttribute(51, "Text", "Active");
             builder.AddAttribute(52, "LabelCssClass", "small text-muted");
             builder.AddAttribute(53, "TextCssClass", "small text-muted");
-            builder.AddAttribute(54, "ValidationMessageMode", (ValidationMessageMode?)ValidationMessageMode.Regular);
+            builder.AddAttribute(54, "ValidationMessageMode", ValidationMessageMode.Regular);
             builder.AddAttribute(55, "Value", UserEditModel.IsActive);
             builder.AddAttribute(56, "ValueChanged", EventCallback.Factory.Create<bool>(this, value => UserEditModel.IsActive = value));
             builder.AddAttribute(57, "ValueExpression", (Expression<Func<bool>>)(() => UserEditModel.IsActive));
@@ -524,7 +524,7 @@ namespace LorlaNor.Client.Pages.Administration.Users
                 builder.OpenElement(59, "div");
                 builder.OpenComponent<HxButton>(60);
                 builder.AddAttribute(61, "Text", "Impersonate User");
-                builder.AddAttribute(62, "Color", (ThemeColor?)ThemeColor.Primary);
+                builder.AddAttribute(62, "Color", ThemeColor.Primary);
                 builder.AddAttribute(63, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, ImpersonateAsync));
                 builder.CloseComponent();
                 builder.CloseElement();
@@ -559,7 +559,7 @@ namespace LorlaNor.Client.Pages.Administration.Users
             builder.OpenComponent<HxInputText>(2);
             builder.AddAttribute(3, "Label", label);
             builder.AddAttribute(4, "LabelCssClass", "small text-muted");
-            builder.AddAttribute(5, "ValidationMessageMode", (ValidationMessageMode?)ValidationMessageMode.Regular);
+            builder.AddAttribute(5, "ValidationMessageMode", ValidationMessageMode.Regular);
             builder.AddAttribute(6, "Value", value);
             builder.AddAttribute(7, "ValueChanged", EventCallback.Factory.Create<string>(this, setValue));
             builder.AddAttribute(8, "ValueExpression", valueExpression);
@@ -580,11 +580,11 @@ namespace LorlaNor.Client.Pages.Administration.Users
             builder.AddAttribute(6, "TextSelector", new Func<DropdownItem, string>(p => p.Name));
             builder.AddAttribute(7, "ValueSelector", new Func<DropdownItem, string>(p => p.Value));
             builder.AddAttribute(8, "AutoSort", false);
-            builder.AddAttribute(9, "ValidationMessageMode", (ValidationMessageMode?)ValidationMessageMode.Regular);
+            builder.AddAttribute(9, "ValidationMessageMode", ValidationMessageMode.Regular);
             builder.AddAttribute(10, "Value", UserEditModel.AccountType);
             builder.AddAttribute(11, "ValueExpression", (Expression<Func<string>>)(() => UserEditModel.AccountType));
             builder.AddAttribute(12, "ValueChanged", EventCallback.Factory.Create<string>(this, AccountTypeChanged));
-            builder.AddAttribute(13, "Nullable", (bool?)true);
+            builder.AddAttribute(13, "Nullable", true);
             builder.AddAttribute(14, "NullText", "Select...");
             builder.AddAttribute(15, "NullDataText", "Loading...");
             builder.CloseComponent();
@@ -655,8 +655,8 @@ namespace LorlaNor.Client.Pages.Administration.Users
                 builder.OpenComponent<HxButton>(5);
                 builder.AddAttribute(6, "Text", "Delete");
                 builder.AddAttribute(7, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, DeleteAsync));
-                builder.AddAttribute(8, "Color", (ThemeColor?)ThemeColor.Danger);
-                builder.AddAttribute(9, "Outline", (bool?)true);
+                builder.AddAttribute(8, "Color", ThemeColor.Danger);
+                builder.AddAttribute(9, "Outline", true);
                 builder.CloseComponent();
                 builder.CloseElement();
 
@@ -666,8 +666,8 @@ namespace LorlaNor.Client.Pages.Administration.Users
                 builder.OpenComponent<HxButton>(13);
                 builder.AddAttribute(14, "Icon", BootstrapIcon.Trash);
                 builder.AddAttribute(15, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, DeleteAsync));
-                builder.AddAttribute(16, "Color", (ThemeColor?)ThemeColor.Danger);
-                builder.AddAttribute(17, "Outline", (bool?)true);
+                builder.AddAttribute(16, "Color", ThemeColor.Danger);
+                builder.AddAttribute(17, "Outline", true);
                 builder.CloseComponent();
                 builder.CloseElement();
             }
@@ -701,7 +701,7 @@ namespace LorlaNor.Client.Pages.Administration.Users
             builder.OpenComponent<HxButton>(0);
             builder.AddAttribute(1, "Text", "Close");
             builder.AddAttribute(2, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, HandleCloseClick));
-            builder.AddAttribute(3, "Color", (ThemeColor?)ThemeColor.Secondary);
+            builder.AddAttribute(3, "Color", ThemeColor.Secondary);
             builder.CloseComponent();
             builder.CloseRegion();
         }
@@ -715,11 +715,11 @@ namespace LorlaNor.Client.Pages.Administration.Users
             {
                 builder.AddAttribute(2, "Icon", icon);
             }
-            builder.AddAttribute(3, "Outline", (bool?)true);
+            builder.AddAttribute(3, "Outline", true);
             builder.AddAttribute(4, "CssClass", "ms-2");
-            builder.AddAttribute(5, "Color", (ThemeColor?)ThemeColor.Primary);
-            builder.AddAttribute(6, "Spinner", (bool?)_resettingPassword);
-            builder.AddAttribute(7, "Enabled", (bool?)enabled);
+            builder.AddAttribute(5, "Color", ThemeColor.Primary);
+            builder.AddAttribute(6, "Spinner", _resettingPassword);
+            builder.AddAttribute(7, "Enabled", enabled);
             builder.AddAttribute(8, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, onClick));
             builder.CloseComponent();
             builder.CloseRegion();
@@ -735,11 +735,11 @@ namespace LorlaNor.Client.Pages.Administration.Users
                 builder.AddAttribute(2, "Icon", icon);
             }
             builder.AddAttribute(3, "CssClass", "ms-2");
-            builder.AddAttribute(4, "Spinner", (bool?)_saving);
+            builder.AddAttribute(4, "Spinner", _saving);
             // FormId ties the footer button to the EditForm with Id "UserForm", because the footer
             // is outside the form element.
             builder.AddAttribute(5, "FormId", "UserForm");
-            builder.AddAttribute(6, "Color", (ThemeColor?)ThemeColor.Primary);
+            builder.AddAttribute(6, "Color", ThemeColor.Primary);
             builder.CloseComponent();
             builder.CloseRegion();
         }

@@ -327,7 +327,7 @@ namespace LorlaNor.Client.Pages.Administration.Users
                 builder.OpenElement(10, "div");
                 builder.AddAttribute(11, "class", "col-lg-3 col-md-12");
                 builder.OpenComponent<HxMultiSelect<string, DropdownItem>>(12);
-                builder.AddComponentParameter(13, "Data", (IEnumerable<DropdownItem>)AccountTypes.TenantAdminList);
+                builder.AddComponentParameter(13, "Data", AccountTypes.TenantAdminList);
                 // Keeps the items in the order AccountTypes.TenantAdminList defines them.
                 builder.AddComponentParameter(14, "AutoSort", false);
                 builder.AddComponentParameter(15, "TextSelector", (Func<DropdownItem, string>)(item => item.Name));
@@ -512,7 +512,7 @@ namespace LorlaNor.Client.Pages.Administration.Users
                     cell.AddComponentParameter(4, "ChildContent", (RenderFragment)(tooltip =>
                     {
                         tooltip.OpenComponent<HxIcon>(0);
-                        tooltip.AddComponentParameter(1, "Icon", (IconBase)BootstrapIcon.PencilFill);
+                        tooltip.AddComponentParameter(1, "Icon", BootstrapIcon.PencilFill);
                         tooltip.AddComponentParameter(2, "style", "cursor: pointer; margin-left: 10px;");
                         tooltip.AddComponentParameter(3, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, _ => AddEditAsync(model.Id)));
                         tooltip.CloseComponent();

@@ -13,10 +13,8 @@ using LorlaNor.Client.StateContainers;
 using Agilx.Extensions;
 using Havit.Blazor.Components.Web;
 using Havit.Blazor.Components.Web.Bootstrap;
-using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Routing;
 using Microsoft.AspNetCore.Components;
-using Microsoft.AspNetCore.Components.Authorization;
 using Telerik.Blazor.Components;
 
 namespace LorlaNor.Client

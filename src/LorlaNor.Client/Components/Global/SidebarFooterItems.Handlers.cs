@@ -35,8 +35,7 @@ public partial class SidebarFooterItems
 	{
 		try
 		{
-			var jsResult = await JsRuntime.InvokeAsync<bool>("BlazorPWA.isPWAInstalled");
-			isInstalled = jsResult;
+			isInstalled = await JsRuntime.InvokeAsync<bool>("BlazorPWA.isPWAInstalled");
 
 		}
 		catch (Exception)

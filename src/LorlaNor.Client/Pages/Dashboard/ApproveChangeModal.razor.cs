@@ -117,8 +117,7 @@ public class ApproveChangeModal : ComponentBase
 
     private async Task<IEnumerable<Shared.Models.Generic.DropdownItem>> GetPointItems()
     {
-        var result = await AwardAmountService.GetAmountsSelector();
-        return result;
+        return await AwardAmountService.GetAmountsSelector();
     }
 
 

@@ -9,7 +9,6 @@ using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
 using Telerik.Blazor.Components;
-using GridColumn = Telerik.Blazor.Components.GridColumn;
 
 namespace LorlaNor.Client.Pages.Incidents
 {

@@ -14,7 +14,6 @@ using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using Telerik.Blazor.Components;
-using NavigationManager = Microsoft.AspNetCore.Components.NavigationManager;
 
 namespace LorlaNor.Client.Pages.Locations;
 

@@ -15,12 +15,11 @@ using System.Linq.Expressions;
 using Telerik.Blazor;
 using Telerik.Blazor.Components;
 using Telerik.Blazor.Components.Editor;
-using static LorlaNor.Client.Helpers.ApiResponseHelper;
 
 namespace LorlaNor.Client.Pages.Locations
 {
     [Authorize]
-    [LayoutAttribute(typeof(Layouts.MainLayout))]
+    [Layout(typeof(Layouts.MainLayout))]
     [LocationPhotoEditModal.WebAssemblyRenderMode]
     public class LocationPhotoEditModal : ComponentBase
     {

@@ -240,7 +240,6 @@ public partial class LocationsPage : ComponentBase
         {
             try
             {
-                var jsRuntime = _map.JsRuntime;
                 var option = new GoogleMarkerOptions()
                 {
                     Position = new LatLngLiteral { Lat = (double)item.Latitude.Value, Lng = (double)item.Longitude.Value },
@@ -248,7 +247,7 @@ public partial class LocationsPage : ComponentBase
                     Title = item.Name ?? "",
                 };
 
-                var marker = await Marker.CreateAsync(jsRuntime, option);
+                var marker = await Marker.CreateAsync(_map.JsRuntime, option);
 
                 // The name and id are HTML-encoded before going into the info window markup. The
                 // id is URL-escaped first, then HTML-encoded for the attribute.

@@ -58,21 +58,17 @@ public class AccountTypeService
     public async Task<AccountTypeEditModel> GetById(string id)
     {
         // The id is not escaped, unlike the name in GetByName.
-        var result = await _client.GetFromJsonAsync<AccountTypeEditModel>($"api/AccountType/GetById?id={id}");
-        return result;
+        return await _client.GetFromJsonAsync<AccountTypeEditModel>($"api/AccountType/GetById?id={id}");
     }
     public async Task<AccountTypeEditModel> GetByName(string name)
     {
         // Names may hold spaces or symbols, so they are escaped; null becomes an empty name.
-        var result = await _client.GetFromJsonAsync<AccountTypeEditModel>($"api/AccountType/GetByName?name={Uri.EscapeDataString(name ?? string.Empty)}");
-        return result;
+        return await _client.GetFromJsonAsync<AccountTypeEditModel>($"api/AccountType/GetByName?name={Uri.EscapeDataString(name ?? string.Empty)}");
     }
 
     public async Task<IEnumerable<DropdownItem>> GetSelector()
     {
-        var result = await _client.GetFromJsonAsync<IEnumerable<DropdownItem>>("api/AccountType/GetSelector");
-
-        return result;
+        return await _client.GetFromJsonAsync<IEnumerable<DropdownItem>>("api/AccountType/GetSelector");
     }
     /// <summary>
     /// Result is wrapped, so a failed delete is reported through ApiResponse rather than an

@@ -31,8 +31,7 @@ public class AddressService
     {
         // Null is sent as an empty search, and the text is escaped so spaces, ampersands and the
         // like stay inside one parameter.
-        var result = await _client.GetFromJsonAsync<List<AddressLocationModel>>($"api/Address/SearchAddress?address={Uri.EscapeDataString(address ?? string.Empty)}");
-        return result;
+        return await _client.GetFromJsonAsync<List<AddressLocationModel>>($"api/Address/SearchAddress?address={Uri.EscapeDataString(address ?? string.Empty)}");
     }
 
     public async Task<List<AddressLocationModel>> AddressesFromLatLong(LatLngLiteral model)

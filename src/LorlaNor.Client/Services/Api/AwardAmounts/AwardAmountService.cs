@@ -40,8 +40,7 @@ public class AwardAmountService
     public async Task<AwardAmountEditModel> GetById(string id)
     {
         // The id is put into the query as is; non-success statuses throw from GetFromJsonAsync.
-        var result = await _client.GetFromJsonAsync<AwardAmountEditModel>($"api/AwardAmounts/GetById?id={id}");
-        return result;
+        return await _client.GetFromJsonAsync<AwardAmountEditModel>($"api/AwardAmounts/GetById?id={id}");
     }
 
     public async Task<ApiResponse<string>> Add(AwardAmountEditModel model)
@@ -67,9 +66,7 @@ public class AwardAmountService
     /// </summary>
     public async Task<IEnumerable<DropdownItem>> GetAmountsSelector()
     {
-        var result = await _client.GetFromJsonAsync<IEnumerable<DropdownItem>>("api/AwardAmounts/GetAmountsSelector");
-
-        return result;
+        return await _client.GetFromJsonAsync<IEnumerable<DropdownItem>>("api/AwardAmounts/GetAmountsSelector");
     }
     #endregion Public Methods
 }

@@ -40,8 +40,7 @@ public class ContactService
     public async Task<ContactEditModel> GetById(string id, string pendingChangeId = null)
     {
         // A null pendingChangeId is sent as an empty value, and the id is not escaped.
-        var result = await _client.GetFromJsonAsync<ContactEditModel>($"api/Contacts/GetById?id={id}&pendingChangeId={pendingChangeId}");
-        return result;
+        return await _client.GetFromJsonAsync<ContactEditModel>($"api/Contacts/GetById?id={id}&pendingChangeId={pendingChangeId}");
     }
 
     public async Task<ApiResponse<string>> Add(ContactEditModel model)

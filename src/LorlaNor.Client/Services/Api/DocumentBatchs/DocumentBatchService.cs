@@ -40,8 +40,7 @@ public class DocumentBatchService
     public async Task<DocumentBatchEditModel> GetById(string id)
     {
         // Unescaped id in the query string; a failing status throws instead of returning null.
-        var result = await _client.GetFromJsonAsync<DocumentBatchEditModel>($"api/DocumentBatches/GetById?id={id}");
-        return result;
+        return await _client.GetFromJsonAsync<DocumentBatchEditModel>($"api/DocumentBatches/GetById?id={id}");
     }
 
     public async Task<ApiResponse<string>> Add(DocumentBatchEditModel model)

@@ -40,8 +40,7 @@ public class DocumentTypeService
     {
         // The id goes into the query unescaped, and a non-success status throws from
         // GetFromJsonAsync.
-        var result = await _client.GetFromJsonAsync<DocumentTypeEditModel>($"api/DocumentTypes/GetById?id={id}");
-        return result;
+        return await _client.GetFromJsonAsync<DocumentTypeEditModel>($"api/DocumentTypes/GetById?id={id}");
     }
 
     public async Task<ApiResponse<string>> Add(DocumentTypeEditModel model)
@@ -70,9 +69,7 @@ public class DocumentTypeService
     /// </summary>
     public async Task<IEnumerable<DropdownItem>> GetSelector()
     {
-        var result = await _client.GetFromJsonAsync<IEnumerable<DropdownItem>>("api/DocumentTypes/GetSelector");
-
-        return result;
+        return await _client.GetFromJsonAsync<IEnumerable<DropdownItem>>("api/DocumentTypes/GetSelector");
     }
     #endregion Public Methods
 }

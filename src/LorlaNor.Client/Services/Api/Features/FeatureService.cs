@@ -42,8 +42,7 @@ public class FeatureService
 
     public async Task<FeatureEditModel> GetById(string id)
     {
-        var result = await _client.GetFromJsonAsync<FeatureEditModel>($"api/Features/GetById?id={id}");
-        return result;
+        return await _client.GetFromJsonAsync<FeatureEditModel>($"api/Features/GetById?id={id}");
     }
 
     public async Task<ApiResponse<string>> Add(FeatureEditModel model)
@@ -68,8 +67,7 @@ public class FeatureService
     /// </summary>
     public async Task UpdateFeaturesContainer()
     {
-        var featuresDic = await _client.GetFromJsonAsync<Dictionary<string, bool>>("api/Features/GetDictionary");
-        _featuresStateContainer.Features = featuresDic;
+        _featuresStateContainer.Features = await _client.GetFromJsonAsync<Dictionary<string, bool>>("api/Features/GetDictionary");
     }
     #endregion Public Methods
 }

@@ -41,8 +41,7 @@ public class IncidentService
     public async Task<IncidentEditModel> GetById(string id)
     {
         // GetFromJsonAsync throws on a non-success status instead of returning null.
-        var result = await _client.GetFromJsonAsync<IncidentEditModel>($"api/Incidents/GetById?id={id}");
-        return result;
+        return await _client.GetFromJsonAsync<IncidentEditModel>($"api/Incidents/GetById?id={id}");
     }
 
     /// <summary>

@@ -43,8 +43,7 @@ public class LocationPhotoService
     {
         // Neither value is escaped, so the caller must pass query-safe ids; a null pendingChangeId
         // is sent as an empty parameter.
-        var result = await _client.GetFromJsonAsync<LocationPhotoEditModel>($"api/LocationPhotos/GetById?id={id}&pendingChangeId={pendingChangeId}");
-        return result;
+        return await _client.GetFromJsonAsync<LocationPhotoEditModel>($"api/LocationPhotos/GetById?id={id}&pendingChangeId={pendingChangeId}");
     }
 
     public async Task<ApiResponse<string>> Add(LocationPhotoEditModel model)

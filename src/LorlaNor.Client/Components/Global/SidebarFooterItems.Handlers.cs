@@ -18,11 +18,6 @@ public partial class SidebarFooterItems
 	[Parameter] public ProfileStateContainer ProfileStateContainer { get; set; }
 	[Parameter] public string currentUrl { get; set; }
 	[Parameter] public NavigationManager NavigationManager { get; set; }
-	
-	/// <summary>
-	/// This second IJSRuntime injection is not used in the code shown.
-	/// </summary>
-	[Inject] private IJSRuntime Js { get; set; }
 
 	TenantEditModal TenantEditModal;
 

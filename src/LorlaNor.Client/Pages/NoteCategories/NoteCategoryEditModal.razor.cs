@@ -19,7 +19,7 @@ namespace LorlaNor.Client.Pages.NoteCategories
 {
     [Authorize]
     [Layout(typeof(MainLayout))]
-    [NoteCategoryEditModal.PrivateComponentRenderModeAttribute]
+    [NoteCategoryEditModal.WebAssemblyWithoutPrerender]
     public class NoteCategoryEditModal : ComponentBase
     {
         [Inject]
@@ -374,14 +374,13 @@ namespace LorlaNor.Client.Pages.NoteCategories
 
         private List<string> _additionalErrors = new List<string>();
 
-        private sealed class PrivateComponentRenderModeAttribute : RenderModeAttribute
+        private sealed class WebAssemblyWithoutPrerenderAttribute : RenderModeAttribute
         {
             /// <summary>
             /// Prerendering is off, so this component runs only in the browser and its injected
             /// services are never resolved on the server.
             /// </summary>
-            private static IComponentRenderMode ModeImpl => new InteractiveWebAssemblyRenderMode(prerender: false);
-            public override IComponentRenderMode Mode => ModeImpl;
+            public override IComponentRenderMode Mode => new InteractiveWebAssemblyRenderMode(prerender: false);
         }
     }
 }

@@ -23,10 +23,6 @@ using Telerik.Blazor.Components;
 
 namespace LorlaNor.Client.Pages.Profile
 {
-    using Havit.Blazor.Components.Web;
-    using System.Collections.Generic;
-    using System.Linq;
-
     /// <summary>
     /// Side panel for editing the signed-in user's own profile. The panel is opened from outside
     /// through AddEditAsync, and its markup is built by hand in BuildRenderTree.
